@@ -1,0 +1,1046 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+internal partial class Module1
+{
+	internal static void displayStereoLeft(int tx, int tw, int ty, int th)
+	{
+		glDrawBuffer(1026u);
+		glMatrixMode(5888u);
+		glLoadIdentity();
+		// Eye sits 0.25 units to the left of the origin and looks straight along +Z, giving the
+		// left image of the stereo pair.
+		gluLookAt(-0.25, 0.0, 0.0, 0.0, 0.0, 100.0, 0.0, 1.0, 0.0);
+	}
+
+	internal static unsafe void Normalise(XYZ* p)
+	{
+		double y = *(double*)((byte*)p + 8);
+		double x = *(double*)p;
+		double z = *(double*)((byte*)p + 16);
+		double length = Math.Sqrt(x * x + y * y + z * z);
+		// A zero-length vector becomes all zeros instead of dividing by zero.
+		if (length != 0.0)
+		{
+			*(double*)p = *(double*)p / length;
+			*(double*)((byte*)p + 8) = *(double*)((byte*)p + 8) / length;
+			*(double*)((byte*)p + 16) = *(double*)((byte*)p + 16) / length;
+		}
+		else
+		{
+			*(double*)p = 0.0;
+			*(double*)((byte*)p + 8) = 0.0;
+			*(double*)((byte*)p + 16) = 0.0;
+		}
+	}
+
+	internal static unsafe void GLShader_SetGeometry(GLSL.GLShader* a, int GLGeometryInputType, int GLGeometryOutputType, int nOutputVerts)
+	{
+		*(int*)((byte*)a + 8) = GLGeometryInputType;
+		*(int*)((byte*)a + 12) = GLGeometryOutputType;
+		*(int*)((byte*)a + 16) = nOutputVerts;
+		*(sbyte*)((byte*)a + 4) = 1;
+	}
+
+	internal static unsafe void ShaderObject_Destruct(GLSL.ShaderObject* a)
+	{
+	}
+
+	[DebuggerStepThrough]
+	internal static unsafe xr* GcRoot_Construct(xr* a)
+	{
+		// The handle starts with a null target and is stored as a 32-bit int, so this layout
+		// assumes a 32-bit process.
+		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
+		*(int*)a = (int)handle;
+		return a;
+	}
+
+	[DebuggerStepThrough]
+	internal static unsafe void GcRoot_Destruct(xr* a)
+	{
+		// The int must hold a handle from GcRoot_Construct; it is freed and zeroed so a second
+		// destruct would not reuse it.
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)a);
+		handle.Free();
+		*(int*)a = 0;
+	}
+
+	[DebuggerStepThrough]
+	internal static unsafe xr* GcRoot_Assign(xr* a, GLChecks clrvalue_0)
+	{
+		GCHandle handle = (GCHandle)new IntPtr(*(int*)a);
+		handle.Target = clrvalue_0;
+		return a;
+	}
+
+	internal static unsafe std.br* StreamPos_Construct(std.br* a, int _Off)
+	{
+		*(int*)a = _Off;
+		*(long*)((byte*)a + 8) = 0L;
+		*(int*)((byte*)a + 16) = 0;
+		return a;
+	}
+
+	internal static unsafe int StreamPos_ToOffset(std.br* a)
+	{
+		// Offset is the 64-bit position truncated to int plus the stored base offset; positions
+		// beyond int range wrap.
+		return (int)(*(long*)((byte*)a + 8)) + *(int*)a;
+	}
+
+	internal static unsafe void CirclePlane_Destruct(CirclePlane* a)
+	{
+	}
+
+	internal static unsafe Cone* Cone_Construct(Cone* a)
+	{
+		*(float*)((byte*)a + 8) = 0f;
+		*(float*)((byte*)a + 8 + 4) = 0f;
+		*(float*)((byte*)a + 8 + 8) = 0f;
+		*(float*)((byte*)a + 20) = 0f;
+		*(float*)((byte*)a + 20 + 4) = 0f;
+		*(float*)((byte*)a + 20 + 8) = 0f;
+		*(float*)((byte*)a + 40) = 0f;
+		*(float*)((byte*)a + 40 + 4) = 0f;
+		*(float*)((byte*)a + 40 + 8) = 0f;
+		*(float*)((byte*)a + 52) = 0f;
+		*(float*)((byte*)a + 52 + 4) = 0f;
+		*(float*)((byte*)a + 52 + 8) = 0f;
+		*(float*)((byte*)a + 64) = 0f;
+		*(float*)((byte*)a + 64 + 4) = 0f;
+		*(float*)((byte*)a + 64 + 8) = 0f;
+		*(float*)((byte*)a + 76) = 0f;
+		*(float*)((byte*)a + 76 + 4) = 0f;
+		*(float*)((byte*)a + 76 + 8) = 0f;
+		return a;
+	}
+
+	internal static unsafe void Cone_Destruct(Cone* a)
+	{
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool Cone_IsInside(Cone* a, Vector3d pointToCheck)
+	{
+		return fkf(a, *(Vector3d*)((byte*)a + 40), *(Vector3d*)((byte*)a + 52), pointToCheck);
+	}
+
+	internal static unsafe void Cone_Draw(Cone* a)
+	{
+		glPushMatrix();
+		glTranslatef(*(float*)((byte*)a + 76), *(float*)((byte*)a + 80), *(float*)((byte*)a + 84));
+		glColor3f(1f, 0f, 0f);
+		glPopMatrix();
+	}
+
+	internal static unsafe void* CirclePlane_Delete(CirclePlane* a, uint flags)
+	{
+		// Bit 1 of flags decides whether the memory is freed; the pointer is returned either way.
+		bool flag = (flags & 1u) != 0u;
+		if (flag)
+		{
+			delete((void*)a);
+		}
+		return (void*)a;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IntersectionPoint_Matches(IntersectionPoint* a, IntersectionPoint* toTest)
+	{
+		int first = *(int*)((byte*)toTest + 104);
+		int second = *(int*)((byte*)toTest + 108);
+		int third = *(int*)((byte*)toTest + 112);
+		if (IntersectionPoint_HasSameCorners(a, first, second, third))
+		{
+			return true;
+		}
+		// The count at offset 672 covers child pointers stored 4 bytes apart from offset 272; a
+		// match on this point or any child returns true.
+		int num2 = *(int*)((byte*)a + 672);
+		if (num2 > 0)
+		{
+			int num3 = 0;
+			int num4 = num2;
+			if (0 < num4)
+			{
+				byte* intersectionPoint = (byte*)a + 272;
+				do
+				{
+					if (IntersectionPoint_HasSameCorners((IntersectionPoint*)*(int*)intersectionPoint, first, second, third))
+					{
+						return true;
+					}
+					num3++;
+					intersectionPoint += 4;
+				}
+				while (num3 < num4);
+			}
+		}
+		return false;
+	}
+
+	internal static unsafe void IntersectionPoint_GetIndices(IntersectionPoint* a, int* firstIndex, int* secondIndex, int* thirdIndex)
+	{
+		*firstIndex = *(int*)((byte*)a + 104);
+		*secondIndex = *(int*)((byte*)a + 108);
+		*thirdIndex = *(int*)((byte*)a + 112);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IntersectionPoint_ContainsWithChildren(IntersectionPoint* a, Vector3d HIP, float scale)
+	{
+		double num = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num2 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		bool flag = false;
+		// A point is inside when it lies on the negative side of all three edge planes stored at
+		// 236, 248 and 260.
+		if (fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
+		{
+			flag = true;
+		}
+		// Unlike Matches, the loop does not stop at the first hit; it rereads the count each pass
+		// and only sets the flag.
+		int num3 = *(int*)((byte*)a + 672);
+		if (num3 > 0)
+		{
+			int num4 = 0;
+			if (0 < num3)
+			{
+				byte* intersectionPoint = (byte*)a + 272;
+				do
+				{
+					if (IntersectionPoint_Contains((IntersectionPoint*)*(int*)intersectionPoint, HIP, scale))
+					{
+						flag = true;
+					}
+					num4++;
+					intersectionPoint += 4;
+				}
+				while (num4 < *(int*)((byte*)a + 672));
+			}
+		}
+		return flag;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IntersectionPoint_Contains(IntersectionPoint* a, Vector3d HIP, float scale)
+	{
+		double num = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num2 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		bool result = false;
+		if (fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
+		{
+			result = true;
+		}
+		return result;
+	}
+
+	internal static unsafe float IntersectionPoint_GetNearestEdge(IntersectionPoint* a, Vector3d HIP, int* secondID, float scale, int* newID)
+	{
+		double num = fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale);
+		double num2 = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num3 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		*newID = -2;
+		*secondID = -1;
+		// Starts at about int.MinValue so a caller can tell when no branch below chose an edge,
+		// which happens on ties between the largest values.
+		float result = -2.1474836E+09f;
+		// All three edge tests negative means the point is inside the triangle, reported as
+		// distance 0 with newID -2.
+		if (num < 0.0 && num2 < 0.0 && num3 < 0.0)
+		{
+			*newID = -2;
+			return 0f;
+		}
+		// The largest edge value picks the nearest edge; secondID and newID receive the two corner
+		// indices bounding that edge.
+		if (num > num2 && num > num3)
+		{
+			*secondID = *(int*)((byte*)a + 104);
+			*newID = *(int*)((byte*)a + 108);
+			result = (float)num;
+		}
+		else if (num2 > num && num2 > num3)
+		{
+			*secondID = *(int*)((byte*)a + 112);
+			*newID = *(int*)((byte*)a + 108);
+			result = (float)num2;
+		}
+		else if (num3 > num2)
+		{
+			*secondID = *(int*)((byte*)a + 104);
+			*newID = *(int*)((byte*)a + 112);
+			result = (float)num3;
+		}
+		return result;
+	}
+
+	internal static unsafe int IntersectionPoint_GetId(IntersectionPoint* a)
+	{
+		return *(int*)((byte*)a + 48);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool IntersectionPoint_HasSameCorners(IntersectionPoint* a, int first, int second, int third)
+	{
+		// Corner order does not matter: each stored corner only has to equal one of the three
+		// given indices.
+		int firstCorner = *(int*)((byte*)a + 104);
+		if (firstCorner != first && firstCorner != second && firstCorner != third)
+		{
+			return false;
+		}
+		int secondCorner = *(int*)((byte*)a + 108);
+		if (secondCorner != first && secondCorner != second && secondCorner != third)
+		{
+			return false;
+		}
+		int thirdCorner = *(int*)((byte*)a + 112);
+		if (thirdCorner != first && thirdCorner != second && thirdCorner != third)
+		{
+			return false;
+		}
+		return true;
+	}
+
+	internal static unsafe void IntersectionPoint_Draw(IntersectionPoint* a)
+	{
+		// Drawing is skipped only when the child count is negative; zero children still draws.
+		if (*(int*)((byte*)a + 672) >= 0)
+		{
+			glPushMatrix();
+			glTranslatef(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
+			// Sphere size is the product of the floats at 52 and 44, applied equally on all three
+			// axes.
+			float num = (float)((double)(*(float*)((byte*)a + 52)) * (double)(*(float*)((byte*)a + 44)));
+			glScalef(num, num, num);
+			glCallList(agk);
+			glPopMatrix();
+			// Draws three line segments from the point, each running from black at the point to
+			// red at point plus edge vector.
+			glBegin(1u);
+			glColor3f(0f, 0f, 0f);
+			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
+			glColor3f(1f, 0f, 0f);
+			glVertex3f((float)((double)(*(float*)((byte*)a + 236)) + (double)(*(float*)a)), 
+				(float)((double)(*(float*)((byte*)a + 240)) + (double)(*(float*)((byte*)a + 4))), 
+				(float)((double)(*(float*)((byte*)a + 244)) + 
+				(double)(*(float*)((byte*)a + 8))));
+			glColor3f(0f, 0f, 0f);
+			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
+			glColor3f(1f, 0f, 0f);
+			glVertex3f((float)((double)(*(float*)((byte*)a + 248)) + (double)(*(float*)a)), 
+				(float)((double)(*(float*)((byte*)a + 252)) + (double)(*(float*)((byte*)a + 4))), 
+				(float)((double)(*(float*)((byte*)a + 256)) + 
+				(double)(*(float*)((byte*)a + 8))));
+			glColor3f(0f, 0f, 0f);
+			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
+			glColor3f(1f, 0f, 0f);
+			glVertex3f((float)((double)(*(float*)((byte*)a + 260)) + (double)(*(float*)a)), 
+				(float)((double)(*(float*)((byte*)a + 264)) + (double)(*(float*)((byte*)a + 4))), 
+				(float)((double)(*(float*)((byte*)a + 268)) + 
+				(double)(*(float*)((byte*)a + 8))));
+			glEnd();
+		}
+	}
+
+	internal static unsafe void FreeContainerProxy1(std.xv* a)
+	{
+		delete((void*)*(int*)a);
+	}
+
+	internal static unsafe void FreeContainerProxy2(std.xw* a)
+	{
+		delete((void*)*(int*)a);
+	}
+
+	internal static unsafe void FreeContainerProxy3(std.xx* a)
+	{
+		delete((void*)*(int*)a);
+	}
+
+	internal static unsafe void FreeContainerProxy4(std.xy* a)
+	{
+		delete((void*)*(int*)a);
+	}
+
+	internal static unsafe int* TreeNode_Key(std.xx._Node* _Pnode)
+	{
+		return (int*)((byte*)_Pnode + 12);
+	}
+
+	internal static unsafe std.xs.iterator* Tree_End(std.xs* a, std.xs.iterator* _Pnode)
+	{
+		*(int*)((byte*)_Pnode + 4) = *(int*)((byte*)a + 24);
+		*(int*)_Pnode = *(int*)a;
+		return _Pnode;
+	}
+
+	internal static unsafe std.xs.iterator* Tree_Find(std.xs* a, std.xs.iterator* _Pnode, int* _Keyval)
+	{
+		std.xx._Node* ptr = fmg(a, _Keyval);
+		*(int*)_Pnode = 0;
+		*(int*)((byte*)_Pnode + 4) = (int)ptr;
+		bool flag = a == null;
+		if (flag)
+		{
+			_invalid_parameter_noinfo();
+		}
+		*(int*)_Pnode = *(int*)a;
+		return _Pnode;
+	}
+
+	internal static unsafe void FreeContainerProxy5(std.yh* a)
+	{
+		delete((void*)*(int*)a);
+	}
+
+	internal static unsafe std.xz* Allocator_Construct(std.xz* a)
+	{
+		return a;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool Less_Invoke(std.xt* a, int* _Left, int* _Right)
+	{
+		return *_Left < *_Right;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool TreeConstIterator_Equals(std.xs.const_iterator* a, std.xs.const_iterator* _Right)
+	{
+		uint num = (uint)(*(int*)a);
+		bool flag;
+		if (num != 0u)
+		{
+			flag = true;
+		}
+		else
+		{
+			flag = false;
+		}
+		// Iterators must carry the same non-null container pointer to be compared; otherwise the
+		// invalid-parameter handler runs.
+		if (!flag || num != (uint)(*(int*)_Right))
+		{
+			_invalid_parameter_noinfo();
+		}
+		return *(int*)((byte*)a + 4) == *(int*)((byte*)_Right + 4);
+	}
+
+	internal static unsafe std.xx._Node* TreeConstIterator_Node(std.xs.const_iterator* a)
+	{
+		return (std.xx._Node*)*(int*)((byte*)a + 4);
+	}
+
+	internal static unsafe sbyte* TreeNode_IsNil(std.xx._Node* _Pnode)
+	{
+		return (sbyte*)((byte*)_Pnode + 29);
+	}
+
+	internal static unsafe std.xx._Node** TreeNode_Left(std.xx._Node* _Pnode)
+	{
+		return (std.xx._Node**)_Pnode;
+	}
+
+	internal static unsafe std.xx._Node** TreeNode_Parent(std.xx._Node* _Pnode)
+	{
+		return (std.xx._Node**)((byte*)_Pnode + 4);
+	}
+
+	internal static unsafe std.xx._Node** TreeNode_Right(std.xx._Node* _Pnode)
+	{
+		return (std.xx._Node**)((byte*)_Pnode + 8);
+	}
+
+	internal static unsafe std.yg* TreeNode_Value(std.xx._Node* _Pnode)
+	{
+		return (std.yg*)((byte*)_Pnode + 12);
+	}
+
+	internal static unsafe uint Tree_Size(std.xs* a)
+	{
+		return (uint)(*(int*)((byte*)a + 28));
+	}
+
+	internal static unsafe std.xx._Node** Tree_Rmost(std.xs* a)
+	{
+		// The head node at offset 24 stores leftmost, root and rightmost at 0, 4 and 8.
+		return (std.xx._Node**)(*(int*)((byte*)a + 24) + 8);
+	}
+
+	internal static unsafe int* Pair_Key(std.yg* _Val)
+	{
+		return (int*)_Val;
+	}
+
+	[SpecialName]
+	internal static unsafe std.xz* Allocator_Construct(std.xz* a, std.xz* b)
+	{
+		return a;
+	}
+
+	internal static unsafe void NodeAllocator_Deallocate(std.yj* a, std.xx._Node* _Ptr, uint count)
+	{
+		delete((void*)_Ptr);
+	}
+
+	internal static unsafe void NodePtrAllocator_Destroy(std.yk* a, std.xx._Node** _Ptr)
+	{
+	}
+
+	internal static unsafe std.xs.iterator* TreeIterator_Construct(std.xs.iterator* a, std.xx._Node* _Pnode, std.xs* _Plist)
+	{
+		*(int*)a = 0;
+		*(int*)((byte*)a + 4) = (int)_Pnode;
+		bool flag = _Plist == null;
+		if (flag)
+		{
+			_invalid_parameter_noinfo();
+		}
+		*(int*)a = *(int*)_Plist;
+		return a;
+	}
+
+	internal static unsafe std.xs.const_iterator* TreeConstIterator_Construct(std.xs.const_iterator* _Pnode)
+	{
+		*(int*)_Pnode = 0;
+		*(int*)((byte*)_Pnode + 4) = 0;
+		return _Pnode;
+	}
+
+	internal static unsafe std.xs.const_iterator* TreeConstIterator_Decrement(std.xs.const_iterator* a)
+	{
+		fng(a);
+		return a;
+	}
+
+	internal static unsafe std.xs.const_iterator* TreeConstIterator_Increment(std.xs.const_iterator* a)
+	{
+		fnf(a);
+		return a;
+	}
+
+	internal static unsafe std.yl* ProxyHolderA_Construct(std.yl* a)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal static unsafe std.ym* ProxyHolderB_Construct(std.ym* a)
+	{
+		*(int*)a = 0;
+		return a;
+	}
+
+	internal static unsafe sbyte* TreeNode_Color(std.xx._Node* _Pnode)
+	{
+		return (sbyte*)((byte*)_Pnode + 28);
+	}
+
+	internal static unsafe uint Tree_MaxSize(std.xs* a)
+	{
+		return 268435455u;
+	}
+
+	internal static unsafe std.xx._Node** Tree_Lmost(std.xs* a)
+	{
+		return (std.xx._Node**)*(int*)((byte*)a + 24);
+	}
+
+	internal static unsafe std.xx._Node** Tree_Root(std.xs* a)
+	{
+		return (std.xx._Node**)(*(int*)((byte*)a + 24) + 4);
+	}
+
+	internal static unsafe std.xs.iterator* TreeIterator_Increment(std.xs.iterator* a)
+	{
+		fnf((std.xs.const_iterator*)a);
+		return a;
+	}
+
+	internal static unsafe std.xs.const_iterator* TreeConstIterator_Construct(std.xs.const_iterator* a, std.xx._Node* _Pnode, std.xs* _Plist)
+	{
+		*(int*)a = 0;
+		*(int*)((byte*)a + 4) = (int)_Pnode;
+		bool flag = _Plist == null;
+		if (flag)
+		{
+			_invalid_parameter_noinfo();
+		}
+		*(int*)a = *(int*)_Plist;
+		return a;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool TreeConstIterator_NotEquals(std.xs.const_iterator* a, std.xs.const_iterator* _Right)
+	{
+		uint num = (uint)(*(int*)a);
+		bool flag;
+		if (num != 0u)
+		{
+			flag = true;
+		}
+		else
+		{
+			flag = false;
+		}
+		if (!flag || num != (uint)(*(int*)_Right))
+		{
+			_invalid_parameter_noinfo();
+		}
+		return *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
+	}
+
+	internal static unsafe void Tree_Erase(std.xs* a, std.xx._Node* _Rootnode)
+	{
+		std.xx._Node* ptr = _Rootnode;
+		// Walks the left spine iteratively and recurses only into right subtrees, freeing each
+		// node; the nil sentinel flag at offset 29 ends the walk.
+		bool flag = *(sbyte*)((byte*)_Rootnode + 29) == 0;
+		if (flag)
+		{
+			do
+			{
+				Tree_Erase(a, (std.xx._Node*)*(int*)((byte*)ptr + 8));
+				ptr = (std.xx._Node*)*(int*)ptr;
+				delete((void*)_Rootnode);
+				_Rootnode = ptr;
+			}
+			while (*(sbyte*)((byte*)ptr + 29) == 0);
+		}
+	}
+
+	internal static unsafe std.xx* TreeVal_Construct(std.xx* a, std.xt* _Parg, std.xz* _Al)
+	{
+		// Allocates a 4-byte proxy that points back at the container; if the store fails, the
+		// finally block frees it so nothing leaks.
+		void* @object = @new(4u);
+		std._Aux_cont* result = (std._Aux_cont*)@object;
+		std._Aux_cont* _Aux_cont;
+		bool flag = false;
+		try
+		{
+			if (@object != null)
+			{
+				*(int*)@object = (int)a;
+				_Aux_cont = (std._Aux_cont*)@object;
+			}
+			else
+			{
+				_Aux_cont = null;
+			}
+			flag = true;
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete((void*)result, @object);
+			}
+		}
+		*(int*)a = (int)_Aux_cont;
+		return a;
+	}
+
+	internal static unsafe uint Allocator_MaxSize(std.xz* a)
+	{
+		return 268435455u;
+	}
+
+	internal static unsafe void NodeAllocator_Destroy(std.yj* a, std.xx._Node* _Ptr)
+	{
+	}
+
+	internal static unsafe void NodePtrAllocator_Construct(std.yk* a, std.xx._Node** _Ptr, std.xx._Node** _Val)
+	{
+		bool flag = _Ptr != null;
+		if (flag)
+		{
+			*(int*)_Ptr = *(int*)_Val;
+		}
+	}
+
+	internal static unsafe std.xy* TreeComp_Construct(std.xy* a, std.xt _Parg, std.xz* _Al)
+	{
+		void* @object = @new(4u);
+		std._Aux_cont* result = (std._Aux_cont*)@object;
+		std._Aux_cont* _Aux_cont;
+		bool flag = false;
+		try
+		{
+			if (@object != null)
+			{
+				*(int*)@object = (int)a;
+				_Aux_cont = (std._Aux_cont*)@object;
+			}
+			else
+			{
+				_Aux_cont = null;
+			}
+			flag = true;
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete((void*)result, @object);
+			}
+		}
+		*(int*)a = (int)_Aux_cont;
+		return a;
+	}
+
+	internal static unsafe std.yh* TreeAlloc_Construct(std.yh* a, std.xz* _Al)
+	{
+		void* @object = @new(4u);
+		std._Aux_cont* result = (std._Aux_cont*)@object;
+		std._Aux_cont* _Aux_cont;
+		bool flag = false;
+		try
+		{
+			if (@object != null)
+			{
+				*(int*)@object = (int)a;
+				_Aux_cont = (std._Aux_cont*)@object;
+			}
+			else
+			{
+				_Aux_cont = null;
+			}
+			flag = true;
+		}
+		finally
+		{
+			if (!flag)
+			{
+				delete((void*)result, @object);
+			}
+		}
+		*(int*)a = (int)_Aux_cont;
+		return a;
+	}
+
+	internal static unsafe void DestroyNodePtr(std.xx._Node** _Ptr)
+	{
+	}
+
+	internal static unsafe std.yk* NodePtrAllocator_Convert(std.yk* a, std.xz* b)
+	{
+		return a;
+	}
+
+	internal static unsafe std.yj* NodeAllocator_Convert(std.yj* a, std.xz* b)
+	{
+		return a;
+	}
+
+	internal static unsafe void DestroyNode(std.xx._Node* _Ptr)
+	{
+	}
+
+	internal static unsafe void ConstructNodePtr(std.xx._Node** _Ptr, std.xx._Node** _Val)
+	{
+		bool flag = _Ptr != null;
+		if (flag)
+		{
+			*(int*)_Ptr = *(int*)_Val;
+		}
+	}
+
+	internal static unsafe std.fk* OtherAllocator_Convert(std.fk* a, std.xz* b)
+	{
+		return a;
+	}
+
+	internal static unsafe void Mass_Destruct(Mass* a)
+	{
+		// The handle at offset 4 is released and both fields cleared, so calling destruct again
+		// passes 0.
+		gap(*(int*)((byte*)a + 4));
+		*(int*)((byte*)a + 4) = 0;
+		*(int*)((byte*)a + 8) = 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool Mass_IsMoving(Mass* a)
+	{
+		float num = *(float*)((byte*)a + 48);
+		float num2;
+		float num3;
+		// Each velocity component below 0.001 in magnitude counts as at rest; when all three are,
+		// they are snapped to exactly zero so small drift does not build up.
+		if ((float)Math.Abs((double)num) < 0.001 && (float)Math.Abs((double)(num2 = *(float*)((byte*)a + 52))) < 0.001 && (float)Math.Abs((double)(num3 = *(float*)((byte*)a + 56))) < 0.001)
+		{
+			*(float*)((byte*)a + 48) = 0f;
+			*(float*)((byte*)a + 52) = 0f;
+			*(float*)((byte*)a + 56) = 0f;
+			return false;
+		}
+		return true;
+	}
+
+	internal static unsafe void Mass_ResetForce(Mass* a)
+	{
+		*(float*)((byte*)a + 68) = 0f;
+		*(float*)((byte*)a + 64) = 0f;
+		*(float*)((byte*)a + 60) = 0f;
+	}
+
+	internal static unsafe SpringDirect* SpringDirect_Construct(SpringDirect* a)
+	{
+		*(int*)((byte*)a + 12) = 0;
+		*(int*)((byte*)a + 16) = 0;
+		*(float*)((byte*)a + 8) = 5f;
+		*(float*)a = 0f;
+		return a;
+	}
+
+	internal static unsafe SpringDirect* SpringDirect_Construct(SpringDirect* a, Mass* start, Mass* end)
+	{
+		*(int*)((byte*)a + 12) = (int)start;
+		*(int*)((byte*)a + 16) = (int)end;
+		*(float*)((byte*)a + 8) = 5f;
+		*(float*)a = 0f;
+		return a;
+	}
+
+	internal static unsafe SpringDirect* SpringDirect_Construct(SpringDirect* a, Mass* start, Mass* end, float length)
+	{
+		*(int*)((byte*)a + 12) = (int)start;
+		*(int*)((byte*)a + 16) = (int)end;
+		*(float*)((byte*)a + 8) = 5f;
+		*(float*)a = 0f;
+		*(float*)((byte*)a + 4) = length;
+		return a;
+	}
+
+	internal static unsafe SpringDirect* SpringDirect_Construct(SpringDirect* a, Mass* start, Mass* end, int sInd, int eInd, float length)
+	{
+		*(int*)((byte*)a + 12) = (int)start;
+		*(int*)((byte*)a + 16) = (int)end;
+		*(float*)((byte*)a + 8) = 0.01f;
+		*(float*)a = 0f;
+		*(float*)((byte*)a + 4) = length;
+		*(int*)((byte*)a + 20) = sInd;
+		*(int*)((byte*)a + 24) = eInd;
+		return a;
+	}
+
+	internal static unsafe void SpringDirect_SetMasses(SpringDirect* a, Mass* s, Mass* e)
+	{
+		*(int*)((byte*)a + 12) = (int)s;
+		*(int*)((byte*)a + 16) = (int)e;
+	}
+
+	internal static unsafe void SuperAtom_SyncArray(SuperAtom* A_0)
+	{
+		byte* ptr = (byte*)A_0 + 328;
+		// The element count is the byte span between the two pointers at ptr + 12 and ptr + 16
+		// divided by 4; an empty range triggers the invalid-parameter handler before the count and
+		// start are cached at 320 and 324.
+		if (0u >= (uint)(*(int*)(ptr + 16) - *(int*)(ptr + 12) >> 2))
+		{
+			_invalid_parameter_noinfo();
+		}
+		*(int*)((byte*)A_0 + 320) = *(int*)(ptr + 12);
+		*(int*)((byte*)A_0 + 324) = *(int*)(ptr + 16) - *(int*)(ptr + 12) >> 2;
+	}
+
+	internal static unsafe int SuperAtom_GetArrayCount(SuperAtom* a)
+	{
+		return *(int*)((byte*)a + 324);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SuperAtom_HasFirstVector(SuperAtom* a)
+	{
+		bool result;
+		if (*(float*)((byte*)a + 136) == 0f && *(float*)((byte*)a + 136 + 4) == 0f && *(float*)((byte*)a + 136 + 8) == 0f)
+		{
+			result = false;
+		}
+		else
+		{
+			result = true;
+		}
+		return result;
+	}
+
+	internal static unsafe void SuperAtom_SetValue(SuperAtom* a, double value)
+	{
+		*(double*)((byte*)a + 8728) = value;
+	}
+
+	internal static unsafe double SuperAtom_GetValue(SuperAtom* a)
+	{
+		return *(double*)((byte*)a + 8728);
+	}
+
+	internal static unsafe void SuperAtom_SetState(SuperAtom* a, [MarshalAs(UnmanagedType.U1)] bool newState)
+	{
+		*(bool*)((byte*)a + 176) = newState;
+		// Setting the state true clears the secondary flag at 177; setting it false leaves that
+		// flag unchanged.
+		bool flag = newState;
+		if (flag)
+		{
+			*(sbyte*)((byte*)a + 177) = 0;
+		}
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SuperAtom_GetSecondaryState(SuperAtom* a)
+	{
+		return *(byte*)((byte*)a + 177) != 0;
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SuperAtom_GetState(SuperAtom* a)
+	{
+		return *(byte*)((byte*)a + 176) != 0;
+	}
+
+	internal static unsafe int SuperAtom_GetIndex(SuperAtom* a, int toGet)
+	{
+		// toGet indexes 4-byte slots from offset 20 with no bounds check.
+		return *(int*)((byte*)a + toGet * 4 + 20);
+	}
+
+	internal static unsafe int* SuperAtom_GetIndices(SuperAtom* a)
+	{
+		return (int*)((byte*)a + 20);
+	}
+
+	internal static unsafe float SuperAtom_GetVectorLength(SuperAtom* a)
+	{
+		double y = *(float*)((byte*)a + 164 + 4);
+		double x = *(float*)((byte*)a + 164);
+		double z = *(float*)((byte*)a + 164 + 8);
+		return (float)Math.Sqrt((double)(float)(x * x + y * y + z * z));
+	}
+
+	internal static unsafe float SuperAtom_GetRadius(SuperAtom* a)
+	{
+		return 3f;
+	}
+
+	internal static unsafe int SuperAtom_GetId(SuperAtom* a)
+	{
+		return *(int*)((byte*)a + 4);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal static unsafe bool SuperAtom_HasBothVectors(SuperAtom* a)
+	{
+		bool result;
+		// Both the vector at 136 and the one at 124 must be nonzero for a true result.
+		if (*(float*)((byte*)a + 136) == 0f && *(float*)((byte*)a + 136 + 4) == 0f && *(float*)((byte*)a + 136 + 8) == 0f)
+		{
+			result = false;
+		}
+		else if (*(float*)((byte*)a + 124) == 0f && *(float*)((byte*)a + 124 + 4) == 0f && *(float*)((byte*)a + 124 + 8) == 0f)
+		{
+			result = false;
+		}
+		else
+		{
+			result = true;
+		}
+		return result;
+	}
+
+	internal static unsafe void SuperAtom_SetVector(SuperAtom* a, double xV, double yV, double zV)
+	{
+		*(float*)((byte*)a + 108) = (float)xV;
+		*(float*)((byte*)a + 112) = (float)yV;
+		*(float*)((byte*)a + 116) = (float)zV;
+	}
+
+	internal static unsafe void ElasticNetworkModel_InitDisplayLists(ElasticNetworkModel* a)
+	{
+		*(int*)a = (int)gluNewQuadric();
+		*(int*)((byte*)a + 4) = (int)gluNewQuadric();
+		// Seven cylinder lists share radius 2 and height 1, with slices and stacks dropping from
+		// 20/18 to 10/6 for coarser detail.
+		bsr = glGenLists(1);
+		glNewList(bsr, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 20, 18);
+		glEndList();
+		bsq = glGenLists(1);
+		glNewList(bsq, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 18, 16);
+		glEndList();
+		bsp = glGenLists(1);
+		glNewList(bsp, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 16, 14);
+		glEndList();
+		bso = glGenLists(1);
+		glNewList(bso, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 14, 12);
+		glEndList();
+		bsn = glGenLists(1);
+		glNewList(bsn, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 14, 10);
+		glEndList();
+		bsm = glGenLists(1);
+		glNewList(bsm, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 12, 8);
+		glEndList();
+		bsl = glGenLists(1);
+		glNewList(bsl, 4864u);
+		gluQuadricDrawStyle(*(int*)a, 100012u);
+		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 10, 6);
+		glEndList();
+		uint num = glGenLists(1);
+		*(int*)((byte*)a + 12) = (int)num;
+		glNewList(num, 4864u);
+		gluQuadricDrawStyle(*(int*)((byte*)a + 4), 100012u);
+		// Sphere of radius 17 uses the second quadric, and its list id is kept on the model at
+		// offset 12.
+		gluSphere(*(int*)((byte*)a + 4), 17.0, 20, 20);
+		glEndList();
+	}
+
+	internal static unsafe int ElasticNetworkModel_AllocateBuffers(ElasticNetworkModel* a)
+	{
+		uint num = (uint)(*(int*)((byte*)a + 120));
+		// Element count is (3n - 6) * 3n doubles for n at offset 120; for n = 10 that is 24 * 30 =
+		// 720 elements, or 5760 bytes after the shift by 3.
+		uint num2 = (num * 3u - 6u) * num * 3u;
+		// Counts above 536870911 would overflow when shifted by 3, so the byte size is clamped to
+		// uint.MaxValue instead of wrapping to a small allocation.
+		uint num3 = (num2 <= 536870911u) ? (num2 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1048) = (int)gbf(num3);
+		uint num4 = (uint)(*(int*)((byte*)a + 120));
+		uint num5 = (num4 * 3u - 6u) * num4 * 3u;
+		uint num6 = (num5 <= 536870911u) ? (num5 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1160) = (int)gbf(num6);
+		// These buffers hold only 3n - 6 doubles each; n below 2 makes the signed product negative
+		// and the cast to uint yields a huge count, which the clamp then caps.
+		uint num7 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
+		uint num8 = (num7 <= 536870911u) ? (num7 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1068) = (int)gbf(num8);
+		uint num9 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
+		uint num10 = (num9 <= 536870911u) ? (num9 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1108) = (int)gbf(num10);
+		uint num11 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
+		uint num12 = (num11 <= 536870911u) ? (num11 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1080) = (int)gbf(num12);
+		uint num13 = (uint)(*(int*)((byte*)a + 120));
+		uint num14 = (num13 * 3u - 6u) * num13 * 3u;
+		uint num15 = (num14 <= 536870911u) ? (num14 << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1116) = (int)gbf(num15);
+		// Always returns -1 whatever the allocations produced.
+		return -1;
+	}
+}

@@ -1,0 +1,988 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
+using System.IO;
+using DORNEMEX;
+using GLSL;
+
+
+namespace OpenGLForm
+{
+public partial class COpenGL : NativeWindow, IDisposable
+{
+    private bool savingForces;
+
+    private bool render3DMode;
+    private unsafe HDC__* m_hDC;
+    private unsafe HGLRC__* m_hglrc;
+    private float rtri;
+    private float rquad;
+
+    private bool showingSelected;
+    private bool hapticsTransformations;
+    private unsafe Protein* protein;
+
+    private float slabAmount;
+
+    private bool amRenderingSprings;
+
+    private float eyeSeperation;
+    private float newScaleY;
+
+    private float currentMag;
+    private bool inDemoMode;
+    private double forceScale;
+    private readonly SlowHapticErrorBox hapticSlowError;
+    private readonly HapticsForceErrorForm forceError;
+    private readonly HapticsVelErrorForm velError;
+    private readonly HapticsSpherePenetrationErrorForm spherePenError;
+    private unsafe Grid* grid;
+    private unsafe void* handleToFFThread;
+    private unsafe void* handleToSimThread;
+    private unsafe ArcBall_t* ArcBall;
+    private unsafe ArcBall_t* AFArcBall;
+    private double nearDist;
+    private double farDist;
+    private double aspect;
+    private float oldScaleY;
+    private float oldMolXtrans;
+    private float oldMolYtrans;
+    private float oldMolZtrans;
+    private int lastFrameRate;
+    private bool hydrogens;
+    private bool waters;
+    private bool waitingForUser;
+    private float zoomT;
+    private bool needsToFire;
+    private uint warningSign;
+    private unsafe Haptics* haptics;
+    private float zoomT_INC;
+    private float currentCamZ;
+    private float newCamZ;
+
+    private readonly ShaderHandler shader_handler;
+    private unsafe GLShader* shader;
+    private unsafe GLShader* lineShader;
+    private readonly ShaderHandler phong_shader_handler;
+    private unsafe GLShader* phong_shader;
+    private readonly GLChecks glInfo;
+    private uint SH_scalefactor_LOC;
+
+    private uint SHEL_scalefactor_LOC;
+
+    private uint SH_shadows_LOC;
+    private uint SH_scaleShadows_LOC;
+    private bool shaderYESNO;
+    private CreateParams cp;
+    private ProgressBar my_pBar;
+    private int ScaleFactor;
+    private int amountOfAtoms;
+    private bool shadows;
+    private bool showGrid;
+    private bool wireframe;
+    private bool multiview;
+    private bool loadingProtein;
+    private bool slabMode;
+    private bool usingHaptics;
+    private bool showWorkspace;
+    private float myComponentWidth;
+    private float myComponentHeight;
+    private int toggleCheck;
+
+    private float initialZoom;
+    private uint crosshairsTexture;
+
+    private float initialHapticRadi;
+    private bool renderingBackbone;
+    private bool stereoSupport;
+    private unsafe ElasticNetworkModel* my_ELN_Model;
+
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool Idle()
+	{
+        if (wireframe)
+        {
+            // Polygon mode for front and back faces is GL_LINE for wireframe and GL_FILL
+            // otherwise. It is set again every idle tick, so keyboardDown and toggleWireframe take
+            // effect on the next frame.
+            NativeMethods.glPolygonMode(1032u, 6913u);
+        }
+        else
+        {
+            NativeMethods.glPolygonMode(1032u, 6914u);
+        }
+
+        // Zoom step per frame scales with the last frame value, so the zoom takes about the same
+        // time at any frame rate. For 40 this gives 80/40*0.03 = 0.06, or about 17 frames to reach
+        // the target. A value of 0 gives infinity, so the next updateZoom snaps straight to the
+        // target.
+        zoomT_INC = (float)(Math.Abs(80.0 / (double)lastFrameRate) * 0.029999999329447746);
+        updateZoom();
+        return true;
+    }
+    public unsafe void SwapOpenGLBuffers()
+    {
+        NativeMethods.SwapBuffers(m_hDC);
+    }
+    public void keyboardUp(int key)
+    {
+    }
+    public void keyboardDown(int key)
+    {
+        if (key == 167)
+        {
+            wireframe = !wireframe;
+        }
+    }
+    public unsafe void mouseDown(std.basic_string* button, int x, int y)
+    {
+        NativeMethods.destroyString(button);
+    }
+    public unsafe void mouseUp(std.basic_string* button, int x, int y)
+    {
+        NativeMethods.destroyString(button);
+    }
+    public void mouseDownTranslate(int newX, int newY)
+    {
+        // The press position is stored divided by 10, while the release position in
+        // mouseUpTranslate is divided by 50.
+        oldMolXtrans = (float)newX / 10f;
+        oldMolYtrans = (float)newY / 10f;
+    }
+    public void resetSim()
+    {
+    }
+    public void mouseUpTranslate(int newX, int newY)
+    {
+        oldMolXtrans = (float)((float)newX / 50.0);
+        oldMolYtrans = (float)((float)newY / 50.0);
+    }
+    public unsafe void setRenderingSpheresElN([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        *(bool*)((byte*)my_ELN_Model + 1332) = newState;
+    }
+    public void scrollUpView(float amount)
+    {
+        // These overloads move the camera at once and skip the eased newCamZ path. The next
+        // updateZoom call will still pull currentCamZ back toward newCamZ.
+        if ((double)currentCamZ - 20.100000381469727 > 0.0)
+        {
+            currentCamZ -= amount;
+        }
+    }
+    public void scrollUpView()
+    {
+        // Only zooms in while the target stays above zero after the 20.1 step. Without this check
+        // the camera could pass through the model's origin.
+        if ((double)newCamZ - 20.100000381469727 > 0.0)
+        {
+            newCamZ -= 20.1f;
+        }
+        // Restarting the interpolation lets updateZoom ease toward the new target from the current
+        // position.
+        zoomT = 0f;
+    }
+    public void scrollDownView(float amount)
+    {
+        if (currentCamZ > 0f)
+        {
+            currentCamZ += amount;
+        }
+    }
+    public void scrollDownView()
+    {
+        // A zoom-out step only happens while the target is positive. This mirrors the lower bound
+        // kept by scrollUpView.
+        if (newCamZ > 0f)
+        {
+            newCamZ += 20.1f;
+        }
+        zoomT = 0f;
+    }
+    public void motion(int x, int y)
+    {
+    }
+    public void setupSlabMode()
+    {
+        // 0.3927 rad is half of the 45 degree field of view, so this equals 1/tan(22.5°), about
+        // 2.414. It is the same base near distance used by releaseSlabMode and
+        // RenderTraceBackbone.
+        double num = 1.0 / Math.Tan(0.39269908169872414);
+        // Pushing the near plane back by slabAmount clips off the front of the molecule. The far
+        // plane keeps the same 18000 depth behind the new near plane.
+        double num2 = num + (double)slabAmount;
+        double num3 = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
+        NativeMethods.glMatrixMode(5889u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluPerspective(45.0, num3, num2, num2 + 18000.0);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        // The eye sits 40 units behind currentCamZ, matching the mono path in draw2D and
+        // RenderTraceBackbone, so entering slab mode does not shift the view.
+        NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+    }
+    /// <summary>
+    /// Restores the standard projection, but leaves the modelview as identity. The caller must set
+    /// up the camera again before drawing.
+    /// </summary>
+    public void releaseSlabMode()
+    {
+        double num = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
+        double num2 = 1.0 / Math.Tan(0.39269908169872414);
+        double num3 = num2 + 18000.0;
+        NativeMethods.glMatrixMode(5889u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluPerspective(45.0, num, num2, num3);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+    }
+    
+    public unsafe void useAllModes([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        *(bool*)((byte*)my_ELN_Model + 1004) = newState;
+    }
+    public unsafe int calcMaxPossibleModes(ProgressBar ELNcalcProgBar)
+    {
+        void* ptr = my_ELN_Model;
+        NativeMethods.ElasticNetworkModel_calcMaxPossibleModes((ElasticNetworkModel*)ptr, ELNcalcProgBar);
+        NativeMethods.runningELN = true;
+        // The count is read back from the same offset that getMaxModes uses, after the native call
+        // has filled it in.
+        return *(int*)((byte*)ptr + 304);
+    }
+
+    public unsafe void stopThreads()
+    {
+        NativeMethods.globalPointerForELNAccessedBySimThread = 0;
+        terminateSimThread();
+    }
+
+    public unsafe void setRenderForces([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        *(bool*)((byte*)my_ELN_Model + 940) = newState;
+    }
+    public void setDiffuseLight(float newValue)
+    {
+        ScaleFactor = (int)(double)newValue;
+    }
+    public void toggleShadows([MarshalAs(UnmanagedType.U1)] bool newShadows)
+    {
+        shadows = newShadows;
+    }
+    public void scaleProtein(float scale, float darklight)
+    {
+    }
+    public void setReconfigureMolecule(int f)
+    {
+    }
+    public void toggleWireframe()
+    {
+        wireframe = !wireframe;
+    }
+    public void toggleGrid()
+    {
+        showGrid = !showGrid;
+    }
+    public void toggleDualViewport()
+    {
+        multiview = !multiview;
+    }
+    public void setHatpicState([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool showPBar()
+    {
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            return false;
+        }
+        return false;
+    }
+    public void scaleForce(double amount)
+    {
+        forceScale = amount;
+    }
+    public unsafe int getELN_loadMode()
+    {
+        return *(int*)((byte*)my_ELN_Model + 192);
+    }
+    
+    public unsafe void addEntireChain(std.basic_string* cID, Vector3d colour)
+    {
+        NativeMethods.destroyString(cID);
+    }
+    public void renderSprings([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        amRenderingSprings = newState;
+    }
+    public unsafe int getAmountOfAtoms()
+    {
+        return *(int*)((byte*)my_ELN_Model + 120);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool recieveELNFileNames(string[] theFiles)
+    {
+        // Raw allocation followed by an in-place constructor. If the constructor throws, the
+        // memory is released here and the exception is rethrown, so nothing leaks.
+        void* ptr = NativeMethods.@new(1368u);
+        ElasticNetworkModel* ptr2;
+        try
+        {
+            if (ptr != null)
+            {
+                ptr2 = NativeMethods.ElasticNetworkModel_ctor((ElasticNetworkModel*)ptr);
+            }
+            else
+            {
+                ptr2 = null;
+            }
+        }
+        catch
+        {
+            NativeMethods.delete(ptr);
+            throw;
+        }
+        my_ELN_Model = ptr2;
+        NativeMethods.ElasticNetworkModel_initialise(ptr2);
+        bool flag = false;
+        for (int i = 0; i < theFiles.Length; i++)
+        {
+            // Matching is by substring, so a name that contains ".hdv" anywhere counts. Every HDV
+            // file in the list is loaded, in list order. Files with neither extension are ignored.
+            if (theFiles[i].Contains(".hdv"))
+            {
+                NativeMethods.ElasticNetworkModel_loadHDVFile(my_ELN_Model, theFiles[i]);
+                flag = true;
+            }
+            else if (theFiles[i].Contains(".ppy"))
+            {
+                NativeMethods.ElasticNetworkModel_loadPPYFile(my_ELN_Model, theFiles[i]);
+            }
+        }
+        // A PPY file is optional, but at least one HDV file is required. An empty array also ends
+        // up here and returns false.
+        if (!flag)
+        {
+            MessageBox.Show("File Input Error, the HDV file is missing.", "Elastic Network Setup Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            return false;
+        }
+        return true;
+    }
+    public unsafe void setUnselect(int atomNumber)
+    {
+        NativeMethods.ElasticNetworkModel_unselectAtom(my_ELN_Model, atomNumber);
+        NativeMethods.ElasticNetworkModel_removeSelectedAtom(my_ELN_Model, atomNumber);
+    }
+    public unsafe void insertTransformationData(float* hapticsTransformToRead, float* hapticsLastRotToRead, float* hapticsThisRotToRead, float* tVec)
+    {
+    }
+    public void sliderChange(int modeSelected, int atomSelected)
+    {
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool getProteinState()
+    {
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            return true;
+        }
+        return false;
+    }
+    public void setNewSphereSize(float newHapticRadius)
+    {
+        // The haptic radius is scaled by 10 into model units, the same on all three axes. For
+        // example, 1.5 becomes 15.
+        float num = newHapticRadius * 10f;
+        NativeMethods.sphereRadiusZ = num;
+        NativeMethods.sphereRadiusY = num;
+        NativeMethods.sphereRadiusX = num;
+    }
+    public void hydroAction([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        hydrogens = newState;
+    }
+    public void waterAction([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        waters = newState;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool getThreadActive()
+    {
+        return *(byte*)protein != 0;
+    }
+    public float getHapticRate()
+    {
+        return 0f;
+    }
+    public unsafe void printELN_DATA_(std.basic_ofstream* fout)
+    {
+        NativeMethods.ElasticNetworkModel_printData(my_ELN_Model, fout);
+    }
+    public int getReconfigureMolecule()
+    {
+        return 0;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool hasCompletedInitialScale()
+    {
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            return *(byte*)((byte*)ptr + 92) != 0;
+        }
+        return false;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool getHaptics()
+    {
+        int result = 0;
+        if (haptics != null)
+        {
+            result = 1;
+        }
+        return (byte)result != 0;
+    }
+    public void toggleWorkspace([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        showWorkspace = newState;
+    }
+    public void toggleWorkspace()
+    {
+        showWorkspace = !showWorkspace;
+    }
+    public unsafe void scaleHapticRadius(float newScale)
+    {
+        // Unlike setNewSphereSize, this changes only the Y radius, and only when a protein is
+        // present and flagged as loaded.
+        newScale *= 10f;
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            NativeMethods.sphereRadiusY = newScale;
+        }
+    }
+    public void setHapticsTranslate([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool pollHapticFirstEntry()
+    {
+        return false;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool getTranslates()
+    {
+        return false;
+    }
+    public void setTranslateVariable([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        hapticsTransformations = newState;
+    }
+    
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool checkToggle()
+    {
+        return false;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool proteinStatus()
+    {
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            return true;
+        }
+        return false;
+    }
+    public void toggleHapticsMarker([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void updateZoom()
+    {
+        if ((double)currentCamZ != (double)newCamZ)
+        {
+            if (zoomT < 1f)
+            {
+                // Eases in rather than moving linearly: each frame covers a growing fraction of
+                // what is still left. For example, from 400 toward 379.9 with zoomT 0.06, the
+                // camera moves about 1.2 units on that frame.
+                currentCamZ = (float)(((double)newCamZ - (double)currentCamZ) * (double)zoomT + (double)currentCamZ);
+                zoomT = (float)((double)zoomT_INC + (double)zoomT);
+                return;
+            }
+            // Once zoomT reaches 1 the camera snaps exactly onto the target, so float drift never
+            // leaves currentCamZ just short of newCamZ.
+            currentCamZ = newCamZ;
+            zoomT = 0f;
+        }
+    }
+    public void setHapticTranslateAmount(float newAmount)
+    {
+    }
+    public void resetALL()
+    {
+        initialZoom = 400f;
+        newCamZ = 400f;
+        currentCamZ = 400f;
+        NativeMethods.Transform = NativeMethods.initialTransform;
+        NativeMethods.LastRot = NativeMethods.initialLastRot;
+        NativeMethods.ThisRot = NativeMethods.initialThisRot;
+    }
+    public void addEqForce(float newForce)
+    {
+    }
+    public void setLastFrameTime(int newTime)
+    {
+        lastFrameRate = newTime;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool lookForSpaceFillTarget(int x, int y, int* atomNumber)
+    {
+        return false;
+    }
+    public void standardScale(float scale, float darklight)
+    {
+    }
+    public void setBackbone([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        renderingBackbone = newState;
+    }
+    public void toggleBackbone()
+    {
+        renderingBackbone = !renderingBackbone;
+    }
+    public unsafe void RenderTraceBackbone()
+    {
+        // Clears both the colour buffer and the depth buffer before the backbone is drawn.
+        NativeMethods.glClear(16640u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        Protein* ptr = protein;
+        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        {
+            NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+            if (render3DMode)
+            {
+                draw3DBackbone();
+            }
+            else
+            {
+                drawBackbone();
+            }
+            // With haptics in use, the projection is reset to the standard 45 degree frustum. The
+            // shader is turned off around the matrix change and then turned back on.
+            if (usingHaptics)
+            {
+                if (shaderYESNO)
+                {
+                    NativeMethods.GLShader_disable(shader);
+                }
+                double num = 1.0 / Math.Tan(0.39269908169872414);
+                nearDist = num;
+                farDist = num + 18000.0;
+                aspect = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
+                NativeMethods.glMatrixMode(5889u);
+                NativeMethods.glLoadIdentity();
+                NativeMethods.gluPerspective(45.0, aspect, nearDist, farDist);
+                if (shaderYESNO)
+                {
+                    NativeMethods.GLShader_enable(shader);
+                }
+            }
+        }
+    }
+    public void draw3DELNBackbone()
+    {
+        drawLeftELNBackbone();
+        drawRightELNBackbone();
+        // Draw-buffer selection goes back to GL_BACK so later drawing reaches both eyes again.
+        NativeMethods.glDrawBuffer(1029u);
+    }
+    public void drawLeftELNBackbone()
+    {
+        // The left eye draws into GL_BACK_LEFT, with the camera shifted by minus eyeSeperation.
+        // The buffer is cleared separately, since each stereo buffer has its own contents.
+        NativeMethods.glDrawBuffer(1026u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawELNBackbone();
+    }
+    public void drawRightELNBackbone()
+    {
+        // The right eye draws into GL_BACK_RIGHT, with the camera shifted by plus eyeSeperation.
+        NativeMethods.glDrawBuffer(1027u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawELNBackbone();
+    }
+    public unsafe void startDemo()
+    {
+        NativeMethods.ElasticNetworkModel_startDemo(my_ELN_Model);
+        inDemoMode = true;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool checkELNDemoMode()
+    {
+        int result;
+        // True when the byte at offset 728 is nonzero. startDemo does not set this flag itself.
+        if (*(byte*)((byte*)my_ELN_Model + 728) == 0)
+        {
+            result = 0;
+        }
+        else
+        {
+            result = 1;
+        }
+        return (byte)result != 0;
+    }
+
+    public void setSlabMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        slabMode = newState;
+    }
+    public void setSlabAmount(float newAmount)
+    {
+        slabAmount = newAmount;
+    }
+    public unsafe void toggleBackboneColours()
+    {
+        Protein* ptr = protein;
+        // Flips the byte at offset 1 between 0 and 1. Any nonzero value becomes 0.
+        int num = *(sbyte*)((byte*)ptr + 1) == 0 ? 1 : 0;
+        *(sbyte*)((byte*)ptr + 1) = (sbyte)num;
+    }
+    public void set3DMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        render3DMode = newState;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public bool getStereoSupport()
+    {
+        return stereoSupport;
+    }
+    public void draw3DBackbone()
+    {
+        drawLeftBackbone();
+        drawRightBackbone();
+        // Draw-buffer selection goes back to GL_BACK after the stereo pair has been drawn.
+        NativeMethods.glDrawBuffer(1029u);
+    }
+    public void drawLeftBackbone()
+    {
+        NativeMethods.glDrawBuffer(1026u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawBackbone();
+    }
+    public void drawRightBackbone()
+    {
+        NativeMethods.glDrawBuffer(1027u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawBackbone();
+    }
+    public void addElasticNetworkHaptics()
+    {
+    }
+    public void switchElasticMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void setSelectionHaptics([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void setAddMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void setDeleteMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void showSelectedAtoms([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        showingSelected = newState;
+    }
+    public unsafe void setupElasticNetwork(ProgressBar ELNcalcProgBar)
+    {
+        // The order matters: the network is set up, then modes are calculated, then forces are
+        // scaled. runningELN is set only after all three have finished.
+        NativeMethods.ElasticNetworkModel_setupNetwork(my_ELN_Model, ELNcalcProgBar);
+        NativeMethods.ElasticNetworkModel_calculateModes(my_ELN_Model, ELNcalcProgBar);
+        NativeMethods.ElasticNetworkModel_scaleForces(my_ELN_Model, 1f, false);
+        NativeMethods.runningELN = true;
+    }
+    public unsafe void setMaxModes([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        *(sbyte*)((byte*)my_ELN_Model + 300) = (sbyte)(newState ? 1 : 0);
+    }
+    public void setSimulateMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+    }
+    public void deselectAll()
+    {
+        // Undoes selections one at a time until none remain. With nothing selected, the loop exits
+        // at once.
+        while (undoLastSelection())
+        {
+        }
+    }
+    public void toggleEyeSeperation()
+    {
+        // Negating the separation swaps which view each eye receives.
+        eyeSeperation = -eyeSeperation;
+    }
+    public void setEyeSeperation(float newSep)
+    {
+        eyeSeperation = newSep;
+    }
+    public void printC_Alpha()
+    {
+    }
+    public unsafe int getTotalModes()
+    {
+        return *(int*)((byte*)my_ELN_Model + 1012);
+    }
+    public unsafe void parseLabelELN(Label newCurrentELNContactInfo)
+    {
+        // Reads a 32-bit value from the native model and treats it as a GCHandle. The label is
+        // stored as the target of that handle, not in the native memory itself.
+        IntPtr value = new IntPtr(*(int*)((byte*)my_ELN_Model + 936));
+        GCHandle gchandle = (GCHandle)value;
+        gchandle.Target = newCurrentELNContactInfo;
+    }
+    public unsafe void setupArraysForElNemoInput()
+    {
+        *((byte*)my_ELN_Model + 157) = 1;
+        NativeMethods.ElasticNetworkModel_setupArraysForElNemoInput(my_ELN_Model);
+    }
+    public unsafe void setupSelectedELNemoModes()
+    {
+        NativeMethods.ElasticNetworkModel_setupSelectedELNemoModes(my_ELN_Model);
+    }
+    public unsafe int getMaxModes()
+    {
+        return *(int*)((byte*)my_ELN_Model + 304);
+    }
+    public unsafe void finalizeEigenValues(int amountRead)
+    {
+        NativeMethods.ElasticNetworkModel_finalizeEigenValues(my_ELN_Model, amountRead);
+    }
+    public void setSaveForces([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        savingForces = newState;
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool newForceAdded()
+    {
+        // This is a read-and-clear flag. The first call after a force is added returns true and
+        // resets it, and later calls return false until a new force arrives.
+        ElasticNetworkModel* ptr = (ElasticNetworkModel*)((byte*)my_ELN_Model + 828);
+        if (*(byte*)ptr != 0)
+        {
+            *(sbyte*)ptr = 0;
+            return true;
+        }
+        return false;
+    }
+    public unsafe double getRTotal()
+    {
+        return NativeMethods.ElasticNetworkModel_getRTotal(my_ELN_Model);
+    }
+    public unsafe void createSpreadSheetDiagnostics()
+    {
+        NativeMethods.ElasticNetworkModel_createSpreadSheetDiagnostics(my_ELN_Model);
+    }
+    public unsafe void setElasticNetworkModeState(int newState)
+    {
+        NativeMethods.ElasticNetworkModel_setModeState(my_ELN_Model, newState);
+    }
+    public unsafe double getS()
+    {
+        return *(double*)((byte*)my_ELN_Model + 1144);
+    }
+    public unsafe void removeAllSelected()
+    {
+        NativeMethods.ElasticNetworkModel_removeAllSelected(my_ELN_Model);
+    }
+    public unsafe void calculateForceScaler()
+    {
+        NativeMethods.ElasticNetworkModel_scaleForces(my_ELN_Model, 1f, true);
+    }
+    public unsafe int calcMaxPossibleModesStandardFile(ProgressBar ELNcalcProgBar)
+    {
+        *(sbyte*)((byte*)my_ELN_Model + 157) = 1;
+        void* ptr = my_ELN_Model;
+        NativeMethods.ElasticNetworkModel_calcMaxPossibleModesStandardFile((ElasticNetworkModel*)ptr, ELNcalcProgBar);
+        NativeMethods.runningELN = true;
+        return *(int*)((byte*)ptr + 304);
+    }
+    public unsafe void setELNRenderingDataUp()
+    {
+        // The camera resets to 400 on both the current and the target value, so no zoom animation
+        // runs after loading.
+        initialZoom = 400f;
+        newCamZ = 400f;
+        currentCamZ = 400f;
+        void* ptr = my_ELN_Model;
+        // The five native setup steps run in a fixed order.
+        NativeMethods.ElasticNetworkModel_renderingSetupStep1((ElasticNetworkModel*)ptr);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep2((ElasticNetworkModel*)ptr);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep3((ElasticNetworkModel*)ptr);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep4((ElasticNetworkModel*)ptr);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep5((ElasticNetworkModel*)ptr);
+    }
+    public unsafe float getRc()
+    {
+        // The getter returns the stored value divided by 10, while setRc writes its argument
+        // unchanged. A setRc(12) followed by getRc() therefore returns 1.2.
+        return *(float*)((byte*)my_ELN_Model + 676) / 10f;
+    }
+    public unsafe void setRc(float Rc)
+    {
+        *(float*)((byte*)my_ELN_Model + 676) = Rc;
+    }
+    public unsafe void setInit()
+    {
+        *(sbyte*)((byte*)my_ELN_Model + 156) = 1;
+    }
+    public unsafe void colourELNChains()
+    {
+        NativeMethods.ElasticNetworkModel_colourChains(my_ELN_Model);
+    }
+    public unsafe void colourELNGroups()
+    {
+        NativeMethods.ElasticNetworkModel_colourGroups(my_ELN_Model);
+    }
+    [return: MarshalAs(UnmanagedType.U1)]
+    public unsafe bool setChangingSimMode([MarshalAs(UnmanagedType.U1)] bool newState)
+    {
+        ElasticNetworkModel* ptr = my_ELN_Model;
+        byte result;
+        // The mode change is refused and false is returned while the byte at offset 69 is set. In
+        // that case the byte at offset 68 is left untouched.
+        if (*(byte*)((byte*)ptr + 69) != 0)
+        {
+            result = 0;
+        }
+        else
+        {
+            *(sbyte*)((byte*)ptr + 68) = (sbyte)(newState ? 1 : 0);
+            result = 1;
+        }
+        return (byte)result != 0;
+    }
+    private void drawLeft()
+    {
+        NativeMethods.glDrawBuffer(1026u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawGeom();
+    }
+    
+    private void drawRight()
+    {
+        NativeMethods.glDrawBuffer(1027u);
+        NativeMethods.glMatrixMode(5888u);
+        NativeMethods.glLoadIdentity();
+        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.glClear(16640u);
+        drawGeom();
+    }
+    private void drawGeom()
+    {
+        renderProtein();
+    }
+    private unsafe void draw2D()
+    {
+        // With active haptics the eye sits exactly at currentCamZ. Without them it sits 40 units
+        // further back.
+        if (haptics != null && usingHaptics)
+        {
+            NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        }
+        else
+        {
+            NativeMethods.gluLookAt(0.0, 0.0, (double)(currentCamZ + 40.0), 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        }
+        drawGeom();
+    }
+    private void draw3D()
+    {
+        drawLeft();
+        drawRight();
+        // Draw-buffer selection goes back to GL_BACK after both eyes have been drawn, so any later
+        // drawing in the frame is not restricted to the right buffer.
+        NativeMethods.glDrawBuffer(1029u);
+    }
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+    {
+        if (disposing)
+        {
+            try
+            {
+                // Each following dispose sits in a finally block, so every helper form and shader
+                // handler is still released even if an earlier dispose throws.
+                destroyGLWindow();
+            }
+            finally
+            {
+                try
+                {
+                    phong_shader_handler.Dispose();
+                }
+                finally
+                {
+                    try
+                    {
+                        shader_handler.Dispose();
+                    }
+                    finally
+                    {
+                        try
+                        {
+                            spherePenError.Dispose();
+                        }
+                        finally
+                        {
+                            try
+                            {
+                                velError.Dispose();
+                            }
+                            finally
+                            {
+                                try
+                                {
+                                    forceError.Dispose();
+                                }
+                                finally
+                                {
+                                    hapticSlowError.Dispose();
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+    public void Dispose()
+    {
+        Dispose(true);
+        // The finalizer is suppressed because disposing has already run.
+        GC.SuppressFinalize(this);
+    }
+}
+}
