@@ -1079,7 +1079,7 @@ internal partial class Module1
 				do
 				{
 					hole = hole - 1;
-					ezo(_First, hole, size, *(_First + hole));
+					DORNEMEX.Module1.AdjustHeap(_First, hole, size, *(_First + hole));
 				}
 				while (hole > 0);
 			}
@@ -1088,12 +1088,12 @@ internal partial class Module1
 
 	internal static unsafe void ewu(sbyte* _First, sbyte* _Last)
 	{
-		eyc(_First, _Last);
+		DORNEMEX.Module1.SortHeap(_First, _Last);
 	}
 
 	internal static unsafe void ewv(sbyte* _First, sbyte* _Last)
 	{
-		eyd(_First, _Last, 0);
+		DORNEMEX.Module1.InsertionSort(_First, _Last, null);
 	}
 
 	internal static unsafe int ewy(double* value)
@@ -1171,15 +1171,15 @@ internal partial class Module1
 			// The step is roughly one eighth of the span. With count 80, step is 10, and the
 			// triples start at offsets 0, mid-10 and 60.
 			step = (uint)((count + 1) / 8);
-			ezn(_First, _First + (int)step, _First + (int)(step * 2u));
-			ezn(_Mid - (int)step, _Mid, _Mid + (int)step);
+			DORNEMEX.Module1.MedianOfThree(_First, _First + (int)step, _First + (int)(step * 2u));
+			DORNEMEX.Module1.MedianOfThree(_Mid - (int)step, _Mid, _Mid + (int)step);
 			lastStep = _Last - (int)step;
-			ezn(_Last - (int)(step * 2u), lastStep, _Last);
-			ezn(_First + (int)step, _Mid, lastStep);
+			DORNEMEX.Module1.MedianOfThree(_Last - (int)(step * 2u), lastStep, _Last);
+			DORNEMEX.Module1.MedianOfThree(_First + (int)step, _Mid, lastStep);
 		}
 		else
 		{
-			ezn(_First, _Mid, _Last);
+			DORNEMEX.Module1.MedianOfThree(_First, _Mid, _Last);
 		}
 	}
 
@@ -1217,7 +1217,7 @@ internal partial class Module1
 			do
 			{
 				hole = hole - 1;
-				ezo(_First, hole, size, *(_First + hole));
+				DORNEMEX.Module1.AdjustHeap(_First, hole, size, *(_First + hole));
 			}
 			while (hole > 0);
 		}

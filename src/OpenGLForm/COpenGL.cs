@@ -4,8 +4,10 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.IO;
+using System.Threading;
 using DORNEMEX;
 using GLSL;
+using NativeMethods = Module1;
 
 
 namespace OpenGLForm
@@ -99,6 +101,85 @@ public partial class COpenGL : NativeWindow, IDisposable
     private bool stereoSupport;
     private unsafe ElasticNetworkModel* my_ELN_Model;
 
+    public unsafe COpenGL(Form parentForm, int iWidth, int iHeight)
+    {
+        hapticSlowError = new SlowHapticErrorBox();
+        forceError = new HapticsForceErrorForm();
+        velError = new HapticsVelErrorForm();
+        spherePenError = new HapticsSpherePenetrationErrorForm();
+        shader_handler = new ShaderHandler();
+        phong_shader_handler = new ShaderHandler();
+        glInfo = new GLChecks();
+        cp = new CreateParams();
+        cp.X = 0;
+        cp.Y = 0;
+        cp.Width = iWidth;
+        cp.Height = iHeight;
+        cp.Parent = parentForm.Handle;
+        cp.Caption = "";
+        // WS_CHILD | WS_CLIPSIBLINGS | WS_CLIPCHILDREN without WS_VISIBLE: GetDC maps the window.
+        cp.Style = 0x46000000;
+        CreateHandle(cp);
+        m_hDC = NativeMethods.GetDC(Handle);
+        // Double buffered and stereo where the display has it, 24-bit colour and a 16-bit depth buffer.
+        tagPIXELFORMATDESCRIPTOR pfd = default(tagPIXELFORMATDESCRIPTOR);
+        *(short*)&pfd = 40;
+        *(short*)((byte*)&pfd + 2) = 1;
+        *(uint*)((byte*)&pfd + 4) = 39u;
+        *((byte*)&pfd + 9) = 24;
+        *((byte*)&pfd + 23) = 16;
+        int format = NativeMethods.ChoosePixelFormat(m_hDC, &pfd);
+        if (format == 0 || NativeMethods.SetPixelFormat(m_hDC, format, &pfd) == 0 || (m_hglrc = NativeMethods.wglCreateContext(m_hDC)) == null || NativeMethods.wglMakeCurrent(m_hDC, m_hglrc) == 0)
+        {
+            throw new InvalidOperationException("No OpenGL context could be made for the window.");
+        }
+        NativeMethods.ScreenWidth = iWidth;
+        NativeMethods.ScreenHeight = iHeight;
+        NativeMethods.glViewport(0, 0, iWidth, iHeight);
+        releaseSlabMode();
+        NativeMethods.glEnable(2929u);
+        resetALL();
+        byte stereo;
+        NativeMethods.glGetBooleanv(3123u, &stereo);
+        stereoSupport = stereo != 0;
+        protein = (Protein*)NativeMethods.@new(96u);
+        for (int i = 0; i < 96; i++)
+        {
+            *((byte*)protein + i) = 0;
+        }
+    }
+    /// <summary>
+    /// Draws one frame into the back buffer: through the slab projection when slab mode is on,
+    /// else the standard one, in stereo when 3D mode is on.
+    /// </summary>
+    public void Render()
+    {
+        if (slabMode)
+        {
+            // setupSlabMode leaves the camera on the modelview, so the geometry follows directly.
+            setupSlabMode();
+            NativeMethods.glClear(16640u);
+            drawGeom();
+            return;
+        }
+        releaseSlabMode();
+        NativeMethods.glClear(16640u);
+        if (render3DMode)
+        {
+            draw3D();
+        }
+        else
+        {
+            draw2D();
+        }
+    }
+    private unsafe void destroyGLWindow()
+    {
+        NativeMethods.wglMakeCurrent(null, null);
+        NativeMethods.wglDeleteContext(m_hglrc);
+        NativeMethods.ReleaseDC(Handle, m_hDC);
+        DestroyHandle();
+    }
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Idle()
 	{
@@ -259,6 +340,17 @@ public partial class COpenGL : NativeWindow, IDisposable
         terminateSimThread();
     }
 
+    /// <summary>Ends the simulation thread, held as a GCHandle to its Thread, when one runs; this code starts none.</summary>
+    private unsafe void terminateSimThread()
+    {
+        if (handleToSimThread != null)
+        {
+            GCHandle gchandle = (GCHandle)new IntPtr(handleToSimThread);
+            ((Thread)gchandle.Target).Join();
+            gchandle.Free();
+            handleToSimThread = null;
+        }
+    }
     public unsafe void setRenderForces([MarshalAs(UnmanagedType.U1)] bool newState)
     {
         *(bool*)((byte*)my_ELN_Model + 940) = newState;
@@ -737,6 +829,18 @@ public partial class COpenGL : NativeWindow, IDisposable
         {
         }
     }
+    /// <summary>Unselects the bead selected last; false when nothing is selected.</summary>
+    [return: MarshalAs(UnmanagedType.U1)]
+    private unsafe bool undoLastSelection()
+    {
+        int count = *(int*)((byte*)my_ELN_Model + 160);
+        if (count == 0)
+        {
+            return false;
+        }
+        setUnselect(*(int*)(*(int*)((byte*)my_ELN_Model + 152) + (count - 1) * 4));
+        return true;
+    }
     public void toggleEyeSeperation()
     {
         // Negating the separation swaps which view each eye receives.
@@ -901,9 +1005,76 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glClear(16640u);
         drawGeom();
     }
-    private void drawGeom()
+    private unsafe void drawGeom()
     {
+        // The arcball rotation turns the molecule in front of the camera.
+        fixed (Matrix4fT* transform = &NativeMethods.Transform)
+        {
+            NativeMethods.glMultMatrixf((float*)transform);
+        }
         renderProtein();
+    }
+    /// <summary>Nothing in this code loads a protein, so what is drawn is the backbone of the ELN model.</summary>
+    private void renderProtein()
+    {
+        drawBackbone();
+    }
+    private unsafe void drawBackbone()
+    {
+        if (my_ELN_Model != null)
+        {
+            drawELNBackbone();
+        }
+    }
+    /// <summary>
+    /// The beads as spheres when asked for, the backbone links of each chain in the beads'
+    /// colours and the springs when asked for; while the demo runs, each frame moves the beads on.
+    /// </summary>
+    private unsafe void drawELNBackbone()
+    {
+        ElasticNetworkModel* ptr = my_ELN_Model;
+        if (*((byte*)ptr + 200) == 0)
+        {
+            return;
+        }
+        if (*((byte*)ptr + 728) != 0)
+        {
+            NativeMethods.ElasticNetworkModel_advanceDemo(ptr);
+        }
+        float* position = (float*)*(int*)((byte*)ptr + 128);
+        float* colour = (float*)*(int*)((byte*)ptr + 132);
+        if (*(bool*)((byte*)ptr + 1332))
+        {
+            for (int i = 0; i < *(int*)((byte*)ptr + 120); i++)
+            {
+                NativeMethods.glPushMatrix();
+                NativeMethods.glColor3f(colour[i * 3], colour[i * 3 + 1], colour[i * 3 + 2]);
+                NativeMethods.glTranslatef(position[i * 3], position[i * 3 + 1], position[i * 3 + 2]);
+                NativeMethods.glCallList(*(uint*)((byte*)ptr + 12));
+                NativeMethods.glPopMatrix();
+            }
+        }
+        NativeMethods.glBegin(1u);
+        int* link = (int*)*(int*)((byte*)ptr + 172);
+        for (int i = 0; i < *(int*)((byte*)ptr + 176) * 2; i++)
+        {
+            int bead = link[i] * 3;
+            NativeMethods.glColor3f(colour[bead], colour[bead + 1], colour[bead + 2]);
+            NativeMethods.glVertex3f(position[bead], position[bead + 1], position[bead + 2]);
+        }
+        if (amRenderingSprings)
+        {
+            byte* spring = (byte*)*(int*)((byte*)ptr + 164);
+            NativeMethods.glColor3f(0.6f, 0.6f, 0.6f);
+            for (int s = 0; s < *(int*)((byte*)ptr + 168); s++, spring += 28)
+            {
+                int start = *(int*)(spring + 20) * 3;
+                int end = *(int*)(spring + 24) * 3;
+                NativeMethods.glVertex3f(position[start], position[start + 1], position[start + 2]);
+                NativeMethods.glVertex3f(position[end], position[end + 1], position[end + 2]);
+            }
+        }
+        NativeMethods.glEnd();
     }
     private unsafe void draw2D()
     {
