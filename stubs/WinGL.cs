@@ -1,9 +1,11 @@
 // Stand-in for the Windows window-to-OpenGL API (GetDC, ChoosePixelFormat, SetPixelFormat,
-// wglCreateContext, wglMakeCurrent, wglDeleteContext, ReleaseDC, SwapBuffers), done over GLX on
+// wglCreateContext, wglMakeCurrent, wglDeleteContext, ReleaseDC, SwapBuffers, DestroyWindow), done over GLX on
 // the X window that Mono's System.Windows.Forms makes for a NativeWindow: there the window
 // handle is the X window id.
 using System;
+using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 
 /// <summary>A device context: X display at 0, X window at 8, chosen XVisualInfo at 16.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct HDC__ { }
@@ -143,6 +145,16 @@ internal partial class Module1
 	internal static unsafe int SwapBuffers(HDC__* hdc)
 	{
 		glXSwapBuffers(*(IntPtr*)hdc, *(IntPtr*)((byte*)hdc + 8));
+		return 1;
+	}
+
+	/// <summary>
+	/// Destroys a window whose NativeWindow has let go of it (Mono's DestroyHandle fails on a
+	/// NativeWindow that is not a Control), through the window system driver.
+	/// </summary>
+	internal static int DestroyWindow(IntPtr hWnd)
+	{
+		typeof(Form).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("DestroyWindow", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).Invoke(null, new object[] { hWnd });
 		return 1;
 	}
 }

@@ -178,7 +178,9 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.wglMakeCurrent(null, null);
         NativeMethods.wglDeleteContext(m_hglrc);
         NativeMethods.ReleaseDC(Handle, m_hDC);
-        DestroyHandle();
+        IntPtr handle = Handle;
+        ReleaseHandle();
+        NativeMethods.DestroyWindow(handle);
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public bool Idle()
