@@ -53,7 +53,8 @@ internal static class Program
             view.Render();
             view.SwapOpenGLBuffers();
         };
-        form.KeyDown += delegate(object sender, KeyEventArgs e) { view.keyboardDown(e.KeyValue); };
+        // Typed characters go to the view: § (167) toggles the wireframe.
+        form.KeyPress += delegate(object sender, KeyPressEventArgs e) { view.keyboardDown(e.KeyChar); };
         form.FormClosed += delegate { timer.Stop(); view.Dispose(); };
         timer.Start();
         Application.Run(form);
