@@ -101,7 +101,24 @@ internal partial class Module1
 		{
 			_invalid_parameter_noinfo();
 		}
-		Buffer.MemoryCopy(src, dest, destSize, count);
+		// Mono's Buffer.MemoryCopy does not keep short overlapping moves whole, so the bytes are
+		// copied from the far end when the destination lies above the source.
+		byte* to = (byte*)dest;
+		byte* from = (byte*)src;
+		if (to > from)
+		{
+			for (uint i = count; i > 0u; i--)
+			{
+				to[i - 1u] = from[i - 1u];
+			}
+		}
+		else
+		{
+			for (uint i = 0u; i < count; i++)
+			{
+				to[i] = from[i];
+			}
+		}
 		return 0;
 	}
 

@@ -92,14 +92,14 @@ public class NetworkTests
     }
 
     [Fact]
-    public void Max_modes_keeps_every_mode_and_Rc_is_set_in_model_units()
+    public void Max_modes_keeps_every_mode_and_Rc_is_set_in_angstrom()
     {
         using (ViewHost host = new ViewHost())
         {
             Label label = new Label();
             Assert.True(host.View.recieveELNFileNames(new[] { "sample.hdv" }));
             host.View.parseLabelELN(label);
-            host.View.setRc(50f);
+            host.View.setRc(5f);
             Assert.Equal(5f, host.View.getRc());
             host.View.setMaxModes(true);
             host.View.calcMaxPossibleModes(host.Bar);

@@ -950,13 +950,12 @@ public partial class COpenGL : NativeWindow, IDisposable
     }
     public unsafe float getRc()
     {
-        // The getter returns the stored value divided by 10, while setRc writes its argument
-        // unchanged. A setRc(12) followed by getRc() therefore returns 1.2.
+        // Rc is stored in model units, angstrom x 10, and handed out in angstrom.
         return *(float*)((byte*)my_ELN_Model + 676) / 10f;
     }
     public unsafe void setRc(float Rc)
     {
-        *(float*)((byte*)my_ELN_Model + 676) = Rc;
+        *(float*)((byte*)my_ELN_Model + 676) = Rc * 10f;
     }
     public unsafe void setInit()
     {
