@@ -56,7 +56,7 @@ internal partial class Module1
 		*(int*)((byte*)a + offset) = (int)grown;
 	}
 
-	private static unsafe void ElasticNetworkModel_progress(ProgressBar bar, int done, int total)
+	private static void ElasticNetworkModel_progress(ProgressBar bar, int done, int total)
 	{
 		bar.Value = bar.Minimum + (int)((long)(bar.Maximum - bar.Minimum) * done / Math.Max(total, 1));
 	}

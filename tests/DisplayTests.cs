@@ -75,7 +75,7 @@ public class DisplayTests
     [Fact]
     public unsafe void The_printed_data_loads_back_as_a_PPY_file_and_the_CSV_has_a_row_a_mode()
     {
-        string ppy = Path.GetTempFileName() + ".ppy";
+        string ppy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".ppy");
         string folder = Directory.GetCurrentDirectory();
         double[] values;
         using (ViewHost host = ViewHost.Network("sample.hdv"))

@@ -27,7 +27,7 @@ public class NetworkTests
     [Fact]
     public void HDV_files_load_in_list_order_and_a_PPY_file_sets_the_load_mode()
     {
-        string extra = Path.GetTempFileName() + ".hdv";
+        string extra = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hdv");
         File.WriteAllText(extra, "# a comment\n\n  A 1 1 0.0 0.0 0.0\n");
         using (ViewHost host = new ViewHost())
         {
@@ -116,7 +116,7 @@ public class NetworkTests
     [Fact]
     public void A_triangle_has_the_modes_worked_out_by_hand()
     {
-        string file = Path.GetTempFileName() + ".hdv";
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".hdv");
         double h = 5.0 * Math.Sqrt(3.0) / 2.0;
         File.WriteAllText(file, string.Format(CultureInfo.InvariantCulture, "A 1 1 0 0 0\nA 2 1 5 0 0\nA 3 1 2.5 {0} 0\n", h));
         using (ViewHost host = ViewHost.Network(file))
