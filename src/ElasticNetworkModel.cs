@@ -154,6 +154,7 @@ internal partial class Module1
 		float* rest = (float*)*(int*)((byte*)a + 124);
 		float rc = *(float*)((byte*)a + 676);
 		List<int> pairs = new List<int>();
+		List<float> lengths = new List<float>();
 		for (int i = 0; i < n; i++)
 		{
 			for (int j = i + 1; j < n; j++)
@@ -161,27 +162,24 @@ internal partial class Module1
 				float dx = rest[j * 3] - rest[i * 3];
 				float dy = rest[j * 3 + 1] - rest[i * 3 + 1];
 				float dz = rest[j * 3 + 2] - rest[i * 3 + 2];
-				if (dx * dx + dy * dy + dz * dz < rc * rc)
+				float squared = dx * dx + dy * dy + dz * dz;
+				if (squared < rc * rc)
 				{
 					pairs.Add(i);
 					pairs.Add(j);
+					lengths.Add((float)Math.Sqrt(squared));
 				}
 			}
 			ElasticNetworkModel_progress(ELNcalcProgBar, i + 1, n);
 		}
-		int springs = pairs.Count / 2;
+		int springs = lengths.Count;
 		gap(*(int*)((byte*)a + 164));
 		SpringDirect* spring = (SpringDirect*)gbf((uint)(springs * 28));
 		*(int*)((byte*)a + 164) = (int)spring;
 		*(int*)((byte*)a + 168) = springs;
 		for (int s = 0; s < springs; s++)
 		{
-			int i = pairs[s * 2];
-			int j = pairs[s * 2 + 1];
-			float dx = rest[j * 3] - rest[i * 3];
-			float dy = rest[j * 3 + 1] - rest[i * 3 + 1];
-			float dz = rest[j * 3 + 2] - rest[i * 3 + 2];
-			SpringDirect_Construct((SpringDirect*)((byte*)spring + s * 28), null, null, i, j, (float)Math.Sqrt(dx * dx + dy * dy + dz * dz));
+			SpringDirect_Construct((SpringDirect*)((byte*)spring + s * 28), null, null, pairs[s * 2], pairs[s * 2 + 1], lengths[s]);
 		}
 		if (((GCHandle)new IntPtr(*(int*)((byte*)a + 936))).Target is Label label)
 		{

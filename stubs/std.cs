@@ -166,17 +166,22 @@ internal partial class Module1
 		}
 	}
 
+	private static unsafe void swap_bytes(byte* left, byte* right, int count)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			byte temp = left[i];
+			left[i] = right[i];
+			right[i] = temp;
+		}
+	}
+
 	/// <summary>std::string::swap: buffer, size and capacity trade places; the proxies stay.</summary>
 	internal static unsafe void gdo(std.aw* left, std.aw* right)
 	{
 		if (left != right)
 		{
-			for (int i = 4; i < 28; i++)
-			{
-				byte temp = *((byte*)left + i);
-				*((byte*)left + i) = *((byte*)right + i);
-				*((byte*)right + i) = temp;
-			}
+			swap_bytes((byte*)left + 4, (byte*)right + 4, 24);
 		}
 	}
 
@@ -185,12 +190,7 @@ internal partial class Module1
 	{
 		if (left != right)
 		{
-			for (int i = 0; i < 24; i++)
-			{
-				byte temp = *((byte*)left + i);
-				*((byte*)left + i) = *((byte*)right + i);
-				*((byte*)right + i) = temp;
-			}
+			swap_bytes((byte*)left, (byte*)right, 24);
 		}
 	}
 
