@@ -896,21 +896,30 @@ namespace DORNEMEX
             return cell;
         }
 
+        /// <summary>Frees the nodes that CellAdd allocated; the atoms belong to their owner.</summary>
         internal static unsafe void CellDestroy(Cell* cell)
         {
+            int node = *(int*)cell;
+            while (node != 0)
+            {
+                int next = *(int*)(node + 4);
+                delete((void*)node);
+                node = next;
+            }
         }
 
         /// <summary>
         /// Pushes the atom onto the front of the cell's singly linked list, so the newest atom is
         /// visited first. Duplicate atoms are not checked for. Each node is 8 bytes: the atom
-        /// pointer at offset 0 and the next node at offset 4.
+        /// pointer at offset 0 and the next node at offset 4, both kept in 32-bit ints like the
+        /// list head, so that they do not run into the count at offset 4 of the cell.
         /// </summary>
         internal static unsafe void CellAdd(Cell* cell, Atom* newItem)
         {
             Cell.Node* node = (Cell.Node*)@new(8u);
-            *(Atom**)node = newItem;
-            *(Cell.Node**)((byte*)node + 4) = *(Cell.Node**)cell;
-            *(Cell.Node**)cell = node;
+            *(int*)node = (int)newItem;
+            *(int*)((byte*)node + 4) = *(int*)cell;
+            *(int*)cell = (int)node;
             *(int*)((byte*)cell + 4) += 1;
         }
 
@@ -920,11 +929,11 @@ namespace DORNEMEX
         /// </summary>
         internal static unsafe Atom* CellFind(Cell* cell, Vector3d toBeTested)
         {
-            for (Cell.Node* node = *(Cell.Node**)cell; node != null; node = *(Cell.Node**)((byte*)node + 4))
+            for (Cell.Node* node = (Cell.Node*)*(int*)cell; node != null; node = (Cell.Node*)*(int*)((byte*)node + 4))
             {
-                if (cah(*(Atom**)node, toBeTested))
+                if (cah((Atom*)*(int*)node, toBeTested))
                 {
-                    return *(Atom**)node;
+                    return (Atom*)*(int*)node;
                 }
             }
             return null;
@@ -933,7 +942,7 @@ namespace DORNEMEX
         internal static unsafe int CellCountNodes(Cell* cell)
         {
             int count = 0;
-            for (Cell.Node* node = *(Cell.Node**)cell; node != null; node = *(Cell.Node**)((byte*)node + 4))
+            for (Cell.Node* node = (Cell.Node*)*(int*)cell; node != null; node = (Cell.Node*)*(int*)((byte*)node + 4))
             {
                 count++;
             }
@@ -946,9 +955,9 @@ namespace DORNEMEX
         /// </summary>
         internal static unsafe int CellVisitAtoms(Cell* cell)
         {
-            for (Cell.Node* node = *(Cell.Node**)cell; node != null; node = *(Cell.Node**)((byte*)node + 4))
+            for (Cell.Node* node = (Cell.Node*)*(int*)cell; node != null; node = (Cell.Node*)*(int*)((byte*)node + 4))
             {
-                cbw(*(Atom**)node);
+                cbw((Atom*)*(int*)node);
             }
             return 0;
         }
@@ -975,19 +984,30 @@ namespace DORNEMEX
             extent[0] = 0f;
             extent[1] = 0f;
             extent[2] = 0f;
-            Cell** cells = (Cell**)((byte*)grid + 44);
-            // One 8-byte cell is allocated for each slot. If an allocation returns null, that slot
-            // stays null, so readers of the array must allow for null cells.
+            int* cells = (int*)((byte*)grid + 44);
+            // One 8-byte cell is allocated for each slot, its pointer kept in a 32-bit int. If an
+            // allocation returns null, that slot stays null, so readers of the array must allow for
+            // null cells.
             for (int index = 0; index < *(int*)grid; index++)
             {
                 Cell* cell = (Cell*)@new(8u);
-                cells[index] = cell != null ? CellConstruct(cell) : null;
+                cells[index] = cell != null ? (int)CellConstruct(cell) : 0;
             }
             return grid;
         }
 
+        /// <summary>Frees every cell that GridConstruct allocated, with its list; null slots are skipped.</summary>
         internal static unsafe void GridDestroy(Grid* grid)
         {
+            int* cells = (int*)((byte*)grid + 44);
+            for (int index = 0; index < *(int*)grid; index++)
+            {
+                if (cells[index] != 0)
+                {
+                    CellDestroy((Cell*)cells[index]);
+                    delete((void*)cells[index]);
+                }
+            }
         }
 
         /// <summary>
@@ -1003,8 +1023,8 @@ namespace DORNEMEX
                 return null;
             }
             // The cell pointer array starts at byte offset 44 of the grid and holds the number of
-            // entries given by the count at offset 0.
-            return ((Cell**)((byte*)grid + 44))[(size * x + y) * size + z];
+            // entries given by the count at offset 0, each a 32-bit int.
+            return (Cell*)((int*)((byte*)grid + 44))[(size * x + y) * size + z];
         }
 
         internal static unsafe void GridCleanup(Grid* grid)
