@@ -34,7 +34,7 @@ internal partial class Module1
 			*((byte*)a + i) = 0;
 		}
 		*(float*)((byte*)a + 676) = 120f;
-		GcRoot_Construct((xr*)((byte*)a + 936));
+		GcRoot_Construct((gcroot*)((byte*)a + 936));
 		return a;
 	}
 
@@ -47,12 +47,12 @@ internal partial class Module1
 	private static unsafe void ElasticNetworkModel_growArray(ElasticNetworkModel* a, int offset, int oldBytes, int newBytes)
 	{
 		void* old = (void*)*(int*)((byte*)a + offset);
-		void* grown = gbf((uint)newBytes);
+		void* grown = newArray((uint)newBytes);
 		if (oldBytes > 0)
 		{
 			memmove_s(grown, (uint)newBytes, old, (uint)oldBytes);
 		}
-		gap((long)old);
+		deleteArray((long)old);
 		*(int*)((byte*)a + offset) = (int)grown;
 	}
 
@@ -116,8 +116,8 @@ internal partial class Module1
 		string[] numbers = File.ReadAllText(fileName).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
 		int modes = int.Parse(numbers[0], CultureInfo.InvariantCulture);
 		int beads = int.Parse(numbers[1], CultureInfo.InvariantCulture);
-		double* values = (double*)gbf((uint)(modes * 8));
-		double* vectors = (double*)gbf((uint)(modes * beads * 24));
+		double* values = (double*)newArray((uint)(modes * 8));
+		double* vectors = (double*)newArray((uint)(modes * beads * 24));
 		int next = 2;
 		for (int m = 0; m < modes; m++)
 		{
@@ -173,8 +173,8 @@ internal partial class Module1
 			ElasticNetworkModel_progress(ELNcalcProgBar, i + 1, n);
 		}
 		int springs = lengths.Count;
-		gap(*(int*)((byte*)a + 164));
-		SpringDirect* spring = (SpringDirect*)gbf((uint)(springs * 28));
+		deleteArray(*(int*)((byte*)a + 164));
+		SpringDirect* spring = (SpringDirect*)newArray((uint)(springs * 28));
 		*(int*)((byte*)a + 164) = (int)spring;
 		*(int*)((byte*)a + 168) = springs;
 		for (int s = 0; s < springs; s++)
@@ -227,17 +227,17 @@ internal partial class Module1
 			}
 		}
 		ElasticNetworkModel_progress(ELNcalcProgBar, 1, 3);
-		Evd<double> evd = Matrix<double>.Build.DenseOfArray(hessian).Evd(Symmetricity.Symmetric);
+		Evd<double> IntroSort = Matrix<double>.Build.DenseOfArray(hessian).Evd(Symmetricity.Symmetric);
 		ElasticNetworkModel_progress(ELNcalcProgBar, 2, 3);
 		int modes = dim - 6;
 		double* values = (double*)*(int*)((byte*)a + 1068);
 		double* vectors = (double*)*(int*)((byte*)a + 1048);
 		for (int m = 0; m < modes; m++)
 		{
-			values[m] = evd.EigenValues[m + 6].Real;
+			values[m] = IntroSort.EigenValues[m + 6].Real;
 			for (int c = 0; c < dim; c++)
 			{
-				vectors[m * dim + c] = evd.EigenVectors[c, m + 6];
+				vectors[m * dim + c] = IntroSort.EigenVectors[c, m + 6];
 			}
 		}
 		*(int*)((byte*)a + 304) = modes;
@@ -321,8 +321,8 @@ internal partial class Module1
 	{
 		int n = *(int*)((byte*)a + 120);
 		int* chain = (int*)*(int*)((byte*)a + 136);
-		gap(*(int*)((byte*)a + 172));
-		ELNBackboneData* link = (ELNBackboneData*)gbf((uint)(Math.Max(n - 1, 0) * 8));
+		deleteArray(*(int*)((byte*)a + 172));
+		ELNBackboneData* link = (ELNBackboneData*)newArray((uint)(Math.Max(n - 1, 0) * 8));
 		int links = 0;
 		for (int i = 0; i + 1 < n; i++)
 		{

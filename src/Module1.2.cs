@@ -49,7 +49,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe xr* GcRoot_Construct(xr* a)
+	internal static unsafe gcroot* GcRoot_Construct(gcroot* a)
 	{
 		// The handle starts with a null target and is stored as a 32-bit int, so this layout
 		// assumes a 32-bit process.
@@ -59,7 +59,7 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe void GcRoot_Destruct(xr* a)
+	internal static unsafe void GcRoot_Destruct(gcroot* a)
 	{
 		// The int must hold a handle from GcRoot_Construct; it is freed and zeroed so a second
 		// destruct would not reuse it.
@@ -69,14 +69,14 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe xr* GcRoot_Assign(xr* a, GLChecks clrvalue_0)
+	internal static unsafe gcroot* GcRoot_Assign(gcroot* a, GLChecks clrvalue_0)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)a);
 		handle.Target = clrvalue_0;
 		return a;
 	}
 
-	internal static unsafe std.br* StreamPos_Construct(std.br* a, int _Off)
+	internal static unsafe std.fpos* StreamPos_Construct(std.fpos* a, int _Off)
 	{
 		*(int*)a = _Off;
 		*(long*)((byte*)a + 8) = 0L;
@@ -84,7 +84,7 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe int StreamPos_ToOffset(std.br* a)
+	internal static unsafe int StreamPos_ToOffset(std.fpos* a)
 	{
 		// Offset is the 64-bit position truncated to int plus the stored base offset; positions
 		// beyond int range wrap.
@@ -125,7 +125,7 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool Cone_IsInside(Cone* a, Vector3d pointToCheck)
 	{
-		return fkf(a, *(Vector3d*)((byte*)a + 40), *(Vector3d*)((byte*)a + 52), pointToCheck);
+		return Cone_ContainsPoint(a, *(Vector3d*)((byte*)a + 40), *(Vector3d*)((byte*)a + 52), pointToCheck);
 	}
 
 	internal static unsafe void Cone_Draw(Cone* a)
@@ -192,12 +192,12 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IntersectionPoint_ContainsWithChildren(IntersectionPoint* a, Vector3d HIP, float scale)
 	{
-		double num = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num2 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
 		bool flag = false;
 		// A point is inside when it lies on the negative side of all three edge planes stored at
 		// 236, 248 and 260.
-		if (fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
+		if (IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
 		{
 			flag = true;
 		}
@@ -228,10 +228,10 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IntersectionPoint_Contains(IntersectionPoint* a, Vector3d HIP, float scale)
 	{
-		double num = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num2 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
 		bool result = false;
-		if (fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
+		if (IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
 		{
 			result = true;
 		}
@@ -240,9 +240,9 @@ internal partial class Module1
 
 	internal static unsafe float IntersectionPoint_GetNearestEdge(IntersectionPoint* a, Vector3d HIP, int* secondID, float scale, int* newID)
 	{
-		double num = fkw(a, *(Vector3d*)((byte*)a + 236), HIP, scale);
-		double num2 = fkw(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num3 = fkw(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale);
+		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		double num3 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
 		*newID = -2;
 		*secondID = -1;
 		// Starts at about int.MinValue so a caller can tell when no branch below chose an edge,
@@ -317,7 +317,7 @@ internal partial class Module1
 			// axes.
 			float num = (float)((double)(*(float*)((byte*)a + 52)) * (double)(*(float*)((byte*)a + 44)));
 			glScalef(num, num, num);
-			glCallList(agk);
+			glCallList(atomSphereList);
 			glPopMatrix();
 			// Draws three line segments from the point, each running from black at the point to
 			// red at point plus edge vector.
@@ -357,31 +357,31 @@ internal partial class Module1
 		delete((void*)*(int*)a);
 	}
 
-	internal static unsafe void FreeContainerProxy3(std.xx* a)
+	internal static unsafe void FreeContainerProxy3(std.tree_val* a)
 	{
 		delete((void*)*(int*)a);
 	}
 
-	internal static unsafe void FreeContainerProxy4(std.xy* a)
+	internal static unsafe void FreeContainerProxy4(std.tree_comp* a)
 	{
 		delete((void*)*(int*)a);
 	}
 
-	internal static unsafe int* TreeNode_Key(std.xx._Node* _Pnode)
+	internal static unsafe int* TreeNode_Key(std.tree_val._Node* _Pnode)
 	{
 		return (int*)((byte*)_Pnode + 12);
 	}
 
-	internal static unsafe std.xs.iterator* Tree_End(std.xs* a, std.xs.iterator* _Pnode)
+	internal static unsafe std.map.iterator* Tree_End(std.map* a, std.map.iterator* _Pnode)
 	{
 		*(int*)((byte*)_Pnode + 4) = *(int*)((byte*)a + 24);
 		*(int*)_Pnode = *(int*)a;
 		return _Pnode;
 	}
 
-	internal static unsafe std.xs.iterator* Tree_Find(std.xs* a, std.xs.iterator* _Pnode, int* _Keyval)
+	internal static unsafe std.map.iterator* Tree_Find(std.map* a, std.map.iterator* _Pnode, int* _Keyval)
 	{
-		std.xx._Node* ptr = fmg(a, _Keyval);
+		std.tree_val._Node* ptr = Tree_LowerBound(a, _Keyval);
 		*(int*)_Pnode = 0;
 		*(int*)((byte*)_Pnode + 4) = (int)ptr;
 		bool flag = a == null;
@@ -393,24 +393,24 @@ internal partial class Module1
 		return _Pnode;
 	}
 
-	internal static unsafe void FreeContainerProxy5(std.yh* a)
+	internal static unsafe void FreeContainerProxy5(std.tree_alloc* a)
 	{
 		delete((void*)*(int*)a);
 	}
 
-	internal static unsafe std.xz* Allocator_Construct(std.xz* a)
+	internal static unsafe std.allocator* Allocator_Construct(std.allocator* a)
 	{
 		return a;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool Less_Invoke(std.xt* a, int* _Left, int* _Right)
+	internal static unsafe bool Less_Invoke(std.less* a, int* _Left, int* _Right)
 	{
 		return *_Left < *_Right;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool TreeConstIterator_Equals(std.xs.const_iterator* a, std.xs.const_iterator* _Right)
+	internal static unsafe bool TreeConstIterator_Equals(std.map.const_iterator* a, std.map.const_iterator* _Right)
 	{
 		uint num = (uint)(*(int*)a);
 		bool flag;
@@ -431,68 +431,68 @@ internal partial class Module1
 		return *(int*)((byte*)a + 4) == *(int*)((byte*)_Right + 4);
 	}
 
-	internal static unsafe std.xx._Node* TreeConstIterator_Node(std.xs.const_iterator* a)
+	internal static unsafe std.tree_val._Node* TreeConstIterator_Node(std.map.const_iterator* a)
 	{
-		return (std.xx._Node*)*(int*)((byte*)a + 4);
+		return (std.tree_val._Node*)*(int*)((byte*)a + 4);
 	}
 
-	internal static unsafe sbyte* TreeNode_IsNil(std.xx._Node* _Pnode)
+	internal static unsafe sbyte* TreeNode_IsNil(std.tree_val._Node* _Pnode)
 	{
 		return (sbyte*)((byte*)_Pnode + 29);
 	}
 
-	internal static unsafe std.xx._Node** TreeNode_Left(std.xx._Node* _Pnode)
+	internal static unsafe std.tree_val._Node** TreeNode_Left(std.tree_val._Node* _Pnode)
 	{
-		return (std.xx._Node**)_Pnode;
+		return (std.tree_val._Node**)_Pnode;
 	}
 
-	internal static unsafe std.xx._Node** TreeNode_Parent(std.xx._Node* _Pnode)
+	internal static unsafe std.tree_val._Node** TreeNode_Parent(std.tree_val._Node* _Pnode)
 	{
-		return (std.xx._Node**)((byte*)_Pnode + 4);
+		return (std.tree_val._Node**)((byte*)_Pnode + 4);
 	}
 
-	internal static unsafe std.xx._Node** TreeNode_Right(std.xx._Node* _Pnode)
+	internal static unsafe std.tree_val._Node** TreeNode_Right(std.tree_val._Node* _Pnode)
 	{
-		return (std.xx._Node**)((byte*)_Pnode + 8);
+		return (std.tree_val._Node**)((byte*)_Pnode + 8);
 	}
 
-	internal static unsafe std.yg* TreeNode_Value(std.xx._Node* _Pnode)
+	internal static unsafe std.pair* TreeNode_Value(std.tree_val._Node* _Pnode)
 	{
-		return (std.yg*)((byte*)_Pnode + 12);
+		return (std.pair*)((byte*)_Pnode + 12);
 	}
 
-	internal static unsafe uint Tree_Size(std.xs* a)
+	internal static unsafe uint Tree_Size(std.map* a)
 	{
 		return (uint)(*(int*)((byte*)a + 28));
 	}
 
-	internal static unsafe std.xx._Node** Tree_Rmost(std.xs* a)
+	internal static unsafe std.tree_val._Node** Tree_Rmost(std.map* a)
 	{
 		// The head node at offset 24 stores leftmost, root and rightmost at 0, 4 and 8.
-		return (std.xx._Node**)(*(int*)((byte*)a + 24) + 8);
+		return (std.tree_val._Node**)(*(int*)((byte*)a + 24) + 8);
 	}
 
-	internal static unsafe int* Pair_Key(std.yg* _Val)
+	internal static unsafe int* Pair_Key(std.pair* _Val)
 	{
 		return (int*)_Val;
 	}
 
 	[SpecialName]
-	internal static unsafe std.xz* Allocator_Construct(std.xz* a, std.xz* b)
+	internal static unsafe std.allocator* Allocator_Construct(std.allocator* a, std.allocator* b)
 	{
 		return a;
 	}
 
-	internal static unsafe void NodeAllocator_Deallocate(std.yj* a, std.xx._Node* _Ptr, uint count)
+	internal static unsafe void NodeAllocator_Deallocate(std.node_allocator* a, std.tree_val._Node* _Ptr, uint count)
 	{
 		delete((void*)_Ptr);
 	}
 
-	internal static unsafe void NodePtrAllocator_Destroy(std.yk* a, std.xx._Node** _Ptr)
+	internal static unsafe void NodePtrAllocator_Destroy(std.node_pointer_allocator* a, std.tree_val._Node** _Ptr)
 	{
 	}
 
-	internal static unsafe std.xs.iterator* TreeIterator_Construct(std.xs.iterator* a, std.xx._Node* _Pnode, std.xs* _Plist)
+	internal static unsafe std.map.iterator* TreeIterator_Construct(std.map.iterator* a, std.tree_val._Node* _Pnode, std.map* _Plist)
 	{
 		*(int*)a = 0;
 		*(int*)((byte*)a + 4) = (int)_Pnode;
@@ -505,22 +505,22 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe std.xs.const_iterator* TreeConstIterator_Construct(std.xs.const_iterator* _Pnode)
+	internal static unsafe std.map.const_iterator* TreeConstIterator_Construct(std.map.const_iterator* _Pnode)
 	{
 		*(int*)_Pnode = 0;
 		*(int*)((byte*)_Pnode + 4) = 0;
 		return _Pnode;
 	}
 
-	internal static unsafe std.xs.const_iterator* TreeConstIterator_Decrement(std.xs.const_iterator* a)
+	internal static unsafe std.map.const_iterator* TreeConstIterator_Decrement(std.map.const_iterator* a)
 	{
-		fng(a);
+		TreeConstIterator_Dec(a);
 		return a;
 	}
 
-	internal static unsafe std.xs.const_iterator* TreeConstIterator_Increment(std.xs.const_iterator* a)
+	internal static unsafe std.map.const_iterator* TreeConstIterator_Increment(std.map.const_iterator* a)
 	{
-		fnf(a);
+		TreeConstIterator_Inc(a);
 		return a;
 	}
 
@@ -536,33 +536,33 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe sbyte* TreeNode_Color(std.xx._Node* _Pnode)
+	internal static unsafe sbyte* TreeNode_Color(std.tree_val._Node* _Pnode)
 	{
 		return (sbyte*)((byte*)_Pnode + 28);
 	}
 
-	internal static unsafe uint Tree_MaxSize(std.xs* a)
+	internal static unsafe uint Tree_MaxSize(std.map* a)
 	{
 		return 268435455u;
 	}
 
-	internal static unsafe std.xx._Node** Tree_Lmost(std.xs* a)
+	internal static unsafe std.tree_val._Node** Tree_Lmost(std.map* a)
 	{
-		return (std.xx._Node**)*(int*)((byte*)a + 24);
+		return (std.tree_val._Node**)*(int*)((byte*)a + 24);
 	}
 
-	internal static unsafe std.xx._Node** Tree_Root(std.xs* a)
+	internal static unsafe std.tree_val._Node** Tree_Root(std.map* a)
 	{
-		return (std.xx._Node**)(*(int*)((byte*)a + 24) + 4);
+		return (std.tree_val._Node**)(*(int*)((byte*)a + 24) + 4);
 	}
 
-	internal static unsafe std.xs.iterator* TreeIterator_Increment(std.xs.iterator* a)
+	internal static unsafe std.map.iterator* TreeIterator_Increment(std.map.iterator* a)
 	{
-		fnf((std.xs.const_iterator*)a);
+		TreeConstIterator_Inc((std.map.const_iterator*)a);
 		return a;
 	}
 
-	internal static unsafe std.xs.const_iterator* TreeConstIterator_Construct(std.xs.const_iterator* a, std.xx._Node* _Pnode, std.xs* _Plist)
+	internal static unsafe std.map.const_iterator* TreeConstIterator_Construct(std.map.const_iterator* a, std.tree_val._Node* _Pnode, std.map* _Plist)
 	{
 		*(int*)a = 0;
 		*(int*)((byte*)a + 4) = (int)_Pnode;
@@ -576,7 +576,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool TreeConstIterator_NotEquals(std.xs.const_iterator* a, std.xs.const_iterator* _Right)
+	internal static unsafe bool TreeConstIterator_NotEquals(std.map.const_iterator* a, std.map.const_iterator* _Right)
 	{
 		uint num = (uint)(*(int*)a);
 		bool flag;
@@ -595,9 +595,9 @@ internal partial class Module1
 		return *(int*)((byte*)a + 4) != *(int*)((byte*)_Right + 4);
 	}
 
-	internal static unsafe void Tree_Erase(std.xs* a, std.xx._Node* _Rootnode)
+	internal static unsafe void Tree_Erase(std.map* a, std.tree_val._Node* _Rootnode)
 	{
-		std.xx._Node* ptr = _Rootnode;
+		std.tree_val._Node* ptr = _Rootnode;
 		// Walks the left spine iteratively and recurses only into right subtrees, freeing each
 		// node; the nil sentinel flag at offset 29 ends the walk.
 		bool flag = *(sbyte*)((byte*)_Rootnode + 29) == 0;
@@ -605,8 +605,8 @@ internal partial class Module1
 		{
 			do
 			{
-				Tree_Erase(a, (std.xx._Node*)*(int*)((byte*)ptr + 8));
-				ptr = (std.xx._Node*)*(int*)ptr;
+				Tree_Erase(a, (std.tree_val._Node*)*(int*)((byte*)ptr + 8));
+				ptr = (std.tree_val._Node*)*(int*)ptr;
 				delete((void*)_Rootnode);
 				_Rootnode = ptr;
 			}
@@ -614,7 +614,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe std.xx* TreeVal_Construct(std.xx* a, std.xt* _Parg, std.xz* _Al)
+	internal static unsafe std.tree_val* TreeVal_Construct(std.tree_val* a, std.less* _Parg, std.allocator* _Al)
 	{
 		// Allocates a 4-byte proxy that points back at the container; if the store fails, the
 		// finally block frees it so nothing leaks.
@@ -646,16 +646,16 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe uint Allocator_MaxSize(std.xz* a)
+	internal static unsafe uint Allocator_MaxSize(std.allocator* a)
 	{
 		return 268435455u;
 	}
 
-	internal static unsafe void NodeAllocator_Destroy(std.yj* a, std.xx._Node* _Ptr)
+	internal static unsafe void NodeAllocator_Destroy(std.node_allocator* a, std.tree_val._Node* _Ptr)
 	{
 	}
 
-	internal static unsafe void NodePtrAllocator_Construct(std.yk* a, std.xx._Node** _Ptr, std.xx._Node** _Val)
+	internal static unsafe void NodePtrAllocator_Construct(std.node_pointer_allocator* a, std.tree_val._Node** _Ptr, std.tree_val._Node** _Val)
 	{
 		bool flag = _Ptr != null;
 		if (flag)
@@ -664,7 +664,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe std.xy* TreeComp_Construct(std.xy* a, std.xt _Parg, std.xz* _Al)
+	internal static unsafe std.tree_comp* TreeComp_Construct(std.tree_comp* a, std.less _Parg, std.allocator* _Al)
 	{
 		void* @object = @new(4u);
 		std._Aux_cont* result = (std._Aux_cont*)@object;
@@ -694,7 +694,7 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe std.yh* TreeAlloc_Construct(std.yh* a, std.xz* _Al)
+	internal static unsafe std.tree_alloc* TreeAlloc_Construct(std.tree_alloc* a, std.allocator* _Al)
 	{
 		void* @object = @new(4u);
 		std._Aux_cont* result = (std._Aux_cont*)@object;
@@ -724,25 +724,25 @@ internal partial class Module1
 		return a;
 	}
 
-	internal static unsafe void DestroyNodePtr(std.xx._Node** _Ptr)
+	internal static unsafe void DestroyNodePtr(std.tree_val._Node** _Ptr)
 	{
 	}
 
-	internal static unsafe std.yk* NodePtrAllocator_Convert(std.yk* a, std.xz* b)
-	{
-		return a;
-	}
-
-	internal static unsafe std.yj* NodeAllocator_Convert(std.yj* a, std.xz* b)
+	internal static unsafe std.node_pointer_allocator* NodePtrAllocator_Convert(std.node_pointer_allocator* a, std.allocator* b)
 	{
 		return a;
 	}
 
-	internal static unsafe void DestroyNode(std.xx._Node* _Ptr)
+	internal static unsafe std.node_allocator* NodeAllocator_Convert(std.node_allocator* a, std.allocator* b)
+	{
+		return a;
+	}
+
+	internal static unsafe void DestroyNode(std.tree_val._Node* _Ptr)
 	{
 	}
 
-	internal static unsafe void ConstructNodePtr(std.xx._Node** _Ptr, std.xx._Node** _Val)
+	internal static unsafe void ConstructNodePtr(std.tree_val._Node** _Ptr, std.tree_val._Node** _Val)
 	{
 		bool flag = _Ptr != null;
 		if (flag)
@@ -751,7 +751,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe std.fk* OtherAllocator_Convert(std.fk* a, std.xz* b)
+	internal static unsafe std.other_allocator* OtherAllocator_Convert(std.other_allocator* a, std.allocator* b)
 	{
 		return a;
 	}
@@ -760,7 +760,7 @@ internal partial class Module1
 	{
 		// The handle at offset 4 is released and both fields cleared, so calling destruct again
 		// passes 0.
-		gap(*(int*)((byte*)a + 4));
+		deleteArray(*(int*)((byte*)a + 4));
 		*(int*)((byte*)a + 4) = 0;
 		*(int*)((byte*)a + 8) = 0;
 	}
@@ -966,38 +966,38 @@ internal partial class Module1
 		*(int*)((byte*)a + 4) = (int)gluNewQuadric();
 		// Seven cylinder lists share radius 2 and height 1, with slices and stacks dropping from
 		// 20/18 to 10/6 for coarser detail.
-		bsr = glGenLists(1);
-		glNewList(bsr, 4864u);
+		cylinderList7 = glGenLists(1);
+		glNewList(cylinderList7, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 20, 18);
 		glEndList();
-		bsq = glGenLists(1);
-		glNewList(bsq, 4864u);
+		cylinderList6 = glGenLists(1);
+		glNewList(cylinderList6, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 18, 16);
 		glEndList();
-		bsp = glGenLists(1);
-		glNewList(bsp, 4864u);
+		cylinderList5 = glGenLists(1);
+		glNewList(cylinderList5, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 16, 14);
 		glEndList();
-		bso = glGenLists(1);
-		glNewList(bso, 4864u);
+		cylinderList4 = glGenLists(1);
+		glNewList(cylinderList4, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 14, 12);
 		glEndList();
-		bsn = glGenLists(1);
-		glNewList(bsn, 4864u);
+		cylinderList3 = glGenLists(1);
+		glNewList(cylinderList3, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 14, 10);
 		glEndList();
-		bsm = glGenLists(1);
-		glNewList(bsm, 4864u);
+		cylinderList2 = glGenLists(1);
+		glNewList(cylinderList2, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 12, 8);
 		glEndList();
-		bsl = glGenLists(1);
-		glNewList(bsl, 4864u);
+		cylinderList1 = glGenLists(1);
+		glNewList(cylinderList1, 4864u);
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 10, 6);
 		glEndList();
@@ -1020,26 +1020,26 @@ internal partial class Module1
 		// Counts above 536870911 would overflow when shifted by 3, so the byte size is clamped to
 		// uint.MaxValue instead of wrapping to a small allocation.
 		uint num3 = (num2 <= 536870911u) ? (num2 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1048) = (int)gbf(num3);
+		*(int*)((byte*)a + 1048) = (int)newArray(num3);
 		uint num4 = (uint)(*(int*)((byte*)a + 120));
 		uint num5 = (num4 * 3u - 6u) * num4 * 3u;
 		uint num6 = (num5 <= 536870911u) ? (num5 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1160) = (int)gbf(num6);
+		*(int*)((byte*)a + 1160) = (int)newArray(num6);
 		// These buffers hold only 3n - 6 doubles each; n below 2 makes the signed product negative
 		// and the cast to uint yields a huge count, which the clamp then caps.
 		uint num7 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
 		uint num8 = (num7 <= 536870911u) ? (num7 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1068) = (int)gbf(num8);
+		*(int*)((byte*)a + 1068) = (int)newArray(num8);
 		uint num9 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
 		uint num10 = (num9 <= 536870911u) ? (num9 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1108) = (int)gbf(num10);
+		*(int*)((byte*)a + 1108) = (int)newArray(num10);
 		uint num11 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
 		uint num12 = (num11 <= 536870911u) ? (num11 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1080) = (int)gbf(num12);
+		*(int*)((byte*)a + 1080) = (int)newArray(num12);
 		uint num13 = (uint)(*(int*)((byte*)a + 120));
 		uint num14 = (num13 * 3u - 6u) * num13 * 3u;
 		uint num15 = (num14 <= 536870911u) ? (num14 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1116) = (int)gbf(num15);
+		*(int*)((byte*)a + 1116) = (int)newArray(num15);
 		// Always returns -1 whatever the allocations produced.
 		return -1;
 	}

@@ -21,15 +21,15 @@ internal partial class Module1
 	internal static readonly Matrix3fT initialLastRot = Matrix3fT_Identity();
 	internal static readonly Matrix3fT initialThisRot = Matrix3fT_Identity();
 
-	/// <summary>Display list ids: agk the atom sphere, bsl..bsr the cylinders from coarse to fine.</summary>
-	internal static uint agk;
-	internal static uint bsl;
-	internal static uint bsm;
-	internal static uint bsn;
-	internal static uint bso;
-	internal static uint bsp;
-	internal static uint bsq;
-	internal static uint bsr;
+	/// <summary>Display list ids: the atom sphere, then the cylinders from coarse (1) to fine (7).</summary>
+	internal static uint atomSphereList;
+	internal static uint cylinderList1;
+	internal static uint cylinderList2;
+	internal static uint cylinderList3;
+	internal static uint cylinderList4;
+	internal static uint cylinderList5;
+	internal static uint cylinderList6;
+	internal static uint cylinderList7;
 
 	private static unsafe Matrix4fT Matrix4fT_Identity()
 	{
@@ -54,7 +54,7 @@ internal partial class Module1
 	/// <summary>The destructor of a string handed in by the caller.</summary>
 	internal static unsafe void destroyString(std.basic_string* s)
 	{
-		gan((std.aw*)s);
+		String_Destruct(s);
 	}
 
 	internal static unsafe void GLShader_enable(GLSL.GLShader* a)
@@ -69,7 +69,7 @@ internal partial class Module1
 
 	/// <summary>True when the point lies within the atom's radius (12) of its position (0).</summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool cah(Atom* a, Vector3d toBeTested)
+	internal static unsafe bool Atom_Contains(Atom* a, Vector3d toBeTested)
 	{
 		float* p = (float*)&toBeTested;
 		float dx = p[0] - *(float*)a;
@@ -80,14 +80,14 @@ internal partial class Module1
 	}
 
 	/// <summary>Draws the atom: the sphere list at its position, scaled to its radius, in its colour (16).</summary>
-	internal static unsafe void cbw(Atom* a)
+	internal static unsafe void Atom_Draw(Atom* a)
 	{
 		float radius = *(float*)((byte*)a + 12);
 		glPushMatrix();
 		glColor3f(*(float*)((byte*)a + 16), *(float*)((byte*)a + 20), *(float*)((byte*)a + 24));
 		glTranslatef(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
 		glScalef(radius, radius, radius);
-		glCallList(agk);
+		glCallList(atomSphereList);
 		glPopMatrix();
 	}
 
@@ -96,7 +96,7 @@ internal partial class Module1
 	/// distance from the base centre to the rim point at 64.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool fkf(Cone* a, Vector3d apex, Vector3d baseCentre, Vector3d point)
+	internal static unsafe bool Cone_ContainsPoint(Cone* a, Vector3d apex, Vector3d baseCentre, Vector3d point)
 	{
 		float* t = (float*)&apex;
 		float* b = (float*)&baseCentre;
@@ -126,7 +126,7 @@ internal partial class Module1
 	/// Signed distance of the haptic point, scaled into model units, past the edge plane through
 	/// the point's position (0) with the given normal; negative is inside.
 	/// </summary>
-	internal static unsafe float fkw(IntersectionPoint* a, Vector3d edge, Vector3d HIP, float scale)
+	internal static unsafe float IntersectionPoint_EdgeDistance(IntersectionPoint* a, Vector3d edge, Vector3d HIP, float scale)
 	{
 		float* n = (float*)&edge;
 		float* h = (float*)&HIP;
@@ -135,7 +135,7 @@ internal partial class Module1
 	}
 
 	/// <summary>Copy constructor of a backbone link: the two bead indices.</summary>
-	internal static unsafe void ebf(ELNBackboneData* ptr, ELNBackboneData* val)
+	internal static unsafe void ELNBackboneData_CopyConstruct(ELNBackboneData* ptr, ELNBackboneData* val)
 	{
 		*(int*)ptr = *(int*)val;
 		*(int*)((byte*)ptr + 4) = *(int*)((byte*)val + 4);

@@ -7,7 +7,7 @@ internal partial class Module1
 	/// handler is called. Only after that check are the positions at offset 4 compared.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool eqs(std.tt* left, std.tt* _Right)
+	internal static unsafe bool IteratorEquals(std.range_vector_iterator* left, std.range_vector_iterator* _Right)
 	{
 		uint container = (uint)(*(int*)left);
 		int hasContainer;
@@ -30,7 +30,7 @@ internal partial class Module1
 	/// Builds a [begin, end) range over a null-terminated byte string, excluding the terminator. An
 	/// empty string gives begin == end. The same shape repeats below for other element types.
 	/// </summary>
-	internal static unsafe boost.vj* eqt(boost.vj* range, j.tn* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.tn* arr)
 	{
 		j.tn* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -48,14 +48,14 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe boost.algorithm.detail.vi* equ(boost.algorithm.detail.vi* finder, boost.vj* Search, boost.algorithm.is_equal Comp)
+	internal static unsafe boost.algorithm.detail.vi* InitFirstFinder(boost.algorithm.detail.vi* finder, boost.char_range* Search, boost.algorithm.is_equal Comp)
 	{
 		*(int*)finder = *(int*)Search;
 		*(int*)((byte*)finder + 4) = *(int*)((byte*)Search + 4);
 		return finder;
 	}
 
-	internal static unsafe boost.vj* eqz(boost.vj* range, j.dt* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.dt* arr)
 	{
 		j.dt* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -75,7 +75,7 @@ internal partial class Module1
 	/// <summary>
 	/// The option flag does not affect the range that is built.
 	/// </summary>
-	internal static unsafe boost.vj* era(boost.vj* range, sbyte* r, [MarshalAs(UnmanagedType.U1)] bool option)
+	internal static unsafe boost.char_range* StringRange(boost.char_range* range, sbyte* r, [MarshalAs(UnmanagedType.U1)] bool option)
 	{
 		sbyte* end = r;
 		if (*r != 0)
@@ -95,17 +95,17 @@ internal partial class Module1
 	/// <summary>
 	/// The length is end minus begin, in bytes.
 	/// </summary>
-	internal static unsafe int erb(boost.vj* r)
+	internal static unsafe int RangeSize(boost.char_range* r)
 	{
 		return *(int*)((byte*)r + 4) - *(int*)r;
 	}
 
-	internal static unsafe sbyte* erc(boost.vj* r)
+	internal static unsafe sbyte* RangeBegin(boost.char_range* r)
 	{
 		return (sbyte*)(*(int*)r);
 	}
 
-	internal static unsafe sbyte* erd(boost.vj* r)
+	internal static unsafe sbyte* RangeEnd(boost.char_range* r)
 	{
 		return (sbyte*)(*(int*)((byte*)r + 4));
 	}
@@ -114,7 +114,7 @@ internal partial class Module1
 	/// Forward byte copy that returns one past the last written byte. A count of zero or less
 	/// copies nothing and returns _Dest unchanged.
 	/// </summary>
-	internal static unsafe sbyte* ere(sbyte* _First, sbyte* _Last, sbyte* _Dest)
+	internal static unsafe sbyte* Copy(sbyte* _First, sbyte* _Last, sbyte* _Dest)
 	{
 		int count = (int)(_Last - _First);
 		sbyte* result = _Dest + count;
@@ -125,16 +125,16 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe void erf(sbyte* _First, sbyte* _Last)
+	internal static unsafe void Sort(sbyte* _First, sbyte* _Last)
 	{
-		evd(_First, _Last, (int)(_Last - _First));
+		IntroSort(_First, _Last, (int)(_Last - _First));
 	}
 
-	internal static unsafe void erg(boost.algorithm.vw* formatter)
+	internal static unsafe void DestroyFormatter(boost.algorithm.vw* formatter)
 	{
 	}
 
-	internal static unsafe boost.vj* erk(boost.vj* range, j.dw* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.dw* arr)
 	{
 		j.dw* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -151,7 +151,7 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe boost.vj* erl(boost.vj* range, j.jm* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.jm* arr)
 	{
 		j.jm* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -168,7 +168,7 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe boost.vj* erm(boost.vj* range, j.jg* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.jg* arr)
 	{
 		j.jg* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -185,7 +185,7 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe boost.vj* ern(boost.vj* range, j.al* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.al* arr)
 	{
 		j.al* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -206,14 +206,14 @@ internal partial class Module1
 	/// Stores begin at offset 60 and begin plus length at offset 64, giving an end pointer for str.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool ero(boost.detail.vn* target, std.aw* str)
+	internal static unsafe bool AssignStringRange(boost.detail.vn* target, std.basic_string* str)
 	{
-		*(int*)((byte*)target + 60) = gdm(str);
-		*(int*)((byte*)target + 64) = (int)gde(str) + *(int*)((byte*)target + 60);
+		*(int*)((byte*)target + 60) = String_CStr(str);
+		*(int*)((byte*)target + 64) = (int)String_Size(str) + *(int*)((byte*)target + 60);
 		return true;
 	}
 
-	internal static unsafe boost.vj* err(boost.vj* range, j.fz* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.fz* arr)
 	{
 		j.fz* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -230,12 +230,12 @@ internal partial class Module1
 		return range;
 	}
 
-	internal static unsafe std.aw* ers(std.kp* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe std.basic_string* UncheckedIteratorPointer(std.string_vector_const_iterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
-		return (std.aw*)(*(int*)((byte*)_It + 4));
+		return (std.basic_string*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe void eru(boost.algorithm.vx* formatter)
+	internal static unsafe void DestroyFormatter(boost.algorithm.vx* formatter)
 	{
 	}
 
@@ -244,13 +244,13 @@ internal partial class Module1
 	/// 76 match. When either flag is clear, they are equal only if both flags are equal.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool ery(boost.uf* other, boost.uf* value)
+	internal static unsafe bool MatchEquals(boost.uf* other, boost.uf* value)
 	{
 		bool result;
 		byte hasValue = *((byte*)value + 84);
 		if (hasValue != 0 && *((byte*)other + 84) != 0)
 		{
-			if (cni((std.dj*)((byte*)value + 68), (std.dj*)((byte*)other + 68)) && cni((std.dj*)((byte*)value + 76), (std.dj*)((byte*)other + 76)))
+			if (StringIterator_Equals((std._String_const_iterator*)((byte*)value + 68), (std._String_const_iterator*)((byte*)other + 68)) && StringIterator_Equals((std._String_const_iterator*)((byte*)value + 76), (std._String_const_iterator*)((byte*)other + 76)))
 			{
 				result = true;
 			}
@@ -266,7 +266,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe boost.vj* erz(boost.vj* range, j.ak* arr)
+	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.ak* arr)
 	{
 		j.ak* end = arr;
 		if (*(sbyte*)arr != 0)
@@ -287,7 +287,7 @@ internal partial class Module1
 	/// The element count is the byte distance divided by 4. A reversed range gives a nonpositive
 	/// count, which skips the copy.
 	/// </summary>
-	internal static unsafe float* esa(float* _First, float* _Last, float* _Dest, std.ez* allocator, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe float* UninitializedCopy(float* _First, float* _Last, float* _Dest, std.float_allocator* allocator, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -299,66 +299,66 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe std.kz* esb(std.tr* _It)
+	internal static unsafe std.kz* IteratorBasePointer(std.tr* _It)
 	{
 		return (std.kz*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std._Nonscalar_ptr_iterator_tag esc(std.tr* iterator, std.kz** pointer)
+	internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.tr* iterator, std.kz** pointer)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal static unsafe std.aw* ese(std.jq* _It)
+	internal static unsafe std.basic_string* IteratorBasePointer(std.string_vector_iterator* _It)
 	{
-		return (std.aw*)(*(int*)((byte*)_It + 4));
+		return (std.basic_string*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std._Nonscalar_ptr_iterator_tag esf(std.jq* iterator, std.aw** pointer)
+	internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.string_vector_iterator* iterator, std.basic_string** pointer)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal static unsafe std.aw* ene(std.aw** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe std.basic_string* CheckedBase(std.basic_string** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
-		return (std.aw*)(*(int*)_It);
+		return (std.basic_string*)(*(int*)_It);
 	}
 
 	/// <summary>
 	/// Forward copy with a 28-byte stride. The destination must not start inside the source after
 	/// _First.
 	/// </summary>
-	internal static unsafe std.aw* esh(std.aw* _First, std.aw* _Last, std.aw* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe std.basic_string* Copy(std.basic_string* _First, std.basic_string* _Last, std.basic_string* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				gbc(_Dest, _First);
-				_Dest = (std.aw*)((byte*)_Dest + 28);
-				_First = (std.aw*)((byte*)_First + 28);
+				String_Assign(_Dest, _First);
+				_Dest = (std.basic_string*)((byte*)_Dest + 28);
+				_First = (std.basic_string*)((byte*)_First + 28);
 			}
 			while (_First != _Last);
 		}
 		return _Dest;
 	}
 
-	internal static unsafe Vector3d* esj(std.js* _It)
+	internal static unsafe Vector3d* IteratorBasePointer(std.vector3d_vector_iterator* _It)
 	{
 		return (Vector3d*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std._Nonscalar_ptr_iterator_tag esk(std.js* iterator, Vector3d** pointer)
+	internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.vector3d_vector_iterator* iterator, Vector3d** pointer)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal static unsafe boost.ui* esn(std.tt* _It)
+	internal static unsafe boost.iterator_range* IteratorBasePointer(std.range_vector_iterator* _It)
 	{
-		return (boost.ui*)(*(int*)((byte*)_It + 4));
+		return (boost.iterator_range*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std._Nonscalar_ptr_iterator_tag eso(std.tt* iterator, boost.ui** pointer)
+	internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.range_vector_iterator* iterator, boost.iterator_range** pointer)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
@@ -366,7 +366,7 @@ internal partial class Module1
 	/// <summary>
 	/// Writes *_Val into _Count consecutive floats. A _Count of zero writes nothing.
 	/// </summary>
-	internal static unsafe void esq(float* _First, uint _Count, float* _Val)
+	internal static unsafe void FillN(float* _First, uint _Count, float* _Val)
 	{
 		float* current;
 		uint remaining = _Count;
@@ -383,7 +383,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe float* esr(float* _First, float* _Last, float* _Dest, std.ez* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe float* UninitializedMove(float* _First, float* _Last, float* _Dest, std.float_allocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -399,7 +399,7 @@ internal partial class Module1
 	/// Copies backward: _Dest is one past the target end and the return value is the new start. For
 	/// 3 floats it moves 12 bytes to _Dest - 12. memmove_s lets the source and destination overlap.
 	/// </summary>
-	internal static unsafe float* ess(float* _First, float* _Last, float* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe float* CopyBackwardUnchecked(float* _First, float* _Last, float* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		int count = (int)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = count * 4;
@@ -411,12 +411,12 @@ internal partial class Module1
 		return start;
 	}
 
-	internal static unsafe ELNBackboneData* env(ELNBackboneData** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe ELNBackboneData* CheckedBase(ELNBackboneData** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
 		return (ELNBackboneData*)(*(int*)_It);
 	}
 
-	internal static unsafe std.kz* eob(std.kz** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe std.kz* CheckedBase(std.kz** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
 		return (std.kz*)(*(int*)_It);
 	}
@@ -425,7 +425,7 @@ internal partial class Module1
 	/// Walks from the back in 24-byte steps so an overlapping move to the right does not overwrite
 	/// elements not yet read. It returns the first filled destination slot.
 	/// </summary>
-	internal static unsafe std.kz* esw(std.kz* _First, std.kz* _Last, std.kz* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe std.kz* MoveBackward(std.kz* _First, std.kz* _Last, std.kz* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		if (_First != _Last)
 		{
@@ -433,7 +433,7 @@ internal partial class Module1
 			{
 				_Last = (std.kz*)((byte*)_Last - 24);
 				_Dest = (std.kz*)((byte*)_Dest - 24);
-				ewj(_Dest, _Last);
+				Record_Swap(_Dest, _Last);
 			}
 			while (_Last != _First);
 		}
@@ -441,39 +441,39 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Uses the same back-to-front order as esw with a 28-byte element stride.
+	/// Uses the same back-to-front order as MoveBackward with a 28-byte element stride.
 	/// </summary>
-	internal static unsafe std.aw* esy(std.aw* _First, std.aw* _Last, std.aw* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe std.basic_string* MoveBackward(std.basic_string* _First, std.basic_string* _Last, std.basic_string* _Dest, std.forward_iterator_tag iteratorTag, std._Swap_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		if (_First != _Last)
 		{
 			do
 			{
-				_Last = (std.aw*)((byte*)_Last - 28);
-				_Dest = (std.aw*)((byte*)_Dest - 28);
-				gdo(_Dest, _Last);
+				_Last = (std.basic_string*)((byte*)_Last - 28);
+				_Dest = (std.basic_string*)((byte*)_Dest - 28);
+				String_Swap(_Dest, _Last);
 			}
 			while (_Last != _First);
 		}
 		return _Dest;
 	}
 
-	internal static unsafe FileHandle.CoordData* eol(FileHandle.CoordData** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe FileHandle.CoordData* CheckedBase(FileHandle.CoordData** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
 		return (FileHandle.CoordData*)(*(int*)_It);
 	}
 
-	internal static unsafe ELNBackboneData* etb(std.tq* _It)
+	internal static unsafe ELNBackboneData* IteratorBasePointer(std.backbone_vector_iterator* _It)
 	{
 		return (ELNBackboneData*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std._Nonscalar_ptr_iterator_tag etc(std.tq* iterator, ELNBackboneData** pointer)
+	internal static unsafe std._Nonscalar_ptr_iterator_tag PointerCategory(std.backbone_vector_iterator* iterator, ELNBackboneData** pointer)
 	{
 		return default(std._Nonscalar_ptr_iterator_tag);
 	}
 
-	internal static unsafe int* ete(std.eb* vector, int* _First, int* _Last, int* _Ptr)
+	internal static unsafe int* UninitializedCopy(std.int_vector* vector, int* _First, int* _Last, int* _Ptr)
 	{
 		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
@@ -489,9 +489,9 @@ internal partial class Module1
 	/// Builds a copy in place at _Ptr; a null _Ptr is skipped. If the copy throws, the finally
 	/// block hands the slot to delete and the exception continues.
 	/// </summary>
-	internal static unsafe void etf(std.aw* _Ptr, std.aw* _Val)
+	internal static unsafe void Construct(std.basic_string* _Ptr, std.basic_string* _Val)
 	{
-		std.aw* pointer;
+		std.basic_string* pointer;
 		void* memory = (void*)_Ptr;
 		pointer = _Ptr;
 		bool constructed = false;
@@ -499,7 +499,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				gam(_Ptr, _Val);
+				String_CopyConstruct(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -513,9 +513,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same construct-or-release pattern as etf, copying through ebf.
+	/// Same construct-or-release pattern as the string Construct, copying through ELNBackboneData_CopyConstruct.
 	/// </summary>
-	internal static unsafe void eti(ELNBackboneData* _Ptr, ELNBackboneData* _Val)
+	internal static unsafe void Construct(ELNBackboneData* _Ptr, ELNBackboneData* _Val)
 	{
 		ELNBackboneData* pointer;
 		void* memory = (void*)_Ptr;
@@ -525,7 +525,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				ebf(_Ptr, _Val);
+				ELNBackboneData_CopyConstruct(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -539,9 +539,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same construct-or-release pattern as etf, copying through ebt.
+	/// Same construct-or-release pattern as the string Construct, copying through Record_CopyConstruct.
 	/// </summary>
-	internal static unsafe void etj(std.kz* _Ptr, std.kz* _Val)
+	internal static unsafe void Construct(std.kz* _Ptr, std.kz* _Val)
 	{
 		std.kz* pointer;
 		void* memory = (void*)_Ptr;
@@ -551,7 +551,7 @@ internal partial class Module1
 		{
 			if (_Ptr != null)
 			{
-				ebt(_Ptr, _Val);
+				Record_CopyConstruct(_Ptr, _Val);
 			}
 			constructed = true;
 		}
@@ -565,7 +565,7 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool etk(std.kl* left, std.kl* right)
+	internal static unsafe bool AllocatorEquals(std.kl* left, std.kl* right)
 	{
 		return true;
 	}
@@ -573,21 +573,21 @@ internal partial class Module1
 	/// <summary>
 	/// Swaps two stored pointers. The same address passed twice is left unchanged.
 	/// </summary>
-	internal static unsafe void etl(std.aw** _Left, std.aw** _Right)
+	internal static unsafe void SwapPointers(std.basic_string** _Left, std.basic_string** _Right)
 	{
 		if (_Left != _Right)
 		{
-			std.aw* temp = (std.aw*)(*(int*)_Left);
+			std.basic_string* temp = (std.basic_string*)(*(int*)_Left);
 			*(int*)_Left = *(int*)_Right;
 			*(int*)_Right = (int)temp;
 		}
 	}
 
 	/// <summary>
-	/// Same pattern as etf. The three leading doubles are copied directly and the member at offset
-	/// 24 goes through bwf.
+	/// Same pattern as the string Construct. The three leading doubles are copied directly and the member at offset
+	/// 24 goes through IntVector_CopyConstruct.
 	/// </summary>
-	internal static unsafe void etm(FileHandle.CoordData* _Ptr, FileHandle.CoordData* _Val)
+	internal static unsafe void Construct(FileHandle.CoordData* _Ptr, FileHandle.CoordData* _Val)
 	{
 		FileHandle.CoordData* pointer;
 		void* memory = (void*)_Ptr;
@@ -600,7 +600,7 @@ internal partial class Module1
 				*(double*)_Ptr = *(double*)_Val;
 				*(double*)((byte*)_Ptr + 8) = *(double*)((byte*)_Val + 8);
 				*(double*)((byte*)_Ptr + 16) = *(double*)((byte*)_Val + 16);
-				bwf((std.eb*)((byte*)_Ptr + 24), (std.eb*)((byte*)_Val + 24));
+				IntVector_CopyConstruct((std.int_vector*)((byte*)_Ptr + 24), (std.int_vector*)((byte*)_Val + 24));
 			}
 			constructed = true;
 		}
@@ -614,79 +614,79 @@ internal partial class Module1
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool etn(std.um* left, std.um* right)
+	internal static unsafe bool AllocatorEquals(std.um* left, std.um* right)
 	{
 		return true;
 	}
 
-	internal static unsafe void eto(boost.ui** _Left, boost.ui** _Right)
+	internal static unsafe void SwapPointers(boost.iterator_range** _Left, boost.iterator_range** _Right)
 	{
 		if (_Left != _Right)
 		{
-			boost.ui* temp = (boost.ui*)(*(int*)_Left);
+			boost.iterator_range* temp = (boost.iterator_range*)(*(int*)_Left);
 			*(int*)_Left = *(int*)_Right;
 			*(int*)_Right = (int)temp;
 		}
 	}
 
-	internal static unsafe void etp(boost.ui* _Ptr)
+	internal static unsafe void Destroy(boost.iterator_range* _Ptr)
 	{
 	}
 
-	internal static unsafe std.aw* eua(std.kp* iterator)
+	internal static unsafe std.basic_string* IteratorPointer(std.string_vector_const_iterator* iterator)
 	{
-		return (std.aw*)(*(int*)((byte*)iterator + 4));
+		return (std.basic_string*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe sbyte* euc(boost.vj* range)
+	internal static unsafe sbyte* ConstBegin(boost.char_range* range)
 	{
 		return (sbyte*)(*(int*)range);
 	}
 
-	internal static unsafe sbyte* eud(boost.vj* range)
+	internal static unsafe sbyte* ConstEnd(boost.char_range* range)
 	{
 		return (sbyte*)(*(int*)((byte*)range + 4));
 	}
 
-	internal static unsafe boost.vm* eox(boost.vm* target, boost.algorithm.vl* x, boost.algorithm.detail.tv f)
+	internal static unsafe boost.vm* InitSplitRange(boost.vm* target, boost.algorithm.split_iterator* x, boost.algorithm.detail.tv f)
 	{
-		eps((boost.algorithm.vl*)target, x);
+		SplitIterator_CopyConstruct((boost.algorithm.split_iterator*)target, x);
 		return target;
 	}
 
-	internal static unsafe boost.vp* epb(boost.vp* target, boost.algorithm.vo* x, boost.algorithm.detail.tz f)
+	internal static unsafe boost.vp* InitFindRange(boost.vp* target, boost.algorithm.find_iterator* x, boost.algorithm.detail.tz f)
 	{
-		epv((boost.algorithm.vo*)target, x);
+		FindIterator_CopyConstruct((boost.algorithm.find_iterator*)target, x);
 		return target;
 	}
 
-	internal static unsafe boost.vq* epf(boost.vq* target, boost.algorithm.vl* iter)
+	internal static unsafe boost.vq* InitSplitAdaptor(boost.vq* target, boost.algorithm.split_iterator* iter)
 	{
-		eps((boost.algorithm.vl*)target, iter);
+		SplitIterator_CopyConstruct((boost.algorithm.split_iterator*)target, iter);
 		return target;
 	}
 
-	internal static unsafe boost.vr* eph(boost.vr* target, boost.algorithm.vo* iter)
+	internal static unsafe boost.vr* InitFindAdaptor(boost.vr* target, boost.algorithm.find_iterator* iter)
 	{
-		epv((boost.algorithm.vo*)target, iter);
+		FindIterator_CopyConstruct((boost.algorithm.find_iterator*)target, iter);
 		return target;
 	}
 
-	internal static unsafe boost.vj* eun(boost.vj* range, sbyte* Begin, sbyte* End)
+	internal static unsafe boost.char_range* MakeRange(boost.char_range* range, sbyte* Begin, sbyte* End)
 	{
 		*(int*)range = (int)Begin;
 		*(int*)((byte*)range + 4) = (int)End;
 		return range;
 	}
 
-	internal static unsafe int euo(std.aw* value)
+	internal static unsafe int Destroy(std.basic_string* value)
 	{
-		gan(value);
+		String_Destruct(value);
 		return 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool eus(boost.vj* r)
+	internal static unsafe bool RangeEmpty(boost.char_range* r)
 	{
 		return *(int*)r == *(int*)((byte*)r + 4);
 	}
@@ -695,42 +695,42 @@ internal partial class Module1
 	/// Exact byte comparison with no locale involved.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool euu(boost.algorithm.is_equal* comparer, sbyte* Arg1, sbyte* Arg2)
+	internal static unsafe bool IsEqual(boost.algorithm.is_equal* comparer, sbyte* Arg1, sbyte* Arg2)
 	{
 		return *Arg1 == *Arg2;
 	}
 
-	internal static unsafe int euv(sbyte* _First, sbyte* _Last)
+	internal static unsafe int Distance(sbyte* _First, sbyte* _Last)
 	{
 		return (int)(_Last - _First);
 	}
 
-	internal static unsafe sbyte* euw(boost.vj* c)
+	internal static unsafe sbyte* Begin(boost.char_range* c)
 	{
 		return (sbyte*)(*(int*)c);
 	}
 
-	internal static unsafe sbyte* eux(boost.vj* c)
+	internal static unsafe sbyte* End(boost.char_range* c)
 	{
 		return (sbyte*)(*(int*)((byte*)c + 4));
 	}
 
-	internal static unsafe sbyte* euy(sbyte** _It)
+	internal static unsafe sbyte* CheckedBase(sbyte** _It)
 	{
 		return (sbyte*)(*(int*)_It);
 	}
 
-	internal static unsafe std.random_access_iterator_tag* euz(std.random_access_iterator_tag* tag, sbyte** first, sbyte** second)
+	internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* tag, sbyte** first, sbyte** second)
 	{
 		return tag;
 	}
 
-	internal static unsafe std._Scalar_ptr_iterator_tag eva(sbyte** first, sbyte** second)
+	internal static unsafe std._Scalar_ptr_iterator_tag PointerCategory(sbyte** first, sbyte** second)
 	{
 		return default(std._Scalar_ptr_iterator_tag);
 	}
 
-	internal static unsafe sbyte* evb(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe sbyte* CopyUnchecked(sbyte* _First, sbyte* _Last, sbyte* _Dest, std.random_access_iterator_tag iteratorTag, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		int count = (int)(_Last - _First);
 		sbyte* result = _Dest + count;
@@ -741,52 +741,52 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static unsafe sbyte* evc(sbyte** _It)
+	internal static unsafe sbyte* UncheckedBase(sbyte** _It)
 	{
 		return (sbyte*)(*(int*)_It);
 	}
 
-	internal static unsafe boost.detail.wa* evf(boost.detail.wa* result, boost.vm* source)
+	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.vm* source)
 	{
 		return result;
 	}
 
-	internal static unsafe void evh(std.ios_base* stream, double* value)
+	internal static unsafe void SetDoublePrecision(std.ios_base* stream, double* value)
 	{
-		geb(stream, 17);
+		IosBase_Precision(stream, 17);
 	}
 
-	internal static unsafe boost.detail.wa* evl(boost.detail.wa* result, boost.vp* source)
+	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.vp* source)
 	{
 		return result;
 	}
 
-	internal static unsafe std.kz* evn(std.tr* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe std.kz* UncheckedIteratorPointer(std.tr* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
 		return (std.kz*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std.aw* evo(std.jq* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe std.basic_string* UncheckedIteratorPointer(std.string_vector_iterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
-		return (std.aw*)(*(int*)((byte*)_It + 4));
+		return (std.basic_string*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe Vector3d* evp(std.js* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe Vector3d* UncheckedIteratorPointer(std.vector3d_vector_iterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
 		return (Vector3d*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe boost.ui* evq(std.tt* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe boost.iterator_range* UncheckedIteratorPointer(std.range_vector_iterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
-		return (boost.ui*)(*(int*)((byte*)_It + 4));
+		return (boost.iterator_range*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe std.random_access_iterator_tag* evr(std.random_access_iterator_tag* tag, float** pointer)
+	internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* tag, float** pointer)
 	{
 		return tag;
 	}
 
-	internal static unsafe void evs(float* _First, uint _Count, float* _Val, std.random_access_iterator_tag iteratorTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe void FillN(float* _First, uint _Count, float* _Val, std.random_access_iterator_tag iteratorTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		float* current;
 		uint remaining = _Count;
@@ -803,21 +803,21 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void evv(std.kz* _Left, std.kz* _Right)
+	internal static unsafe void Swap(std.kz* _Left, std.kz* _Right)
 	{
-		ewj(_Left, _Right);
+		Record_Swap(_Left, _Right);
 	}
 
-	internal static unsafe void evw(std.aw* _Left, std.aw* _Right)
+	internal static unsafe void Swap(std.basic_string* _Left, std.basic_string* _Right)
 	{
-		gdo(_Left, _Right);
+		String_Swap(_Left, _Right);
 	}
 
 	/// <summary>
 	/// Backward element copy with a 48-byte stride. The three doubles are copied by value and the
-	/// member at offset 24 goes through epi.
+	/// member at offset 24 goes through IntVector_Assign.
 	/// </summary>
-	internal static unsafe FileHandle.CoordData* evy(FileHandle.CoordData* _First, FileHandle.CoordData* _Last, FileHandle.CoordData* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe FileHandle.CoordData* CopyBackward(FileHandle.CoordData* _First, FileHandle.CoordData* _Last, FileHandle.CoordData* _Dest, std.forward_iterator_tag iteratorTag, std._Nonscalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
 		if (_First != _Last)
 		{
@@ -828,54 +828,54 @@ internal partial class Module1
 				*(double*)_Dest = *(double*)_Last;
 				*(double*)((byte*)_Dest + 8) = *(double*)((byte*)_Last + 8);
 				*(double*)((byte*)_Dest + 16) = *(double*)((byte*)_Last + 16);
-				epi((std.eb*)((byte*)_Dest + 24), (std.eb*)((byte*)_Last + 24));
+				IntVector_Assign((std.int_vector*)((byte*)_Dest + 24), (std.int_vector*)((byte*)_Last + 24));
 			}
 			while (_Last != _First);
 		}
 		return _Dest;
 	}
 
-	internal static unsafe ELNBackboneData* evz(std.tq* _It, std._Different_checked_iterator_base_type_tag baseTag)
+	internal static unsafe ELNBackboneData* UncheckedIteratorPointer(std.backbone_vector_iterator* _It, std._Different_checked_iterator_base_type_tag baseTag)
 	{
 		return (ELNBackboneData*)(*(int*)((byte*)_It + 4));
 	}
 
-	internal static unsafe boost.ui* ewb(boost.ui** _It)
+	internal static unsafe boost.iterator_range* CheckedBase(boost.iterator_range** _It)
 	{
-		return (boost.ui*)(*(int*)_It);
+		return (boost.iterator_range*)(*(int*)_It);
 	}
 
-	internal static unsafe std.random_access_iterator_tag* ewc(std.random_access_iterator_tag* tag, boost.ui** first, boost.ui** second)
+	internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* tag, boost.iterator_range** first, boost.iterator_range** second)
 	{
 		return tag;
 	}
 
-	internal static unsafe std.aw* ewk(std.jq* iterator)
+	internal static unsafe std.basic_string* IteratorPointer(std.string_vector_iterator* iterator)
 	{
-		return (std.aw*)(*(int*)((byte*)iterator + 4));
+		return (std.basic_string*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe ELNBackboneData* ewl(std.tq* iterator)
+	internal static unsafe ELNBackboneData* IteratorPointer(std.backbone_vector_iterator* iterator)
 	{
 		return (ELNBackboneData*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe std.kz* ewm(std.tr* iterator)
+	internal static unsafe std.kz* IteratorPointer(std.tr* iterator)
 	{
 		return (std.kz*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe Vector3d* ewn(std.js* iterator)
+	internal static unsafe Vector3d* IteratorPointer(std.vector3d_vector_iterator* iterator)
 	{
 		return (Vector3d*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe boost.ui* ewo(std.tt* iterator)
+	internal static unsafe boost.iterator_range* IteratorPointer(std.range_vector_iterator* iterator)
 	{
-		return (boost.ui*)(*(int*)((byte*)iterator + 4));
+		return (boost.iterator_range*)(*(int*)((byte*)iterator + 4));
 	}
 
-	internal static unsafe std.random_access_iterator_tag* ewq(std.random_access_iterator_tag* tag, sbyte** pointer)
+	internal static unsafe std.random_access_iterator_tag* IteratorCategory(std.random_access_iterator_tag* tag, sbyte** pointer)
 	{
 		return tag;
 	}
@@ -888,12 +888,12 @@ internal partial class Module1
 		*_Off = (int)(*_Off + (_Last - _First));
 	}
 
-	internal static unsafe sbyte* euy(sbyte** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe sbyte* CheckedBase(sbyte** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
 		return (sbyte*)(*(int*)_It);
 	}
 
-	internal static unsafe sbyte* evc(sbyte** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe sbyte* UncheckedBase(sbyte** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
 		return (sbyte*)(*(int*)_It);
 	}
@@ -903,12 +903,12 @@ internal partial class Module1
 	/// equal to it, and values above it. The result pair holds the start and end of the equal run,
 	/// so a caller can recurse on the two sides and skip the equal middle.
 	/// </summary>
-	internal static unsafe std.wb* ews(std.wb* result, sbyte* _First, sbyte* _Last)
+	internal static unsafe std.pointer_pair* UnguardedPartition(std.pointer_pair* result, sbyte* _First, sbyte* _Last)
 	{
-		// The middle index rounds down. For 9 elements mid is _First + 4, and exx receives _Last -
+		// The middle index rounds down. For 9 elements mid is _First + 4, and Median receives _Last -
 		// 1, the last element itself, not one past it.
 		sbyte* mid = _First + (_Last - _First) / 2;
-		exx(_First, mid, _Last - 1);
+		Median(_First, mid, _Last - 1);
 		sbyte* pivotFirst = mid;
 		sbyte* pivotLast = mid + 1;
 		if (_First < mid)
@@ -1066,7 +1066,7 @@ internal partial class Module1
 	/// Builds a heap over the bytes by sifting down every parent, starting from the last one, index
 	/// count/2 - 1. Ranges of 0 or 1 elements are left as they are.
 	/// </summary>
-	internal static unsafe void ewt(sbyte* _First, sbyte* _Last)
+	internal static unsafe void MakeHeap(sbyte* _First, sbyte* _Last)
 	{
 		int hole, size;
 		int count = (int)(_Last - _First);
@@ -1086,22 +1086,22 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void ewu(sbyte* _First, sbyte* _Last)
+	internal static unsafe void SortHeap(sbyte* _First, sbyte* _Last)
 	{
 		DORNEMEX.Module1.SortHeap(_First, _Last);
 	}
 
-	internal static unsafe void ewv(sbyte* _First, sbyte* _Last)
+	internal static unsafe void InsertionSort(sbyte* _First, sbyte* _Last)
 	{
 		DORNEMEX.Module1.InsertionSort(_First, _Last, null);
 	}
 
-	internal static unsafe int ewy(double* value)
+	internal static unsafe int DoublePrecision(double* value)
 	{
 		return 17;
 	}
 
-	internal static unsafe void evs(float* _First, uint _Count, float* _Val, std._Range_checked_iterator_tag rangeTag)
+	internal static unsafe void FillN(float* _First, uint _Count, float* _Val, std._Range_checked_iterator_tag rangeTag)
 	{
 		if (0u < _Count)
 		{
@@ -1115,32 +1115,32 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe boost.ui* ewb(boost.ui** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
+	internal static unsafe boost.iterator_range* CheckedBase(boost.iterator_range** _It, std._Unchanged_checked_iterator_base_type_tag baseTag)
 	{
-		return (boost.ui*)(*(int*)_It);
+		return (boost.iterator_range*)(*(int*)_It);
 	}
 
 	/// <summary>
-	/// Compares two characters after passing each through gea with the comparer's locale, so
+	/// Compares two characters after passing each through Ctype_ToUpper with the comparer's locale, so
 	/// characters that map to the same value compare equal.
 	/// </summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool exi(boost.algorithm.is_iequal* comparer, sbyte* Arg1, sbyte* Arg2)
+	internal static unsafe bool IsEqual(boost.algorithm.is_iequal* comparer, sbyte* Arg1, sbyte* Arg2)
 	{
 		sbyte second, firstLower;
 		sbyte first = *Arg1;
-		firstLower = gea(cne((std.locale*)comparer), first);
+		firstLower = Ctype_ToUpper(UseCtypeFacet((std.locale*)comparer), first);
 		second = *Arg2;
-		return firstLower == gea(cne((std.locale*)comparer), second);
+		return firstLower == Ctype_ToUpper(UseCtypeFacet((std.locale*)comparer), second);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool exk(std.lx* left, std.lx* right)
+	internal static unsafe bool AllocatorEquals(std.lx* left, std.lx* right)
 	{
 		return true;
 	}
 
-	internal static unsafe void exl(ELNBackboneData** _Left, ELNBackboneData** _Right)
+	internal static unsafe void SwapPointers(ELNBackboneData** _Left, ELNBackboneData** _Right)
 	{
 		if (_Left != _Right)
 		{
@@ -1150,7 +1150,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe std.wb* exr(std.wb* pair, sbyte** _Val1, sbyte** _Val2)
+	internal static unsafe std.pointer_pair* MakePair(std.pointer_pair* pair, sbyte** _Val1, sbyte** _Val2)
 	{
 		*(int*)pair = *(int*)_Val1;
 		*(int*)((byte*)pair + 4) = *(int*)_Val2;
@@ -1161,7 +1161,7 @@ internal partial class Module1
 	/// Takes three inclusive positions and orders them so the median ends up at _Mid. For spans
 	/// over 40 it takes the median of three triples, which costs more but resists skewed input.
 	/// </summary>
-	internal static unsafe void exx(sbyte* _First, sbyte* _Mid, sbyte* _Last)
+	internal static unsafe void Median(sbyte* _First, sbyte* _Mid, sbyte* _Last)
 	{
 		uint step;
 		sbyte* lastStep;
@@ -1183,7 +1183,7 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void exy(sbyte* _Left, sbyte* _Right)
+	internal static unsafe void Swap(sbyte* _Left, sbyte* _Right)
 	{
 		if (_Left != _Right)
 		{
@@ -1193,21 +1193,21 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe int* exz(sbyte* value)
+	internal static unsafe int* DistanceType(sbyte* value)
 	{
 		return null;
 	}
 
-	internal static unsafe sbyte* eya(sbyte* value)
+	internal static unsafe sbyte* ValueType(sbyte* value)
 	{
 		return null;
 	}
 
 	/// <summary>
-	/// Same heap build as ewt without the length guard. Sizes below 2 leave hole at 0, so the loop
+	/// Same heap build as MakeHeap without the length guard. Sizes below 2 leave hole at 0, so the loop
 	/// never runs.
 	/// </summary>
-	internal static unsafe void eyb(sbyte* _First, sbyte* _Last, int* distanceType, sbyte* valueType)
+	internal static unsafe void MakeHeapUnchecked(sbyte* _First, sbyte* _Last, int* distanceType, sbyte* valueType)
 	{
 		int hole;
 		int size = (int)(_Last - _First);

@@ -39,7 +39,7 @@ internal struct Cell
 /// <summary>A backbone link: the bead indices at 0 and 4.</summary>
 [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct ELNBackboneData { }
 /// <summary>A GCHandle stored as a 32-bit int.</summary>
-[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct xr { }
+[StructLayout(LayoutKind.Sequential, Size = 4)] internal struct gcroot { }
 
 namespace GLSL
 {

@@ -1,5 +1,5 @@
 // Stand-in for the MSVC C++ runtime pieces that the native-style code calls: operator new and
-// delete (and the gbf/gap array forms), memmove_s and _invalid_parameter_noinfo. The code keeps
+// delete (and the newArray/deleteArray array forms), memmove_s and _invalid_parameter_noinfo. The code keeps
 // pointers in 32-bit ints, so every block comes from one arena mapped below 2 GB.
 using System;
 using System.Runtime.InteropServices;
@@ -84,13 +84,13 @@ internal partial class Module1
 	}
 
 	/// <summary>operator new[]; a size the arena cannot hold throws, as bad_alloc would.</summary>
-	internal static unsafe void* gbf(uint size)
+	internal static unsafe void* newArray(uint size)
 	{
 		return @new(size);
 	}
 
 	/// <summary>operator delete[] on a pointer kept as an integer.</summary>
-	internal static unsafe void gap(long memory)
+	internal static unsafe void deleteArray(long memory)
 	{
 		delete((void*)memory);
 	}

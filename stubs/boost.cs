@@ -7,9 +7,9 @@ using System.Runtime.InteropServices;
 namespace boost
 {
     /// <summary>A character range: begin at 0, end at 4.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct vj { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct char_range { }
     /// <summary>An iterator_range of two string iterators.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct ui { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct iterator_range { }
     [StructLayout(LayoutKind.Sequential, Size = 88)] internal struct uf { }
     [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vm { }
     [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vp { }
@@ -43,8 +43,8 @@ namespace boost
         /// Split and find iterators: finder kind at 0 (0 none, 1 token finder, 2 first finder), the
         /// finder itself in the function buffer at 4, match at 32, positions at 48 and 56, end flag at 64.
         /// </summary>
-        [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vl { }
-        [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vo { }
+        [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct split_iterator { }
+        [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct find_iterator { }
         internal struct vw { }
         internal struct vx { }
         internal struct is_equal { }
@@ -57,9 +57,9 @@ namespace boost
             [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct vi { }
             internal struct vs { }
             /// <summary>Token finder over is_any_of: the sorted set inline at 0 (or its pointer when over 8), its size at 8.</summary>
-            [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct vf { }
+            [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct token_finderF { }
             /// <summary>First finder: the searched range at 0 and 4, its is_iequal comparer at 8.</summary>
-            [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct vg { }
+            [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct first_finderF { }
         }
     }
 }
@@ -67,13 +67,13 @@ namespace boost
 internal partial class Module1
 {
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool fdf(boost.ui* left, boost.ui* right)
+	internal static unsafe bool IteratorRange_Equals(boost.iterator_range* left, boost.iterator_range* right)
 	{
-		return cni((std.dj*)left, (std.dj*)right) && cni((std.dj*)((byte*)left + 8), (std.dj*)((byte*)right + 8));
+		return StringIterator_Equals((std._String_const_iterator*)left, (std._String_const_iterator*)right) && StringIterator_Equals((std._String_const_iterator*)((byte*)left + 8), (std._String_const_iterator*)((byte*)right + 8));
 	}
 
 	/// <summary>Sets [begin, end) on an iterator_range; both iterators take the container of from.</summary>
-	private static unsafe void finder_result(boost.ui* result, std.gf* from, sbyte* begin, sbyte* end)
+	private static unsafe void finder_result(boost.iterator_range* result, std._String_iterator* from, sbyte* begin, sbyte* end)
 	{
 		*(int*)result = *(int*)from;
 		*(int*)((byte*)result + 4) = (int)begin;
@@ -82,7 +82,7 @@ internal partial class Module1
 	}
 
 	/// <summary>token_finder(is_any_of(set)): the first character of [begin, end) that is in the set.</summary>
-	internal static unsafe void ewg(boost.algorithm.detail.vf* finder, boost.ui* result, std.gf begin, std.gf end)
+	internal static unsafe void TokenFinder_Find(boost.algorithm.detail.token_finderF* finder, boost.iterator_range* result, std._String_iterator begin, std._String_iterator end)
 	{
 		uint size = *(uint*)((byte*)finder + 8);
 		sbyte* set = size > 8u ? (sbyte*)*(int*)finder : (sbyte*)finder;
@@ -96,7 +96,7 @@ internal partial class Module1
 	}
 
 	/// <summary>first_finder(search, is_iequal()): the first case-blind match, or [end, end).</summary>
-	internal static unsafe void ewh(boost.algorithm.detail.vg* finder, boost.ui* result, std.gf begin, std.gf end)
+	internal static unsafe void FirstFinder_Find(boost.algorithm.detail.first_finderF* finder, boost.iterator_range* result, std._String_iterator begin, std._String_iterator end)
 	{
 		sbyte* searchBegin = (sbyte*)*(int*)finder;
 		sbyte* searchEnd = (sbyte*)*(int*)((byte*)finder + 4);
@@ -106,7 +106,7 @@ internal partial class Module1
 		{
 			sbyte* current = start;
 			sbyte* search = searchBegin;
-			while (current != last && search != searchEnd && exi(comparer, current, search))
+			while (current != last && search != searchEnd && IsEqual(comparer, current, search))
 			{
 				current++;
 				search++;
@@ -121,45 +121,45 @@ internal partial class Module1
 	}
 
 	/// <summary>Runs the iterator's finder over [begin, end).</summary>
-	private static unsafe void finder_invoke(byte* iterator, boost.ui* result, std.gf begin, std.gf end)
+	private static unsafe void finder_invoke(byte* iterator, boost.iterator_range* result, std._String_iterator begin, std._String_iterator end)
 	{
 		if (*(int*)iterator == 1)
 		{
-			ewg((boost.algorithm.detail.vf*)(iterator + 4), result, begin, end);
+			TokenFinder_Find((boost.algorithm.detail.token_finderF*)(iterator + 4), result, begin, end);
 		}
 		else
 		{
-			ewh((boost.algorithm.detail.vg*)(iterator + 4), result, begin, end);
+			FirstFinder_Find((boost.algorithm.detail.first_finderF*)(iterator + 4), result, begin, end);
 		}
 	}
 
 	/// <summary>split_iterator++: the match becomes [next, found.begin) and next moves past the separator.</summary>
-	internal static unsafe void eue(boost.algorithm.vl* iterator)
+	internal static unsafe void SplitIterator_Increment(boost.algorithm.split_iterator* iterator)
 	{
 		byte* it = (byte*)iterator;
-		boost.ui found;
-		finder_invoke(it, &found, *(std.gf*)(it + 48), *(std.gf*)(it + 56));
+		boost.iterator_range found;
+		finder_invoke(it, &found, *(std._String_iterator*)(it + 48), *(std._String_iterator*)(it + 56));
 		int end = *(int*)(it + 60);
 		// No separator is left and the last piece has been handed out: the iterator ends.
 		if (*(int*)((byte*)&found + 4) == end && *(int*)((byte*)&found + 12) == end && *(int*)(it + 44) == end)
 		{
 			it[64] = 1;
 		}
-		*(std.gf*)(it + 40) = *(std.gf*)&found;
-		*(std.gf*)(it + 32) = *(std.gf*)(it + 48);
-		*(std.gf*)(it + 48) = *(std.gf*)((byte*)&found + 8);
+		*(std._String_iterator*)(it + 40) = *(std._String_iterator*)&found;
+		*(std._String_iterator*)(it + 32) = *(std._String_iterator*)(it + 48);
+		*(std._String_iterator*)(it + 48) = *(std._String_iterator*)((byte*)&found + 8);
 	}
 
 	/// <summary>find_iterator++: the next match from the end of the current one.</summary>
-	internal static unsafe void euf(boost.algorithm.vo* iterator)
+	internal static unsafe void FindIterator_Increment(boost.algorithm.find_iterator* iterator)
 	{
 		byte* it = (byte*)iterator;
-		finder_invoke(it, (boost.ui*)(it + 32), *(std.gf*)(it + 40), *(std.gf*)(it + 48));
+		finder_invoke(it, (boost.iterator_range*)(it + 32), *(std._String_iterator*)(it + 40), *(std._String_iterator*)(it + 48));
 	}
 
 	/// <summary>find_iterator::eof(): no finder, or the match is empty at the end.</summary>
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool fda(boost.algorithm.vo* iterator)
+	internal static unsafe bool FindIterator_Eof(boost.algorithm.find_iterator* iterator)
 	{
 		byte* it = (byte*)iterator;
 		int end = *(int*)(it + 52);
@@ -172,26 +172,26 @@ internal partial class Module1
 		memmove_s(iterator, 72u, right, 72u);
 		if (*(int*)right == 1)
 		{
-			ezh((boost.detail.function.function_buffer*)(right + 4), (boost.detail.function.function_buffer*)(iterator + 4), boost.detail.function.functor_manager_operation_type.clone_functor_tag);
+			TokenFinder_Manage((boost.detail.function.function_buffer*)(right + 4), (boost.detail.function.function_buffer*)(iterator + 4), boost.detail.function.functor_manager_operation_type.clone_functor_tag);
 		}
 		else if (*(int*)right == 2)
 		{
-			ezi((boost.detail.function.function_buffer*)(right + 4), (boost.detail.function.function_buffer*)(iterator + 4), boost.detail.function.functor_manager_operation_type.clone_functor_tag);
+			FirstFinder_Manage((boost.detail.function.function_buffer*)(right + 4), (boost.detail.function.function_buffer*)(iterator + 4), boost.detail.function.functor_manager_operation_type.clone_functor_tag);
 		}
 	}
 
-	internal static unsafe void eps(boost.algorithm.vl* iterator, boost.algorithm.vl* right)
+	internal static unsafe void SplitIterator_CopyConstruct(boost.algorithm.split_iterator* iterator, boost.algorithm.split_iterator* right)
 	{
 		finder_copy((byte*)iterator, (byte*)right);
 	}
 
-	internal static unsafe void epv(boost.algorithm.vo* iterator, boost.algorithm.vo* right)
+	internal static unsafe void FindIterator_CopyConstruct(boost.algorithm.find_iterator* iterator, boost.algorithm.find_iterator* right)
 	{
 		finder_copy((byte*)iterator, (byte*)right);
 	}
 
 	/// <summary>Functor manager of the token finder kept in a function buffer.</summary>
-	internal static unsafe void ezh(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation)
+	internal static unsafe void TokenFinder_Manage(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation)
 	{
 		uint size = *(uint*)((byte*)inBuffer + 8);
 		switch (operation)
@@ -211,7 +211,7 @@ internal partial class Module1
 			*(uint*)((byte*)inBuffer + 8) = 0u;
 			break;
 		case boost.detail.function.functor_manager_operation_type.destroy_functor_tag:
-			DORNEMEX.Module1.DestroyTokenFinder((boost.algorithm.detail.vf*)outBuffer, 0u);
+			DORNEMEX.Module1.DestroyTokenFinder((boost.algorithm.detail.token_finderF*)outBuffer, 0u);
 			break;
 		default:
 			*(int*)outBuffer = (int)inBuffer;
@@ -220,21 +220,21 @@ internal partial class Module1
 	}
 
 	/// <summary>Functor manager of the first finder kept in a function buffer.</summary>
-	internal static unsafe void ezi(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation)
+	internal static unsafe void FirstFinder_Manage(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation)
 	{
 		switch (operation)
 		{
 		case boost.detail.function.functor_manager_operation_type.clone_functor_tag:
 		case boost.detail.function.functor_manager_operation_type.move_functor_tag:
 			memmove_s(outBuffer, 8u, inBuffer, 8u);
-			gbb((std.locale*)((byte*)outBuffer + 8), (std.locale*)((byte*)inBuffer + 8));
+			Locale_CopyConstruct((std.locale*)((byte*)outBuffer + 8), (std.locale*)((byte*)inBuffer + 8));
 			if (operation == boost.detail.function.functor_manager_operation_type.move_functor_tag)
 			{
-				DORNEMEX.Module1.DestroyFirstFinder((boost.algorithm.detail.vg*)inBuffer, 0u);
+				DORNEMEX.Module1.DestroyFirstFinder((boost.algorithm.detail.first_finderF*)inBuffer, 0u);
 			}
 			break;
 		case boost.detail.function.functor_manager_operation_type.destroy_functor_tag:
-			DORNEMEX.Module1.DestroyFirstFinder((boost.algorithm.detail.vg*)outBuffer, 0u);
+			DORNEMEX.Module1.DestroyFirstFinder((boost.algorithm.detail.first_finderF*)outBuffer, 0u);
 			break;
 		default:
 			*(int*)outBuffer = (int)inBuffer;
@@ -243,7 +243,7 @@ internal partial class Module1
 	}
 
 	/// <summary>copy_boost_exception: the error data and the throw location.</summary>
-	internal static unsafe void fdy(boost.exception* target, boost.exception* source)
+	internal static unsafe void Exception_Copy(boost.exception* target, boost.exception* source)
 	{
 		memmove_s((byte*)target + 4, 16u, (byte*)source + 4, 16u);
 	}

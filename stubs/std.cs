@@ -9,7 +9,6 @@ using System.Runtime.InteropServices;
 namespace std
 {
     /// <summary>std::string: container proxy at 0, inline buffer or heap pointer at 4, size at 20, capacity at 24.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 28)] internal struct aw { }
     [StructLayout(LayoutKind.Sequential, Size = 28)] public struct basic_string { }
     /// <summary>std::ofstream: the stream's managed writer is held as a GCHandle at offset 0.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 4)]
@@ -43,20 +42,20 @@ namespace std
     internal struct ctype { }
     [StructLayout(LayoutKind.Sequential, Size = 4)] internal struct exception { }
     /// <summary>Checked iterators: container at 0, position at 4.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct dj { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct gf { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct tt { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct kp { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct jq { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct js { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct tq { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct _String_const_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct _String_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct range_vector_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct string_vector_const_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct string_vector_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct vector3d_vector_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct backbone_vector_iterator { }
     [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct tr { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct dp { }
-    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct wb { }
-    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct br { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct float_vector_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct pointer_pair { }
+    [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct fpos { }
     /// <summary>Vectors: container proxy at 0, first, last and end of storage at 4, 8 and 12.</summary>
-    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct eb { }
-    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct ef { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct int_vector { }
+    [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct float_vector { }
     [StructLayout(LayoutKind.Sequential, Size = 24)] internal struct kz { }
     [StructLayout(LayoutKind.Sequential, Size = 16)]
     internal struct dl
@@ -72,27 +71,27 @@ namespace std
     }
     /// <summary>std::map: container proxy at 0, head node at 24, size at 28.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 32)]
-    internal struct xs
+    internal struct map
     {
         [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct iterator { }
         [StructLayout(LayoutKind.Sequential, Size = 8)] internal struct const_iterator { }
     }
     /// <summary>Tree node: left, parent, right at 0, 4, 8, the value at 12, colour at 28, nil flag at 29.</summary>
-    internal struct xx { [StructLayout(LayoutKind.Sequential, Size = 32)] internal struct _Node { } }
-    internal struct xt { }
+    internal struct tree_val { [StructLayout(LayoutKind.Sequential, Size = 32)] internal struct _Node { } }
+    internal struct less { }
     internal struct xv { }
     internal struct xw { }
-    internal struct xy { }
-    internal struct xz { }
-    internal struct yg { }
-    internal struct yh { }
-    internal struct yj { }
-    internal struct yk { }
+    internal struct tree_comp { }
+    internal struct allocator { }
+    internal struct pair { }
+    internal struct tree_alloc { }
+    internal struct node_allocator { }
+    internal struct node_pointer_allocator { }
     internal struct yl { }
     internal struct ym { }
-    internal struct ez { }
-    internal struct fk { }
-    internal struct hb { }
+    internal struct float_allocator { }
+    internal struct other_allocator { }
+    internal struct _Container_base { }
     internal struct kl { }
     internal struct lx { }
     internal struct qu { }
@@ -114,38 +113,38 @@ namespace std
 internal partial class Module1
 {
 	/// <summary>std::string::c_str(): the inline buffer while the capacity is under 16.</summary>
-	internal static unsafe int gdm(std.aw* str)
+	internal static unsafe int String_CStr(std.basic_string* str)
 	{
 		return *(uint*)((byte*)str + 24) < 16u ? (int)((byte*)str + 4) : *(int*)((byte*)str + 4);
 	}
 
-	internal static unsafe uint gde(std.aw* str)
+	internal static unsafe uint String_Size(std.basic_string* str)
 	{
 		return *(uint*)((byte*)str + 20);
 	}
 
 	/// <summary>Copy constructor of std::string.</summary>
-	internal static unsafe void gam(std.aw* str, std.aw* right)
+	internal static unsafe void String_CopyConstruct(std.basic_string* str, std.basic_string* right)
 	{
-		uint size = gde(right);
+		uint size = String_Size(right);
 		*(int*)str = 0;
 		*(uint*)((byte*)str + 20) = size;
 		if (size < 16u)
 		{
 			*(uint*)((byte*)str + 24) = 15u;
-			memmove_s((byte*)str + 4, 16u, (void*)gdm(right), size + 1u);
+			memmove_s((byte*)str + 4, 16u, (void*)String_CStr(right), size + 1u);
 		}
 		else
 		{
 			void* data = @new(size + 1u);
-			memmove_s(data, size + 1u, (void*)gdm(right), size + 1u);
+			memmove_s(data, size + 1u, (void*)String_CStr(right), size + 1u);
 			*(int*)((byte*)str + 4) = (int)data;
 			*(uint*)((byte*)str + 24) = size;
 		}
 	}
 
 	/// <summary>Destructor of std::string: leaves it empty with the inline buffer.</summary>
-	internal static unsafe void gan(std.aw* str)
+	internal static unsafe void String_Destruct(std.basic_string* str)
 	{
 		if (*(uint*)((byte*)str + 24) >= 16u)
 		{
@@ -157,12 +156,12 @@ internal partial class Module1
 	}
 
 	/// <summary>Assignment of std::string.</summary>
-	internal static unsafe void gbc(std.aw* str, std.aw* right)
+	internal static unsafe void String_Assign(std.basic_string* str, std.basic_string* right)
 	{
 		if (str != right)
 		{
-			gan(str);
-			gam(str, right);
+			String_Destruct(str);
+			String_CopyConstruct(str, right);
 		}
 	}
 
@@ -177,7 +176,7 @@ internal partial class Module1
 	}
 
 	/// <summary>std::string::swap: buffer, size and capacity trade places; the proxies stay.</summary>
-	internal static unsafe void gdo(std.aw* left, std.aw* right)
+	internal static unsafe void String_Swap(std.basic_string* left, std.basic_string* right)
 	{
 		if (left != right)
 		{
@@ -186,7 +185,7 @@ internal partial class Module1
 	}
 
 	/// <summary>Swap of two 24-byte records.</summary>
-	internal static unsafe void ewj(std.kz* left, std.kz* right)
+	internal static unsafe void Record_Swap(std.kz* left, std.kz* right)
 	{
 		if (left != right)
 		{
@@ -195,13 +194,13 @@ internal partial class Module1
 	}
 
 	/// <summary>Copy constructor of a 24-byte record.</summary>
-	internal static unsafe void ebt(std.kz* ptr, std.kz* val)
+	internal static unsafe void Record_CopyConstruct(std.kz* ptr, std.kz* val)
 	{
 		memmove_s(ptr, 24u, val, 24u);
 	}
 
 	/// <summary>Copy constructor of std::vector&lt;int&gt;.</summary>
-	internal static unsafe void bwf(std.eb* vector, std.eb* right)
+	internal static unsafe void IntVector_CopyConstruct(std.int_vector* vector, std.int_vector* right)
 	{
 		int first = *(int*)((byte*)right + 4);
 		uint bytes = (uint)(*(int*)((byte*)right + 8) - first);
@@ -217,22 +216,22 @@ internal partial class Module1
 	}
 
 	/// <summary>Assignment of std::vector&lt;int&gt;.</summary>
-	internal static unsafe void epi(std.eb* vector, std.eb* right)
+	internal static unsafe void IntVector_Assign(std.int_vector* vector, std.int_vector* right)
 	{
 		if (vector != right)
 		{
 			delete((void*)*(int*)((byte*)vector + 4));
-			bwf(vector, right);
+			IntVector_CopyConstruct(vector, right);
 		}
 	}
 
-	internal static unsafe void ffo(std.dl.const_iterator* iterator)
+	internal static unsafe void VectorAConstIterator_Construct(std.dl.const_iterator* iterator)
 	{
 		*(int*)iterator = 0;
 		*(int*)((byte*)iterator + 4) = 0;
 	}
 
-	internal static unsafe void ffq(std.dm.const_iterator* iterator)
+	internal static unsafe void VectorBConstIterator_Construct(std.dm.const_iterator* iterator)
 	{
 		*(int*)iterator = 0;
 		*(int*)((byte*)iterator + 4) = 0;
@@ -242,7 +241,7 @@ internal partial class Module1
 	/// std::vector&lt;float&gt;::insert of [first, last) before where. Storage grows by half, or
 	/// by the inserted count when that is more.
 	/// </summary>
-	internal static unsafe void ffy(std.ef* vector, std.dp where, float* first, float* last, std.forward_iterator_tag tag)
+	internal static unsafe void FloatVector_Insert(std.float_vector* vector, std.float_vector_iterator where, float* first, float* last, std.forward_iterator_tag tag)
 	{
 		int count = (int)(last - first);
 		if (count <= 0)
@@ -273,41 +272,41 @@ internal partial class Module1
 		*(int*)((byte*)vector + 8) = (int)(end + count);
 	}
 
-	internal static unsafe void fdt(std.dj* iterator, int offset)
+	internal static unsafe void StringIterator_Advance(std._String_const_iterator* iterator, int offset)
 	{
 		*(int*)((byte*)iterator + 4) += offset;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
-	internal static unsafe bool cni(std.dj* left, std.dj* right)
+	internal static unsafe bool StringIterator_Equals(std._String_const_iterator* left, std._String_const_iterator* right)
 	{
 		return *(int*)((byte*)left + 4) == *(int*)((byte*)right + 4);
 	}
 
 	/// <summary>use_facet&lt;ctype&lt;char&gt;&gt;: the "C" locale serves as its own facet.</summary>
-	internal static unsafe std.ctype* cne(std.locale* locale)
+	internal static unsafe std.ctype* UseCtypeFacet(std.locale* locale)
 	{
 		return (std.ctype*)locale;
 	}
 
 	/// <summary>ctype&lt;char&gt;::toupper in the "C" locale.</summary>
-	internal static unsafe sbyte gea(std.ctype* facet, sbyte character)
+	internal static unsafe sbyte Ctype_ToUpper(std.ctype* facet, sbyte character)
 	{
 		return character >= 97 && character <= 122 ? (sbyte)(character - 32) : character;
 	}
 
-	internal static unsafe void gbb(std.locale* locale, std.locale* right)
+	internal static unsafe void Locale_CopyConstruct(std.locale* locale, std.locale* right)
 	{
 		*(int*)locale = *(int*)right;
 	}
 
-	internal static unsafe void gbj(std.locale* locale)
+	internal static unsafe void Locale_Construct(std.locale* locale)
 	{
 		*(int*)locale = 0;
 	}
 
 	/// <summary>ios_base::precision(newPrecision); returns the old one.</summary>
-	internal static unsafe int geb(std.ios_base* stream, int newPrecision)
+	internal static unsafe int IosBase_Precision(std.ios_base* stream, int newPrecision)
 	{
 		int old = *(int*)stream;
 		*(int*)stream = newPrecision;
@@ -315,7 +314,7 @@ internal partial class Module1
 	}
 
 	/// <summary>The map's lower bound: the first node whose key is not less than *key, or the head.</summary>
-	internal static unsafe std.xx._Node* fmg(std.xs* tree, int* key)
+	internal static unsafe std.tree_val._Node* Tree_LowerBound(std.map* tree, int* key)
 	{
 		byte* head = (byte*)*(int*)((byte*)tree + 24);
 		byte* result = head;
@@ -332,11 +331,11 @@ internal partial class Module1
 				node = (byte*)*(int*)node;
 			}
 		}
-		return (std.xx._Node*)result;
+		return (std.tree_val._Node*)result;
 	}
 
 	/// <summary>Tree iterator ++: the leftmost of the right subtree, else the first parent reached from the left.</summary>
-	internal static unsafe void fnf(std.xs.const_iterator* iterator)
+	internal static unsafe void TreeConstIterator_Inc(std.map.const_iterator* iterator)
 	{
 		byte* node = (byte*)*(int*)((byte*)iterator + 4);
 		if (node[29] != 0)
@@ -361,8 +360,8 @@ internal partial class Module1
 		*(int*)((byte*)iterator + 4) = (int)next;
 	}
 
-	/// <summary>Tree iterator --: from the end to the rightmost node, else the mirror of fnf.</summary>
-	internal static unsafe void fng(std.xs.const_iterator* iterator)
+	/// <summary>Tree iterator --: from the end to the rightmost node, else the mirror of TreeConstIterator_Inc.</summary>
+	internal static unsafe void TreeConstIterator_Dec(std.map.const_iterator* iterator)
 	{
 		byte* node = (byte*)*(int*)((byte*)iterator + 4);
 		byte* next;
@@ -394,37 +393,37 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The std::sort loop: partition with ews and recurse into the smaller side while the range
-	/// is over 32 bytes and the depth budget lasts, then heap sort (ewt, ewu) or insertion sort (ewv).
+	/// The std::sort loop: partition with UnguardedPartition and recurse into the smaller side while the range
+	/// is over 32 bytes and the depth budget lasts, then heap sort (MakeHeap, SortHeap) or insertion sort (InsertionSort).
 	/// </summary>
-	internal static unsafe void evd(sbyte* _First, sbyte* _Last, int _Ideal)
+	internal static unsafe void IntroSort(sbyte* _First, sbyte* _Last, int _Ideal)
 	{
 		while (_Last - _First > 32 && _Ideal > 0)
 		{
-			std.wb mid;
-			ews(&mid, _First, _Last);
+			std.pointer_pair mid;
+			UnguardedPartition(&mid, _First, _Last);
 			sbyte* midFirst = (sbyte*)*(int*)&mid;
 			sbyte* midLast = (sbyte*)*(int*)((byte*)&mid + 4);
 			_Ideal = _Ideal / 2 + _Ideal / 4;
 			if (midFirst - _First < _Last - midLast)
 			{
-				evd(_First, midFirst, _Ideal);
+				IntroSort(_First, midFirst, _Ideal);
 				_First = midLast;
 			}
 			else
 			{
-				evd(midLast, _Last, _Ideal);
+				IntroSort(midLast, _Last, _Ideal);
 				_Last = midFirst;
 			}
 		}
 		if (_Last - _First > 32)
 		{
-			ewt(_First, _Last);
-			ewu(_First, _Last);
+			MakeHeap(_First, _Last);
+			SortHeap(_First, _Last);
 		}
 		else if (_Last - _First > 1)
 		{
-			ewv(_First, _Last);
+			InsertionSort(_First, _Last);
 		}
 	}
 }

@@ -68,12 +68,12 @@ namespace DORNEMEX
         /// The raw character pointer sits at byte offset 4 of the string iterator. Offset 0 is not
         /// touched here.
         /// </summary>
-        internal static unsafe sbyte* IteratorPointer(std.gf* iterator)
+        internal static unsafe sbyte* IteratorPointer(std._String_iterator* iterator)
         {
             return *(sbyte**)((byte*)iterator + 4);
         }
 
-        internal static unsafe void AssignIteratorPointer(std.gf* destination, sbyte** source)
+        internal static unsafe void AssignIteratorPointer(std._String_iterator* destination, sbyte** source)
         {
             *(sbyte**)((byte*)destination + 4) = *source;
         }
@@ -91,35 +91,35 @@ namespace DORNEMEX
 
         internal static unsafe sbyte ToUpper(sbyte character, std.locale* locale)
         {
-            return gea(cne(locale), character);
+            return Ctype_ToUpper(UseCtypeFacet(locale), character);
         }
 
-        internal static unsafe void SetIteratorBase(std.gf* iterator, sbyte* basePointer)
+        internal static unsafe void SetIteratorBase(std._String_iterator* iterator, sbyte* basePointer)
         {
             *(sbyte**)((byte*)iterator + 4) = basePointer;
         }
 
         internal static unsafe boost.vm* PreIncrementSplitRange(boost.we* range)
         {
-            eue((boost.algorithm.vl*)range);
+            SplitIterator_Increment((boost.algorithm.split_iterator*)range);
             return (boost.vm*)range;
         }
 
         internal static unsafe boost.vp* PreIncrementFindRange(boost.wf* range)
         {
-            euf((boost.algorithm.vo*)range);
+            FindIterator_Increment((boost.algorithm.find_iterator*)range);
             return (boost.vp*)range;
         }
 
-        internal static unsafe boost.ui* InvokeTokenFinder(boost.ui* result, boost.detail.function.function_buffer* functionObject, std.gf begin, std.gf end)
+        internal static unsafe boost.iterator_range* InvokeTokenFinder(boost.iterator_range* result, boost.detail.function.function_buffer* functionObject, std._String_iterator begin, std._String_iterator end)
         {
-            ewg((boost.algorithm.detail.vf*)functionObject, result, begin, end);
+            TokenFinder_Find((boost.algorithm.detail.token_finderF*)functionObject, result, begin, end);
             return result;
         }
 
-        internal static unsafe boost.ui* InvokeFirstFinder(boost.ui* result, boost.detail.function.function_buffer* functionObject, std.gf begin, std.gf end)
+        internal static unsafe boost.iterator_range* InvokeFirstFinder(boost.iterator_range* result, boost.detail.function.function_buffer* functionObject, std._String_iterator begin, std._String_iterator end)
         {
-            ewh((boost.algorithm.detail.vg*)functionObject, result, begin, end);
+            FirstFinder_Find((boost.algorithm.detail.first_finderF*)functionObject, result, begin, end);
             return result;
         }
 
@@ -145,22 +145,22 @@ namespace DORNEMEX
 
         internal static unsafe void ManageTokenFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.detail.function.function_obj_tag tag)
         {
-            ezh(inBuffer, outBuffer, operation);
+            TokenFinder_Manage(inBuffer, outBuffer, operation);
         }
 
         internal static unsafe void ManageFirstFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.detail.function.function_obj_tag tag)
         {
-            ezi(inBuffer, outBuffer, operation);
+            FirstFinder_Manage(inBuffer, outBuffer, operation);
         }
 
         internal static unsafe void ManageTokenFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.tu tag)
         {
-            ezh(inBuffer, outBuffer, operation);
+            TokenFinder_Manage(inBuffer, outBuffer, operation);
         }
 
         internal static unsafe void ManageFirstFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.tu tag)
         {
-            ezi(inBuffer, outBuffer, operation);
+            FirstFinder_Manage(inBuffer, outBuffer, operation);
         }
 
         /// <summary>
@@ -168,14 +168,14 @@ namespace DORNEMEX
         /// 8 or below it is not freed here. Bit 0 of flags asks for the object itself to be deleted
         /// as well.
         /// </summary>
-        internal static unsafe void* DestroyTokenFinder(boost.algorithm.detail.vf* finder, uint flags)
+        internal static unsafe void* DestroyTokenFinder(boost.algorithm.detail.token_finderF* finder, uint flags)
         {
             if (*(uint*)((byte*)finder + 8) > 8u)
             {
                 uint storage = *(uint*)finder;
                 if (storage != 0u)
                 {
-                    gap(storage);
+                    deleteArray(storage);
                 }
             }
             if ((flags & 1u) != 0u)
@@ -189,10 +189,10 @@ namespace DORNEMEX
         /// The comparer's locale at offset 8 is always released. The object itself is deleted only
         /// when bit 0 of flags is set.
         /// </summary>
-        internal static unsafe void* DestroyFirstFinder(boost.algorithm.detail.vg* finder, uint flags)
+        internal static unsafe void* DestroyFirstFinder(boost.algorithm.detail.first_finderF* finder, uint flags)
         {
             boost.algorithm.is_iequal* comparer = (boost.algorithm.is_iequal*)((byte*)finder + 8);
-            gbj((std.locale*)comparer);
+            Locale_Construct((std.locale*)comparer);
             if ((flags & 1u) != 0u)
             {
                 delete(finder);
@@ -295,16 +295,16 @@ namespace DORNEMEX
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool SplitRangeNotEqual(boost.we* left, boost.we* right)
         {
-            return !SplitEquals((boost.algorithm.vl*)left, (boost.algorithm.vl*)right);
+            return !SplitEquals((boost.algorithm.split_iterator*)left, (boost.algorithm.split_iterator*)right);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool FindRangeNotEqual(boost.wf* left, boost.wf* right)
         {
-            return !FindEquals((boost.algorithm.vo*)left, (boost.algorithm.vo*)right);
+            return !FindEquals((boost.algorithm.find_iterator*)left, (boost.algorithm.find_iterator*)right);
         }
 
-        internal static unsafe sbyte* UncheckedIteratorPointer(std.gf* iterator, std._Different_checked_iterator_base_type_tag tag)
+        internal static unsafe sbyte* UncheckedIteratorPointer(std._String_iterator* iterator, std._Different_checked_iterator_base_type_tag tag)
         {
             return *(sbyte**)((byte*)iterator + 4);
         }
@@ -316,83 +316,83 @@ namespace DORNEMEX
 
         internal static unsafe void IncrementSplitRange(boost.vm* range)
         {
-            eue((boost.algorithm.vl*)range);
+            SplitIterator_Increment((boost.algorithm.split_iterator*)range);
         }
 
         internal static unsafe void IncrementFindRange(boost.vp* range)
         {
-            euf((boost.algorithm.vo*)range);
+            FindIterator_Increment((boost.algorithm.find_iterator*)range);
         }
 
-        internal static unsafe sbyte* IteratorBasePointer(std.gf* iterator)
+        internal static unsafe sbyte* IteratorBasePointer(std._String_iterator* iterator)
         {
             return *(sbyte**)((byte*)iterator + 4);
         }
 
         internal static unsafe void IncrementSplitAdaptor(boost.vq* adaptor)
         {
-            eue((boost.algorithm.vl*)adaptor);
+            SplitIterator_Increment((boost.algorithm.split_iterator*)adaptor);
         }
 
         internal static unsafe void IncrementFindAdaptor(boost.vr* adaptor)
         {
-            euf((boost.algorithm.vo*)adaptor);
+            FindIterator_Increment((boost.algorithm.find_iterator*)adaptor);
         }
 
-        internal static unsafe boost.algorithm.vl* SplitAdaptorBase(boost.vq* adaptor)
+        internal static unsafe boost.algorithm.split_iterator* SplitAdaptorBase(boost.vq* adaptor)
         {
-            return (boost.algorithm.vl*)adaptor;
+            return (boost.algorithm.split_iterator*)adaptor;
         }
 
         /// <summary>
         /// The current match range is held at offset 32 of the iterator. The dereference helpers
         /// below read the same offset.
         /// </summary>
-        internal static unsafe boost.ui* SplitIteratorMatch(boost.wn* iterator)
+        internal static unsafe boost.iterator_range* SplitIteratorMatch(boost.wn* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe boost.algorithm.vl* PreIncrementSplitIterator(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* PreIncrementSplitIterator(boost.wn* iterator)
         {
-            eue((boost.algorithm.vl*)iterator);
-            return (boost.algorithm.vl*)iterator;
+            SplitIterator_Increment((boost.algorithm.split_iterator*)iterator);
+            return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.vo* FindAdaptorBase(boost.vr* adaptor)
+        internal static unsafe boost.algorithm.find_iterator* FindAdaptorBase(boost.vr* adaptor)
         {
-            return (boost.algorithm.vo*)adaptor;
+            return (boost.algorithm.find_iterator*)adaptor;
         }
 
-        internal static unsafe boost.ui* FindIteratorMatch(boost.wo* iterator)
+        internal static unsafe boost.iterator_range* FindIteratorMatch(boost.wo* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe boost.algorithm.vo* PreIncrementFindIterator(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* PreIncrementFindIterator(boost.wo* iterator)
         {
-            euf((boost.algorithm.vo*)iterator);
-            return (boost.algorithm.vo*)iterator;
+            FindIterator_Increment((boost.algorithm.find_iterator*)iterator);
+            return (boost.algorithm.find_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.vl* SplitIteratorBase(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBase(boost.wn* iterator)
         {
-            return (boost.algorithm.vl*)iterator;
+            return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.vl* SplitIteratorBaseConst(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBaseConst(boost.wn* iterator)
         {
-            return (boost.algorithm.vl*)iterator;
+            return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.vo* FindIteratorBase(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* FindIteratorBase(boost.wo* iterator)
         {
-            return (boost.algorithm.vo*)iterator;
+            return (boost.algorithm.find_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.vo* FindIteratorBaseConst(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* FindIteratorBaseConst(boost.wo* iterator)
         {
-            return (boost.algorithm.vo*)iterator;
+            return (boost.algorithm.find_iterator*)iterator;
         }
 
         /// <summary>
@@ -445,13 +445,13 @@ namespace DORNEMEX
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool SplitRangeEqual(boost.vm* first, boost.vm* second, boost.mpl.tu tag)
         {
-            return SplitEquals((boost.algorithm.vl*)first, (boost.algorithm.vl*)second);
+            return SplitEquals((boost.algorithm.split_iterator*)first, (boost.algorithm.split_iterator*)second);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool FindRangeEqual(boost.vp* first, boost.vp* second, boost.mpl.tu tag)
         {
-            return FindEquals((boost.algorithm.vo*)first, (boost.algorithm.vo*)second);
+            return FindEquals((boost.algorithm.find_iterator*)first, (boost.algorithm.find_iterator*)second);
         }
 
         internal static unsafe int* DistanceType(sbyte* iterator)
@@ -492,39 +492,39 @@ namespace DORNEMEX
             *destination = *source;
         }
 
-        internal static unsafe std._Undefined_move_tag MoveCategory(boost.ui** iterator)
+        internal static unsafe std._Undefined_move_tag MoveCategory(boost.iterator_range** iterator)
         {
             return default(std._Undefined_move_tag);
         }
 
-        internal static unsafe boost.ui* DereferenceSplit(boost.algorithm.vl* iterator)
+        internal static unsafe boost.iterator_range* DereferenceSplit(boost.algorithm.split_iterator* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe void IncrementSplit(boost.algorithm.vl* iterator)
+        internal static unsafe void IncrementSplit(boost.algorithm.split_iterator* iterator)
         {
-            eue(iterator);
+            SplitIterator_Increment(iterator);
         }
 
-        internal static unsafe boost.ui* DereferenceFind(boost.algorithm.vo* iterator)
+        internal static unsafe boost.iterator_range* DereferenceFind(boost.algorithm.find_iterator* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe void IncrementFind(boost.algorithm.vo* iterator)
+        internal static unsafe void IncrementFind(boost.algorithm.find_iterator* iterator)
         {
-            euf(iterator);
+            FindIterator_Increment(iterator);
         }
 
-        internal static unsafe boost.ui* SplitMatch(boost.algorithm.vl* iterator)
+        internal static unsafe boost.iterator_range* SplitMatch(boost.algorithm.split_iterator* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe boost.ui* FindMatch(boost.algorithm.vo* iterator)
+        internal static unsafe boost.iterator_range* FindMatch(boost.algorithm.find_iterator* iterator)
         {
-            return (boost.ui*)((byte*)iterator + 32);
+            return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
         /// <summary>
@@ -537,7 +537,7 @@ namespace DORNEMEX
             AdjustHeap(first, 0, (int)(last - first), value);
         }
 
-        internal static unsafe boost.algorithm.detail.vf* TokenFinderReference(boost.algorithm.detail.vf* finder)
+        internal static unsafe boost.algorithm.detail.token_finderF* TokenFinderReference(boost.algorithm.detail.token_finderF* finder)
         {
             return finder;
         }
@@ -545,10 +545,10 @@ namespace DORNEMEX
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool SplitAdaptorEqual(boost.vq* adaptor, boost.vq* other)
         {
-            return SplitEquals((boost.algorithm.vl*)adaptor, (boost.algorithm.vl*)other);
+            return SplitEquals((boost.algorithm.split_iterator*)adaptor, (boost.algorithm.split_iterator*)other);
         }
 
-        internal static unsafe boost.algorithm.detail.vg* FirstFinderReference(boost.algorithm.detail.vg* finder)
+        internal static unsafe boost.algorithm.detail.first_finderF* FirstFinderReference(boost.algorithm.detail.first_finderF* finder)
         {
             return finder;
         }
@@ -556,7 +556,7 @@ namespace DORNEMEX
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool FindAdaptorEqual(boost.vr* adaptor, boost.vr* other)
         {
-            return FindEquals((boost.algorithm.vo*)adaptor, (boost.algorithm.vo*)other);
+            return FindEquals((boost.algorithm.find_iterator*)adaptor, (boost.algorithm.find_iterator*)other);
         }
 
         internal static unsafe void AddDistance(sbyte* first, sbyte* last, int* offset)
@@ -569,48 +569,48 @@ namespace DORNEMEX
             *where += offset;
         }
 
-        internal static unsafe boost.algorithm.detail.vf* TokenFinderAddress(boost.algorithm.detail.vf* finder, int unused)
+        internal static unsafe boost.algorithm.detail.token_finderF* TokenFinderAddress(boost.algorithm.detail.token_finderF* finder, int unused)
         {
             return finder;
         }
 
-        internal static unsafe boost.detail.wq* InitTokenFinderHolder(boost.detail.wq* holder, boost.algorithm.detail.vf* finder)
+        internal static unsafe boost.detail.wq* InitTokenFinderHolder(boost.detail.wq* holder, boost.algorithm.detail.token_finderF* finder)
         {
-            *(boost.algorithm.detail.vf**)holder = finder;
+            *(boost.algorithm.detail.token_finderF**)holder = finder;
             return holder;
         }
 
-        internal static unsafe boost.algorithm.detail.vf* HeldTokenFinder(boost.detail.wq* holder)
+        internal static unsafe boost.algorithm.detail.token_finderF* HeldTokenFinder(boost.detail.wq* holder)
         {
-            return *(boost.algorithm.detail.vf**)holder;
+            return *(boost.algorithm.detail.token_finderF**)holder;
         }
 
-        internal static unsafe boost.algorithm.detail.vg* FirstFinderAddress(boost.algorithm.detail.vg* finder, int unused)
+        internal static unsafe boost.algorithm.detail.first_finderF* FirstFinderAddress(boost.algorithm.detail.first_finderF* finder, int unused)
         {
             return finder;
         }
 
-        internal static unsafe boost.detail.ws* InitFirstFinderHolder(boost.detail.ws* holder, boost.algorithm.detail.vg* finder)
+        internal static unsafe boost.detail.ws* InitFirstFinderHolder(boost.detail.ws* holder, boost.algorithm.detail.first_finderF* finder)
         {
-            *(boost.algorithm.detail.vg**)holder = finder;
+            *(boost.algorithm.detail.first_finderF**)holder = finder;
             return holder;
         }
 
-        internal static unsafe boost.algorithm.detail.vg* HeldFirstFinder(boost.detail.ws* holder)
+        internal static unsafe boost.algorithm.detail.first_finderF* HeldFirstFinder(boost.detail.ws* holder)
         {
-            return *(boost.algorithm.detail.vg**)holder;
+            return *(boost.algorithm.detail.first_finderF**)holder;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool SplitIteratorEqual(boost.wn* left, boost.wn* right)
         {
-            return SplitEquals((boost.algorithm.vl*)left, (boost.algorithm.vl*)right);
+            return SplitEquals((boost.algorithm.split_iterator*)left, (boost.algorithm.split_iterator*)right);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         internal static unsafe bool FindIteratorEqual(boost.wo* left, boost.wo* right)
         {
-            return FindEquals((boost.algorithm.vo*)left, (boost.algorithm.vo*)right);
+            return FindEquals((boost.algorithm.find_iterator*)left, (boost.algorithm.find_iterator*)right);
         }
 
         internal static unsafe void AdvancePointerUnchecked(sbyte** where, int offset, std.random_access_iterator_tag tag)
@@ -618,19 +618,19 @@ namespace DORNEMEX
             *where += offset;
         }
 
-        internal static unsafe std.random_access_iterator_tag* StringIteratorCategory(std.random_access_iterator_tag* category, std.gf* iterator)
+        internal static unsafe std.random_access_iterator_tag* StringIteratorCategory(std.random_access_iterator_tag* category, std._String_iterator* iterator)
         {
             return category;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitEqualTagged(boost.algorithm.vl* first, boost.algorithm.vl* second, boost.mpl.tu tag)
+        internal static unsafe bool SplitEqualTagged(boost.algorithm.split_iterator* first, boost.algorithm.split_iterator* second, boost.mpl.tu tag)
         {
             return SplitEquals(first, second);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindEqualTagged(boost.algorithm.vo* first, boost.algorithm.vo* second, boost.mpl.tu tag)
+        internal static unsafe bool FindEqualTagged(boost.algorithm.find_iterator* first, boost.algorithm.find_iterator* second, boost.mpl.tu tag)
         {
             return FindEquals(first, second);
         }
@@ -641,7 +641,7 @@ namespace DORNEMEX
         /// means a null finder at offset 0 or the flag byte at offset 64 is set.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitEquals(boost.algorithm.vl* iterator, boost.algorithm.vl* other)
+        internal static unsafe bool SplitEquals(boost.algorithm.split_iterator* iterator, boost.algorithm.split_iterator* other)
         {
             bool iteratorAtEnd = *(int*)iterator == 0 || *((byte*)iterator + 64) != 0;
             bool otherAtEnd = *(int*)other == 0 || *((byte*)other + 64) != 0;
@@ -651,9 +651,9 @@ namespace DORNEMEX
             {
                 return iteratorAtEnd == otherAtEnd;
             }
-            return fdf((boost.ui*)((byte*)iterator + 32), (boost.ui*)((byte*)other + 32))
-                && cni((std.dj*)((byte*)iterator + 48), (std.dj*)((byte*)other + 48))
-                && cni((std.dj*)((byte*)iterator + 56), (std.dj*)((byte*)other + 56));
+            return IteratorRange_Equals((boost.iterator_range*)((byte*)iterator + 32), (boost.iterator_range*)((byte*)other + 32))
+                && StringIterator_Equals((std._String_const_iterator*)((byte*)iterator + 48), (std._String_const_iterator*)((byte*)other + 48))
+                && StringIterator_Equals((std._String_const_iterator*)((byte*)iterator + 56), (std._String_const_iterator*)((byte*)other + 56));
         }
 
         /// <summary>
@@ -661,20 +661,20 @@ namespace DORNEMEX
         /// match.
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindEquals(boost.algorithm.vo* iterator, boost.algorithm.vo* other)
+        internal static unsafe bool FindEquals(boost.algorithm.find_iterator* iterator, boost.algorithm.find_iterator* other)
         {
-            bool iteratorAtEnd = fda(iterator);
-            bool otherAtEnd = fda(other);
+            bool iteratorAtEnd = FindIterator_Eof(iterator);
+            bool otherAtEnd = FindIterator_Eof(other);
             if (iteratorAtEnd || otherAtEnd)
             {
                 return iteratorAtEnd == otherAtEnd;
             }
-            return fdf((boost.ui*)((byte*)iterator + 32), (boost.ui*)((byte*)other + 32))
-                && cni((std.dj*)((byte*)iterator + 48), (std.dj*)((byte*)other + 48));
+            return IteratorRange_Equals((boost.iterator_range*)((byte*)iterator + 32), (boost.iterator_range*)((byte*)other + 32))
+                && StringIterator_Equals((std._String_const_iterator*)((byte*)iterator + 48), (std._String_const_iterator*)((byte*)other + 48));
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitIsEof(boost.algorithm.vl* iterator)
+        internal static unsafe bool SplitIsEof(boost.algorithm.split_iterator* iterator)
         {
             return *(int*)iterator == 0 || *((byte*)iterator + 64) != 0;
         }
@@ -688,12 +688,12 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool RangeEquals(boost.ui* left, boost.ui* right)
+        internal static unsafe bool RangeEquals(boost.iterator_range* left, boost.iterator_range* right)
         {
-            return fdf(left, right);
+            return IteratorRange_Equals(left, right);
         }
 
-        internal static unsafe std.random_access_iterator_tag* StringRangeCategory(std.random_access_iterator_tag* category, std.gf* first, std.gf* last)
+        internal static unsafe std.random_access_iterator_tag* StringRangeCategory(std.random_access_iterator_tag* category, std._String_iterator* first, std._String_iterator* last)
         {
             return category;
         }
@@ -713,15 +713,15 @@ namespace DORNEMEX
             return true;
         }
 
-        internal static unsafe std.gf* AdvanceStringIterator(std.gf* iterator, int offset)
+        internal static unsafe std._String_iterator* AdvanceStringIterator(std._String_iterator* iterator, int offset)
         {
-            fdt((std.dj*)iterator, offset);
+            StringIterator_Advance((std._String_const_iterator*)iterator, offset);
             return iterator;
         }
 
         internal static unsafe void CopyExceptionData(boost.exception* target, boost.exception* source)
         {
-            fdy(target, source);
+            Exception_Copy(target, source);
         }
 
         internal static unsafe boost.exception_detail.qt* InitRefcountPtr(boost.exception_detail.qt* pointer)
@@ -759,7 +759,7 @@ namespace DORNEMEX
             return function;
         }
 
-        internal static unsafe std.dj* InitIteratorBase(std.dj* iterator)
+        internal static unsafe std._String_const_iterator* InitIteratorBase(std._String_const_iterator* iterator)
         {
             *(int*)iterator = 0;
             *(int*)((byte*)iterator + 4) = 0;
@@ -774,7 +774,7 @@ namespace DORNEMEX
 
         internal static unsafe boost.algorithm.is_iequal* InitCaseInsensitiveComparer(boost.algorithm.is_iequal* comparer, std.locale* locale)
         {
-            gbb((std.locale*)comparer, locale);
+            Locale_CopyConstruct((std.locale*)comparer, locale);
             return comparer;
         }
 
@@ -784,7 +784,7 @@ namespace DORNEMEX
             return iterator;
         }
 
-        internal static unsafe std.hb* InitContainerBase(std.hb* container)
+        internal static unsafe std._Container_base* InitContainerBase(std._Container_base* container)
         {
             *(int*)container = 0;
             return container;
@@ -802,7 +802,7 @@ namespace DORNEMEX
 
         internal static unsafe std.dl.const_iterator* InitVectorAConstIterator(std.dl.const_iterator* iterator)
         {
-            ffo(iterator);
+            VectorAConstIterator_Construct(iterator);
             return iterator;
         }
 
@@ -815,7 +815,7 @@ namespace DORNEMEX
 
         internal static unsafe std.dm.const_iterator* InitVectorBConstIterator(std.dm.const_iterator* iterator)
         {
-            ffq(iterator);
+            VectorBConstIterator_Construct(iterator);
             return iterator;
         }
 
@@ -831,13 +831,13 @@ namespace DORNEMEX
 
         internal static unsafe std.dl.iterator* InitVectorAIterator(std.dl.iterator* iterator)
         {
-            ffo((std.dl.const_iterator*)iterator);
+            VectorAConstIterator_Construct((std.dl.const_iterator*)iterator);
             return iterator;
         }
 
         internal static unsafe std.dm.iterator* InitVectorBIterator(std.dm.iterator* iterator)
         {
-            ffq((std.dm.const_iterator*)iterator);
+            VectorBConstIterator_Construct((std.dm.const_iterator*)iterator);
             return iterator;
         }
 
@@ -851,16 +851,16 @@ namespace DORNEMEX
             return 134217727u;
         }
 
-        internal static unsafe void InsertFloats(std.ef* vector, std.dp where, float* first, float* last)
+        internal static unsafe void InsertFloats(std.float_vector* vector, std.float_vector_iterator where, float* first, float* last)
         {
-            ffy(vector, where, first, last, default(std.forward_iterator_tag));
+            FloatVector_Insert(vector, where, first, last, default(std.forward_iterator_tag));
         }
 
         /// <summary>
         /// Reverses the floats in place by swapping from both ends. An odd middle element, or an
         /// empty range, is left unchanged. The vector argument is not used.
         /// </summary>
-        internal static unsafe void ReverseFloats(std.ef* vector, float* first, float* last)
+        internal static unsafe void ReverseFloats(std.float_vector* vector, float* first, float* last)
         {
             while (first != last)
             {
@@ -924,14 +924,14 @@ namespace DORNEMEX
         }
 
         /// <summary>
-        /// Returns the first atom, from newest to oldest, for which cah reports a match with the
+        /// Returns the first atom, from newest to oldest, for which Atom_Contains reports a match with the
         /// point, or null if none match or the cell is empty.
         /// </summary>
         internal static unsafe Atom* CellFind(Cell* cell, Vector3d toBeTested)
         {
             for (Cell.Node* node = (Cell.Node*)*(int*)cell; node != null; node = (Cell.Node*)*(int*)((byte*)node + 4))
             {
-                if (cah((Atom*)*(int*)node, toBeTested))
+                if (Atom_Contains((Atom*)*(int*)node, toBeTested))
                 {
                     return (Atom*)*(int*)node;
                 }
@@ -950,14 +950,14 @@ namespace DORNEMEX
         }
 
         /// <summary>
-        /// Calls cbw on every atom in the cell, from newest to oldest. The return value is always
+        /// Calls Atom_Draw on every atom in the cell, from newest to oldest. The return value is always
         /// 0.
         /// </summary>
         internal static unsafe int CellVisitAtoms(Cell* cell)
         {
             for (Cell.Node* node = (Cell.Node*)*(int*)cell; node != null; node = (Cell.Node*)*(int*)((byte*)node + 4))
             {
-                cbw((Atom*)*(int*)node);
+                Atom_Draw((Atom*)*(int*)node);
             }
             return 0;
         }
