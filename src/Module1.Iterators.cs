@@ -648,25 +648,25 @@ internal partial class Module1
 		return (sbyte*)(*(int*)((byte*)range + 4));
 	}
 
-	internal static unsafe boost.vm* InitSplitRange(boost.vm* target, boost.algorithm.split_iterator* x, boost.algorithm.detail.tv f)
+	internal static unsafe boost.split_range_iterator* InitSplitRange(boost.split_range_iterator* target, boost.algorithm.split_iterator* x, boost.algorithm.detail.tv f)
 	{
 		SplitIterator_CopyConstruct((boost.algorithm.split_iterator*)target, x);
 		return target;
 	}
 
-	internal static unsafe boost.vp* InitFindRange(boost.vp* target, boost.algorithm.find_iterator* x, boost.algorithm.detail.tz f)
+	internal static unsafe boost.find_range_iterator* InitFindRange(boost.find_range_iterator* target, boost.algorithm.find_iterator* x, boost.algorithm.detail.tz f)
 	{
 		FindIterator_CopyConstruct((boost.algorithm.find_iterator*)target, x);
 		return target;
 	}
 
-	internal static unsafe boost.vq* InitSplitAdaptor(boost.vq* target, boost.algorithm.split_iterator* iter)
+	internal static unsafe boost.split_adaptor* InitSplitAdaptor(boost.split_adaptor* target, boost.algorithm.split_iterator* iter)
 	{
 		SplitIterator_CopyConstruct((boost.algorithm.split_iterator*)target, iter);
 		return target;
 	}
 
-	internal static unsafe boost.vr* InitFindAdaptor(boost.vr* target, boost.algorithm.find_iterator* iter)
+	internal static unsafe boost.find_adaptor* InitFindAdaptor(boost.find_adaptor* target, boost.algorithm.find_iterator* iter)
 	{
 		FindIterator_CopyConstruct((boost.algorithm.find_iterator*)target, iter);
 		return target;
@@ -746,7 +746,7 @@ internal partial class Module1
 		return (sbyte*)(*(int*)_It);
 	}
 
-	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.vm* source)
+	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.split_range_iterator* source)
 	{
 		return result;
 	}
@@ -756,7 +756,7 @@ internal partial class Module1
 		IosBase_Precision(stream, 17);
 	}
 
-	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.vp* source)
+	internal static unsafe boost.detail.wa* CopyRange(boost.detail.wa* result, boost.find_range_iterator* source)
 	{
 		return result;
 	}

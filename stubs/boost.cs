@@ -11,25 +11,25 @@ namespace boost
     /// <summary>An iterator_range of two string iterators.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 16)] internal struct iterator_range { }
     [StructLayout(LayoutKind.Sequential, Size = 88)] internal struct uf { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vm { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vp { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vq { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct vr { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct we { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct wf { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct wn { }
-    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct wo { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct split_range_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct find_range_iterator { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct split_adaptor { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct find_adaptor { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct split_range { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct find_range { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct split_iterator_facade { }
+    [StructLayout(LayoutKind.Sequential, Size = 72)] internal struct find_iterator_facade { }
     internal struct function_base { }
     /// <summary>vtable at 0, error data at 4, throw function, file and line at 8, 12, 16.</summary>
     [StructLayout(LayoutKind.Sequential, Size = 20)] internal struct exception { }
-    namespace mpl { internal struct tu { } }
-    namespace exception_detail { internal struct qt { } }
+    namespace mpl { internal struct true_ { } }
+    namespace exception_detail { internal struct refcount_ptr { } }
     namespace detail
     {
         [StructLayout(LayoutKind.Sequential, Size = 68)] internal struct vn { }
         internal struct wa { }
-        internal struct wq { }
-        internal struct ws { }
+        internal struct token_finder_holder { }
+        internal struct first_finder_holder { }
         namespace function
         {
             [StructLayout(LayoutKind.Sequential, Size = 12)] internal struct function_buffer { }

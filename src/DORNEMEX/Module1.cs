@@ -99,16 +99,16 @@ namespace DORNEMEX
             *(sbyte**)((byte*)iterator + 4) = basePointer;
         }
 
-        internal static unsafe boost.vm* PreIncrementSplitRange(boost.we* range)
+        internal static unsafe boost.split_range_iterator* PreIncrementSplitRange(boost.split_range* range)
         {
             SplitIterator_Increment((boost.algorithm.split_iterator*)range);
-            return (boost.vm*)range;
+            return (boost.split_range_iterator*)range;
         }
 
-        internal static unsafe boost.vp* PreIncrementFindRange(boost.wf* range)
+        internal static unsafe boost.find_range_iterator* PreIncrementFindRange(boost.find_range* range)
         {
             FindIterator_Increment((boost.algorithm.find_iterator*)range);
-            return (boost.vp*)range;
+            return (boost.find_range_iterator*)range;
         }
 
         internal static unsafe boost.iterator_range* InvokeTokenFinder(boost.iterator_range* result, boost.detail.function.function_buffer* functionObject, std._String_iterator begin, std._String_iterator end)
@@ -123,24 +123,24 @@ namespace DORNEMEX
             return result;
         }
 
-        internal static unsafe boost.vm* SplitRangeBase(boost.we* range)
+        internal static unsafe boost.split_range_iterator* SplitRangeBase(boost.split_range* range)
         {
-            return (boost.vm*)range;
+            return (boost.split_range_iterator*)range;
         }
 
-        internal static unsafe boost.vm* SplitRangeBaseConst(boost.we* range)
+        internal static unsafe boost.split_range_iterator* SplitRangeBaseConst(boost.split_range* range)
         {
-            return (boost.vm*)range;
+            return (boost.split_range_iterator*)range;
         }
 
-        internal static unsafe boost.vp* FindRangeBase(boost.wf* range)
+        internal static unsafe boost.find_range_iterator* FindRangeBase(boost.find_range* range)
         {
-            return (boost.vp*)range;
+            return (boost.find_range_iterator*)range;
         }
 
-        internal static unsafe boost.vp* FindRangeBaseConst(boost.wf* range)
+        internal static unsafe boost.find_range_iterator* FindRangeBaseConst(boost.find_range* range)
         {
-            return (boost.vp*)range;
+            return (boost.find_range_iterator*)range;
         }
 
         internal static unsafe void ManageTokenFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.detail.function.function_obj_tag tag)
@@ -153,12 +153,12 @@ namespace DORNEMEX
             FirstFinder_Manage(inBuffer, outBuffer, operation);
         }
 
-        internal static unsafe void ManageTokenFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.tu tag)
+        internal static unsafe void ManageTokenFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.true_ tag)
         {
             TokenFinder_Manage(inBuffer, outBuffer, operation);
         }
 
-        internal static unsafe void ManageFirstFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.tu tag)
+        internal static unsafe void ManageFirstFinder(boost.detail.function.function_buffer* inBuffer, boost.detail.function.function_buffer* outBuffer, boost.detail.function.functor_manager_operation_type operation, boost.mpl.true_ tag)
         {
             FirstFinder_Manage(inBuffer, outBuffer, operation);
         }
@@ -293,13 +293,13 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitRangeNotEqual(boost.we* left, boost.we* right)
+        internal static unsafe bool SplitRangeNotEqual(boost.split_range* left, boost.split_range* right)
         {
             return !SplitEquals((boost.algorithm.split_iterator*)left, (boost.algorithm.split_iterator*)right);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindRangeNotEqual(boost.wf* left, boost.wf* right)
+        internal static unsafe bool FindRangeNotEqual(boost.find_range* left, boost.find_range* right)
         {
             return !FindEquals((boost.algorithm.find_iterator*)left, (boost.algorithm.find_iterator*)right);
         }
@@ -314,12 +314,12 @@ namespace DORNEMEX
             return LowerBoundUnchecked(first, last, value, null);
         }
 
-        internal static unsafe void IncrementSplitRange(boost.vm* range)
+        internal static unsafe void IncrementSplitRange(boost.split_range_iterator* range)
         {
             SplitIterator_Increment((boost.algorithm.split_iterator*)range);
         }
 
-        internal static unsafe void IncrementFindRange(boost.vp* range)
+        internal static unsafe void IncrementFindRange(boost.find_range_iterator* range)
         {
             FindIterator_Increment((boost.algorithm.find_iterator*)range);
         }
@@ -329,17 +329,17 @@ namespace DORNEMEX
             return *(sbyte**)((byte*)iterator + 4);
         }
 
-        internal static unsafe void IncrementSplitAdaptor(boost.vq* adaptor)
+        internal static unsafe void IncrementSplitAdaptor(boost.split_adaptor* adaptor)
         {
             SplitIterator_Increment((boost.algorithm.split_iterator*)adaptor);
         }
 
-        internal static unsafe void IncrementFindAdaptor(boost.vr* adaptor)
+        internal static unsafe void IncrementFindAdaptor(boost.find_adaptor* adaptor)
         {
             FindIterator_Increment((boost.algorithm.find_iterator*)adaptor);
         }
 
-        internal static unsafe boost.algorithm.split_iterator* SplitAdaptorBase(boost.vq* adaptor)
+        internal static unsafe boost.algorithm.split_iterator* SplitAdaptorBase(boost.split_adaptor* adaptor)
         {
             return (boost.algorithm.split_iterator*)adaptor;
         }
@@ -348,49 +348,49 @@ namespace DORNEMEX
         /// The current match range is held at offset 32 of the iterator. The dereference helpers
         /// below read the same offset.
         /// </summary>
-        internal static unsafe boost.iterator_range* SplitIteratorMatch(boost.wn* iterator)
+        internal static unsafe boost.iterator_range* SplitIteratorMatch(boost.split_iterator_facade* iterator)
         {
             return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe boost.algorithm.split_iterator* PreIncrementSplitIterator(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* PreIncrementSplitIterator(boost.split_iterator_facade* iterator)
         {
             SplitIterator_Increment((boost.algorithm.split_iterator*)iterator);
             return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.find_iterator* FindAdaptorBase(boost.vr* adaptor)
+        internal static unsafe boost.algorithm.find_iterator* FindAdaptorBase(boost.find_adaptor* adaptor)
         {
             return (boost.algorithm.find_iterator*)adaptor;
         }
 
-        internal static unsafe boost.iterator_range* FindIteratorMatch(boost.wo* iterator)
+        internal static unsafe boost.iterator_range* FindIteratorMatch(boost.find_iterator_facade* iterator)
         {
             return (boost.iterator_range*)((byte*)iterator + 32);
         }
 
-        internal static unsafe boost.algorithm.find_iterator* PreIncrementFindIterator(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* PreIncrementFindIterator(boost.find_iterator_facade* iterator)
         {
             FindIterator_Increment((boost.algorithm.find_iterator*)iterator);
             return (boost.algorithm.find_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBase(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBase(boost.split_iterator_facade* iterator)
         {
             return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBaseConst(boost.wn* iterator)
+        internal static unsafe boost.algorithm.split_iterator* SplitIteratorBaseConst(boost.split_iterator_facade* iterator)
         {
             return (boost.algorithm.split_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.find_iterator* FindIteratorBase(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* FindIteratorBase(boost.find_iterator_facade* iterator)
         {
             return (boost.algorithm.find_iterator*)iterator;
         }
 
-        internal static unsafe boost.algorithm.find_iterator* FindIteratorBaseConst(boost.wo* iterator)
+        internal static unsafe boost.algorithm.find_iterator* FindIteratorBaseConst(boost.find_iterator_facade* iterator)
         {
             return (boost.algorithm.find_iterator*)iterator;
         }
@@ -443,13 +443,13 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitRangeEqual(boost.vm* first, boost.vm* second, boost.mpl.tu tag)
+        internal static unsafe bool SplitRangeEqual(boost.split_range_iterator* first, boost.split_range_iterator* second, boost.mpl.true_ tag)
         {
             return SplitEquals((boost.algorithm.split_iterator*)first, (boost.algorithm.split_iterator*)second);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindRangeEqual(boost.vp* first, boost.vp* second, boost.mpl.tu tag)
+        internal static unsafe bool FindRangeEqual(boost.find_range_iterator* first, boost.find_range_iterator* second, boost.mpl.true_ tag)
         {
             return FindEquals((boost.algorithm.find_iterator*)first, (boost.algorithm.find_iterator*)second);
         }
@@ -543,7 +543,7 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitAdaptorEqual(boost.vq* adaptor, boost.vq* other)
+        internal static unsafe bool SplitAdaptorEqual(boost.split_adaptor* adaptor, boost.split_adaptor* other)
         {
             return SplitEquals((boost.algorithm.split_iterator*)adaptor, (boost.algorithm.split_iterator*)other);
         }
@@ -554,7 +554,7 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindAdaptorEqual(boost.vr* adaptor, boost.vr* other)
+        internal static unsafe bool FindAdaptorEqual(boost.find_adaptor* adaptor, boost.find_adaptor* other)
         {
             return FindEquals((boost.algorithm.find_iterator*)adaptor, (boost.algorithm.find_iterator*)other);
         }
@@ -574,13 +574,13 @@ namespace DORNEMEX
             return finder;
         }
 
-        internal static unsafe boost.detail.wq* InitTokenFinderHolder(boost.detail.wq* holder, boost.algorithm.detail.token_finderF* finder)
+        internal static unsafe boost.detail.token_finder_holder* InitTokenFinderHolder(boost.detail.token_finder_holder* holder, boost.algorithm.detail.token_finderF* finder)
         {
             *(boost.algorithm.detail.token_finderF**)holder = finder;
             return holder;
         }
 
-        internal static unsafe boost.algorithm.detail.token_finderF* HeldTokenFinder(boost.detail.wq* holder)
+        internal static unsafe boost.algorithm.detail.token_finderF* HeldTokenFinder(boost.detail.token_finder_holder* holder)
         {
             return *(boost.algorithm.detail.token_finderF**)holder;
         }
@@ -590,25 +590,25 @@ namespace DORNEMEX
             return finder;
         }
 
-        internal static unsafe boost.detail.ws* InitFirstFinderHolder(boost.detail.ws* holder, boost.algorithm.detail.first_finderF* finder)
+        internal static unsafe boost.detail.first_finder_holder* InitFirstFinderHolder(boost.detail.first_finder_holder* holder, boost.algorithm.detail.first_finderF* finder)
         {
             *(boost.algorithm.detail.first_finderF**)holder = finder;
             return holder;
         }
 
-        internal static unsafe boost.algorithm.detail.first_finderF* HeldFirstFinder(boost.detail.ws* holder)
+        internal static unsafe boost.algorithm.detail.first_finderF* HeldFirstFinder(boost.detail.first_finder_holder* holder)
         {
             return *(boost.algorithm.detail.first_finderF**)holder;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitIteratorEqual(boost.wn* left, boost.wn* right)
+        internal static unsafe bool SplitIteratorEqual(boost.split_iterator_facade* left, boost.split_iterator_facade* right)
         {
             return SplitEquals((boost.algorithm.split_iterator*)left, (boost.algorithm.split_iterator*)right);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindIteratorEqual(boost.wo* left, boost.wo* right)
+        internal static unsafe bool FindIteratorEqual(boost.find_iterator_facade* left, boost.find_iterator_facade* right)
         {
             return FindEquals((boost.algorithm.find_iterator*)left, (boost.algorithm.find_iterator*)right);
         }
@@ -624,13 +624,13 @@ namespace DORNEMEX
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool SplitEqualTagged(boost.algorithm.split_iterator* first, boost.algorithm.split_iterator* second, boost.mpl.tu tag)
+        internal static unsafe bool SplitEqualTagged(boost.algorithm.split_iterator* first, boost.algorithm.split_iterator* second, boost.mpl.true_ tag)
         {
             return SplitEquals(first, second);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
-        internal static unsafe bool FindEqualTagged(boost.algorithm.find_iterator* first, boost.algorithm.find_iterator* second, boost.mpl.tu tag)
+        internal static unsafe bool FindEqualTagged(boost.algorithm.find_iterator* first, boost.algorithm.find_iterator* second, boost.mpl.true_ tag)
         {
             return FindEquals(first, second);
         }
@@ -724,7 +724,7 @@ namespace DORNEMEX
             Exception_Copy(target, source);
         }
 
-        internal static unsafe boost.exception_detail.qt* InitRefcountPtr(boost.exception_detail.qt* pointer)
+        internal static unsafe boost.exception_detail.refcount_ptr* InitRefcountPtr(boost.exception_detail.refcount_ptr* pointer)
         {
             *(int*)pointer = 0;
             return pointer;
