@@ -4,7 +4,7 @@ using System.IO;
 using System.Linq;
 using Xunit;
 
-/// <summary>Jobs J11-J14: the network on screen, its demo, the results written out, and the selection.</summary>
+/// <summary>The network on screen, its demo, the results written out, and the selection.</summary>
 public class DisplayTests
 {
     private static float[] Colour(float[] colours, int bead)

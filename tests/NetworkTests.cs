@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
-/// <summary>Jobs J8-J10: loading the ENM files, building the network and its modes, or reading them from a PPY file.</summary>
+/// <summary>Loading the ENM files, building the network and its modes, or reading them from a PPY file.</summary>
 public class NetworkTests
 {
     /// <summary>The bead pairs of an HDV file closer than the cutoff, in angstrom.</summary>

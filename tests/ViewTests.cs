@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Xunit;
 
-/// <summary>Jobs J1-J7: the view on a form, its frames, camera, switches, slab mode, stereo and state.</summary>
+/// <summary>The view on a form, its frames, camera, switches, slab mode, stereo and state.</summary>
 public class ViewTests
 {
     [DllImport("libGL.so.1")] private static extern IntPtr glXGetCurrentContext();
