@@ -201,7 +201,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         // time at any frame rate. For 40 this gives 80/40*0.03 = 0.06, or about 17 frames to reach
         // the target. A value of 0 gives infinity, so the next updateZoom snaps straight to the
         // target.
-        zoomT_INC = (float)(Math.Abs(80.0 / (double)lastFrameRate) * 0.029999999329447746);
+        zoomT_INC = (float)(Math.Abs(80.0 / lastFrameRate) * 0.03f);
         updateZoom();
         return true;
     }
@@ -231,16 +231,16 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // The press position is stored divided by 10, while the release position in
         // mouseUpTranslate is divided by 50.
-        oldMolXtrans = (float)newX / 10f;
-        oldMolYtrans = (float)newY / 10f;
+        oldMolXtrans = newX / 10f;
+        oldMolYtrans = newY / 10f;
     }
     public void resetSim()
     {
     }
     public void mouseUpTranslate(int newX, int newY)
     {
-        oldMolXtrans = (float)((float)newX / 50.0);
-        oldMolYtrans = (float)((float)newY / 50.0);
+        oldMolXtrans = newX / 50f;
+        oldMolYtrans = newY / 50f;
     }
     public unsafe void setRenderingSpheresElN([MarshalAs(UnmanagedType.U1)] bool newState)
     {
@@ -250,7 +250,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // These overloads move the camera at once and skip the eased newCamZ path. The next
         // updateZoom call will still pull currentCamZ back toward newCamZ.
-        if ((double)currentCamZ - 20.100000381469727 > 0.0)
+        if (currentCamZ - 20.1f > 0f)
         {
             currentCamZ -= amount;
         }
@@ -259,7 +259,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // Only zooms in while the target stays above zero after the 20.1 step. Without this check
         // the camera could pass through the model's origin.
-        if ((double)newCamZ - 20.100000381469727 > 0.0)
+        if (newCamZ - 20.1f > 0f)
         {
             newCamZ -= 20.1f;
         }
@@ -292,19 +292,19 @@ public partial class COpenGL : NativeWindow, IDisposable
         // 0.3927 rad is half of the 45 degree field of view, so this equals 1/tan(22.5°), about
         // 2.414. It is the same base near distance used by releaseSlabMode and
         // RenderTraceBackbone.
-        double num = 1.0 / Math.Tan(0.39269908169872414);
+        double baseNear = 1.0 / Math.Tan(Math.PI / 8.0);
         // Pushing the near plane back by slabAmount clips off the front of the molecule. The far
         // plane keeps the same 18000 depth behind the new near plane.
-        double num2 = num + (double)slabAmount;
-        double num3 = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
+        double slabNear = baseNear + slabAmount;
+        double aspectRatio = (double)NativeMethods.ScreenWidth / NativeMethods.ScreenHeight;
         NativeMethods.glMatrixMode(5889u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluPerspective(45.0, num3, num2, num2 + 18000.0);
+        NativeMethods.gluPerspective(45.0, aspectRatio, slabNear, slabNear + 18000.0);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
         // The eye sits 40 units behind currentCamZ, matching the mono path in draw2D and
         // RenderTraceBackbone, so entering slab mode does not shift the view.
-        NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(0.0, 0.0, currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
     }
     /// <summary>
     /// Restores the standard projection, but leaves the modelview as identity. The caller must set
@@ -312,12 +312,11 @@ public partial class COpenGL : NativeWindow, IDisposable
     /// </summary>
     public void releaseSlabMode()
     {
-        double num = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
-        double num2 = 1.0 / Math.Tan(0.39269908169872414);
-        double num3 = num2 + 18000.0;
+        double aspectRatio = (double)NativeMethods.ScreenWidth / NativeMethods.ScreenHeight;
+        double near = 1.0 / Math.Tan(Math.PI / 8.0);
         NativeMethods.glMatrixMode(5889u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluPerspective(45.0, num, num2, num3);
+        NativeMethods.gluPerspective(45.0, aspectRatio, near, near + 18000.0);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
     }
@@ -328,12 +327,11 @@ public partial class COpenGL : NativeWindow, IDisposable
     }
     public unsafe int calcMaxPossibleModes(ProgressBar ELNcalcProgBar)
     {
-        void* ptr = my_ELN_Model;
-        NativeMethods.ElasticNetworkModel_calcMaxPossibleModes((ElasticNetworkModel*)ptr, ELNcalcProgBar);
+        NativeMethods.ElasticNetworkModel_calcMaxPossibleModes(my_ELN_Model, ELNcalcProgBar);
         NativeMethods.runningELN = true;
         // The count is read back from the same offset that getMaxModes uses, after the native call
         // has filled it in.
-        return *(int*)((byte*)ptr + 304);
+        return *(int*)((byte*)my_ELN_Model + 304);
     }
 
     public unsafe void stopThreads()
@@ -359,7 +357,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     }
     public void setDiffuseLight(float newValue)
     {
-        ScaleFactor = (int)(double)newValue;
+        ScaleFactor = (int)newValue;
     }
     public void toggleShadows([MarshalAs(UnmanagedType.U1)] bool newShadows)
     {
@@ -389,8 +387,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool showPBar()
     {
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
             return false;
         }
@@ -422,27 +419,27 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // Raw allocation followed by an in-place constructor. If the constructor throws, the
         // memory is released here and the exception is rethrown, so nothing leaks.
-        void* ptr = NativeMethods.@new(1368u);
-        ElasticNetworkModel* ptr2;
+        void* memory = NativeMethods.@new(1368u);
+        ElasticNetworkModel* model;
         try
         {
-            if (ptr != null)
+            if (memory != null)
             {
-                ptr2 = NativeMethods.ElasticNetworkModel_ctor((ElasticNetworkModel*)ptr);
+                model = NativeMethods.ElasticNetworkModel_ctor((ElasticNetworkModel*)memory);
             }
             else
             {
-                ptr2 = null;
+                model = null;
             }
         }
         catch
         {
-            NativeMethods.delete(ptr);
+            NativeMethods.delete(memory);
             throw;
         }
-        my_ELN_Model = ptr2;
-        NativeMethods.ElasticNetworkModel_initialise(ptr2);
-        bool flag = false;
+        my_ELN_Model = model;
+        NativeMethods.ElasticNetworkModel_initialise(model);
+        bool hdvLoaded = false;
         for (int i = 0; i < theFiles.Length; i++)
         {
             // Matching is by substring, so a name that contains ".hdv" anywhere counts. Every HDV
@@ -450,7 +447,7 @@ public partial class COpenGL : NativeWindow, IDisposable
             if (theFiles[i].Contains(".hdv"))
             {
                 NativeMethods.ElasticNetworkModel_loadHDVFile(my_ELN_Model, theFiles[i]);
-                flag = true;
+                hdvLoaded = true;
             }
             else if (theFiles[i].Contains(".ppy"))
             {
@@ -459,7 +456,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         }
         // A PPY file is optional, but at least one HDV file is required. An empty array also ends
         // up here and returns false.
-        if (!flag)
+        if (!hdvLoaded)
         {
             MessageBox.Show("File Input Error, the HDV file is missing.", "Elastic Network Setup Error", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
@@ -480,8 +477,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool getProteinState()
     {
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
             return true;
         }
@@ -491,10 +487,10 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // The haptic radius is scaled by 10 into model units, the same on all three axes. For
         // example, 1.5 becomes 15.
-        float num = newHapticRadius * 10f;
-        NativeMethods.sphereRadiusZ = num;
-        NativeMethods.sphereRadiusY = num;
-        NativeMethods.sphereRadiusX = num;
+        float radius = newHapticRadius * 10f;
+        NativeMethods.sphereRadiusZ = radius;
+        NativeMethods.sphereRadiusY = radius;
+        NativeMethods.sphereRadiusX = radius;
     }
     public void hydroAction([MarshalAs(UnmanagedType.U1)] bool newState)
     {
@@ -524,22 +520,16 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool hasCompletedInitialScale()
     {
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
-            return *(byte*)((byte*)ptr + 92) != 0;
+            return *((byte*)protein + 92) != 0;
         }
         return false;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool getHaptics()
     {
-        int result = 0;
-        if (haptics != null)
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return haptics != null;
     }
     public void toggleWorkspace([MarshalAs(UnmanagedType.U1)] bool newState)
     {
@@ -554,8 +544,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         // Unlike setNewSphereSize, this changes only the Y radius, and only when a protein is
         // present and flagged as loaded.
         newScale *= 10f;
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
             NativeMethods.sphereRadiusY = newScale;
         }
@@ -586,8 +575,7 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool proteinStatus()
     {
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
             return true;
         }
@@ -598,15 +586,15 @@ public partial class COpenGL : NativeWindow, IDisposable
     }
     public void updateZoom()
     {
-        if ((double)currentCamZ != (double)newCamZ)
+        if (currentCamZ != newCamZ)
         {
             if (zoomT < 1f)
             {
                 // Eases in rather than moving linearly: each frame covers a growing fraction of
                 // what is still left. For example, from 400 toward 379.9 with zoomT 0.06, the
                 // camera moves about 1.2 units on that frame.
-                currentCamZ = (float)(((double)newCamZ - (double)currentCamZ) * (double)zoomT + (double)currentCamZ);
-                zoomT = (float)((double)zoomT_INC + (double)zoomT);
+                currentCamZ = (float)(((double)newCamZ - currentCamZ) * zoomT + currentCamZ);
+                zoomT += zoomT_INC;
                 return;
             }
             // Once zoomT reaches 1 the camera snaps exactly onto the target, so float drift never
@@ -656,10 +644,9 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glClear(16640u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        Protein* ptr = protein;
-        if (ptr != null && *(byte*)((byte*)ptr + 9) != 0)
+        if (protein != null && *((byte*)protein + 9) != 0)
         {
-            NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+            NativeMethods.gluLookAt(0.0, 0.0, currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
             if (render3DMode)
             {
                 draw3DBackbone();
@@ -676,10 +663,9 @@ public partial class COpenGL : NativeWindow, IDisposable
                 {
                     NativeMethods.GLShader_disable(shader);
                 }
-                double num = 1.0 / Math.Tan(0.39269908169872414);
-                nearDist = num;
-                farDist = num + 18000.0;
-                aspect = (double)NativeMethods.ScreenWidth / (double)NativeMethods.ScreenHeight;
+                nearDist = 1.0 / Math.Tan(Math.PI / 8.0);
+                farDist = nearDist + 18000.0;
+                aspect = (double)NativeMethods.ScreenWidth / NativeMethods.ScreenHeight;
                 NativeMethods.glMatrixMode(5889u);
                 NativeMethods.glLoadIdentity();
                 NativeMethods.gluPerspective(45.0, aspect, nearDist, farDist);
@@ -704,7 +690,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glDrawBuffer(1026u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(-eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawELNBackbone();
     }
@@ -714,7 +700,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glDrawBuffer(1027u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawELNBackbone();
     }
@@ -726,17 +712,8 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool checkELNDemoMode()
     {
-        int result;
         // True when the byte at offset 728 is nonzero. startDemo does not set this flag itself.
-        if (*(byte*)((byte*)my_ELN_Model + 728) == 0)
-        {
-            result = 0;
-        }
-        else
-        {
-            result = 1;
-        }
-        return (byte)result != 0;
+        return *((byte*)my_ELN_Model + 728) != 0;
     }
 
     public void setSlabMode([MarshalAs(UnmanagedType.U1)] bool newState)
@@ -749,10 +726,9 @@ public partial class COpenGL : NativeWindow, IDisposable
     }
     public unsafe void toggleBackboneColours()
     {
-        Protein* ptr = protein;
         // Flips the byte at offset 1 between 0 and 1. Any nonzero value becomes 0.
-        int num = *(sbyte*)((byte*)ptr + 1) == 0 ? 1 : 0;
-        *(sbyte*)((byte*)ptr + 1) = (sbyte)num;
+        byte* backboneColours = (byte*)protein + 1;
+        *backboneColours = (byte)(*backboneColours == 0 ? 1 : 0);
     }
     public void set3DMode([MarshalAs(UnmanagedType.U1)] bool newState)
     {
@@ -775,7 +751,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glDrawBuffer(1026u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(-eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawBackbone();
     }
@@ -784,7 +760,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glDrawBuffer(1027u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawBackbone();
     }
@@ -893,10 +869,10 @@ public partial class COpenGL : NativeWindow, IDisposable
     {
         // This is a read-and-clear flag. The first call after a force is added returns true and
         // resets it, and later calls return false until a new force arrives.
-        ElasticNetworkModel* ptr = (ElasticNetworkModel*)((byte*)my_ELN_Model + 828);
-        if (*(byte*)ptr != 0)
+        byte* forceAdded = (byte*)my_ELN_Model + 828;
+        if (*forceAdded != 0)
         {
-            *(sbyte*)ptr = 0;
+            *forceAdded = 0;
             return true;
         }
         return false;
@@ -928,10 +904,9 @@ public partial class COpenGL : NativeWindow, IDisposable
     public unsafe int calcMaxPossibleModesStandardFile(ProgressBar ELNcalcProgBar)
     {
         *(sbyte*)((byte*)my_ELN_Model + 157) = 1;
-        void* ptr = my_ELN_Model;
-        NativeMethods.ElasticNetworkModel_calcMaxPossibleModesStandardFile((ElasticNetworkModel*)ptr, ELNcalcProgBar);
+        NativeMethods.ElasticNetworkModel_calcMaxPossibleModesStandardFile(my_ELN_Model, ELNcalcProgBar);
         NativeMethods.runningELN = true;
-        return *(int*)((byte*)ptr + 304);
+        return *(int*)((byte*)my_ELN_Model + 304);
     }
     public unsafe void setELNRenderingDataUp()
     {
@@ -940,13 +915,12 @@ public partial class COpenGL : NativeWindow, IDisposable
         initialZoom = 400f;
         newCamZ = 400f;
         currentCamZ = 400f;
-        void* ptr = my_ELN_Model;
         // The five native setup steps run in a fixed order.
-        NativeMethods.ElasticNetworkModel_renderingSetupStep1((ElasticNetworkModel*)ptr);
-        NativeMethods.ElasticNetworkModel_renderingSetupStep2((ElasticNetworkModel*)ptr);
-        NativeMethods.ElasticNetworkModel_renderingSetupStep3((ElasticNetworkModel*)ptr);
-        NativeMethods.ElasticNetworkModel_renderingSetupStep4((ElasticNetworkModel*)ptr);
-        NativeMethods.ElasticNetworkModel_renderingSetupStep5((ElasticNetworkModel*)ptr);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep1(my_ELN_Model);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep2(my_ELN_Model);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep3(my_ELN_Model);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep4(my_ELN_Model);
+        NativeMethods.ElasticNetworkModel_renderingSetupStep5(my_ELN_Model);
     }
     public unsafe float getRc()
     {
@@ -972,27 +946,21 @@ public partial class COpenGL : NativeWindow, IDisposable
     [return: MarshalAs(UnmanagedType.U1)]
     public unsafe bool setChangingSimMode([MarshalAs(UnmanagedType.U1)] bool newState)
     {
-        ElasticNetworkModel* ptr = my_ELN_Model;
-        byte result;
         // The mode change is refused and false is returned while the byte at offset 69 is set. In
         // that case the byte at offset 68 is left untouched.
-        if (*(byte*)((byte*)ptr + 69) != 0)
+        if (*((byte*)my_ELN_Model + 69) != 0)
         {
-            result = 0;
+            return false;
         }
-        else
-        {
-            *(sbyte*)((byte*)ptr + 68) = (sbyte)(newState ? 1 : 0);
-            result = 1;
-        }
-        return (byte)result != 0;
+        *((byte*)my_ELN_Model + 68) = (byte)(newState ? 1 : 0);
+        return true;
     }
     private void drawLeft()
     {
         NativeMethods.glDrawBuffer(1026u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)(-(double)eyeSeperation), 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(-eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawGeom();
     }
@@ -1002,7 +970,7 @@ public partial class COpenGL : NativeWindow, IDisposable
         NativeMethods.glDrawBuffer(1027u);
         NativeMethods.glMatrixMode(5888u);
         NativeMethods.glLoadIdentity();
-        NativeMethods.gluLookAt((double)eyeSeperation, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+        NativeMethods.gluLookAt(eyeSeperation, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         NativeMethods.glClear(16640u);
         drawGeom();
     }
@@ -1033,31 +1001,31 @@ public partial class COpenGL : NativeWindow, IDisposable
     /// </summary>
     private unsafe void drawELNBackbone()
     {
-        ElasticNetworkModel* ptr = my_ELN_Model;
-        if (*((byte*)ptr + 200) == 0)
+        ElasticNetworkModel* model = my_ELN_Model;
+        if (*((byte*)model + 200) == 0)
         {
             return;
         }
-        if (*((byte*)ptr + 728) != 0)
+        if (*((byte*)model + 728) != 0)
         {
-            NativeMethods.ElasticNetworkModel_advanceDemo(ptr);
+            NativeMethods.ElasticNetworkModel_advanceDemo(model);
         }
-        float* position = (float*)*(int*)((byte*)ptr + 128);
-        float* colour = (float*)*(int*)((byte*)ptr + 132);
-        if (*(bool*)((byte*)ptr + 1332))
+        float* position = (float*)*(int*)((byte*)model + 128);
+        float* colour = (float*)*(int*)((byte*)model + 132);
+        if (*(bool*)((byte*)model + 1332))
         {
-            for (int i = 0; i < *(int*)((byte*)ptr + 120); i++)
+            for (int i = 0; i < *(int*)((byte*)model + 120); i++)
             {
                 NativeMethods.glPushMatrix();
                 NativeMethods.glColor3f(colour[i * 3], colour[i * 3 + 1], colour[i * 3 + 2]);
                 NativeMethods.glTranslatef(position[i * 3], position[i * 3 + 1], position[i * 3 + 2]);
-                NativeMethods.glCallList(*(uint*)((byte*)ptr + 12));
+                NativeMethods.glCallList(*(uint*)((byte*)model + 12));
                 NativeMethods.glPopMatrix();
             }
         }
         NativeMethods.glBegin(1u);
-        int* link = (int*)*(int*)((byte*)ptr + 172);
-        for (int i = 0; i < *(int*)((byte*)ptr + 176) * 2; i++)
+        int* link = (int*)*(int*)((byte*)model + 172);
+        for (int i = 0; i < *(int*)((byte*)model + 176) * 2; i++)
         {
             int bead = link[i] * 3;
             NativeMethods.glColor3f(colour[bead], colour[bead + 1], colour[bead + 2]);
@@ -1065,9 +1033,9 @@ public partial class COpenGL : NativeWindow, IDisposable
         }
         if (amRenderingSprings)
         {
-            byte* spring = (byte*)*(int*)((byte*)ptr + 164);
+            byte* spring = (byte*)*(int*)((byte*)model + 164);
             NativeMethods.glColor3f(0.6f, 0.6f, 0.6f);
-            for (int s = 0; s < *(int*)((byte*)ptr + 168); s++, spring += 28)
+            for (int s = 0; s < *(int*)((byte*)model + 168); s++, spring += 28)
             {
                 int start = *(int*)(spring + 20) * 3;
                 int end = *(int*)(spring + 24) * 3;
@@ -1083,11 +1051,11 @@ public partial class COpenGL : NativeWindow, IDisposable
         // further back.
         if (haptics != null && usingHaptics)
         {
-            NativeMethods.gluLookAt(0.0, 0.0, (double)currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+            NativeMethods.gluLookAt(0.0, 0.0, currentCamZ, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         }
         else
         {
-            NativeMethods.gluLookAt(0.0, 0.0, (double)(currentCamZ + 40.0), 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
+            NativeMethods.gluLookAt(0.0, 0.0, currentCamZ + 40.0, 0.0, 0.0, 1.0, 0.0, 1.0, 0.0);
         }
         drawGeom();
     }
