@@ -69,10 +69,10 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal static unsafe gcroot* GcRoot_Assign(gcroot* a, GLChecks clrvalue_0)
+	internal static unsafe gcroot* GcRoot_Assign(gcroot* a, GLChecks value)
 	{
 		GCHandle handle = (GCHandle)new IntPtr(*(int*)a);
-		handle.Target = clrvalue_0;
+		handle.Target = value;
 		return a;
 	}
 
@@ -139,8 +139,7 @@ internal partial class Module1
 	internal static unsafe void* CirclePlane_Delete(CirclePlane* a, uint flags)
 	{
 		// Bit 1 of flags decides whether the memory is freed; the pointer is returned either way.
-		bool flag = (flags & 1u) != 0u;
-		if (flag)
+		if ((flags & 1u) != 0u)
 		{
 			delete((void*)a);
 		}
@@ -159,25 +158,21 @@ internal partial class Module1
 		}
 		// The count at offset 672 covers child pointers stored 4 bytes apart from offset 272; a
 		// match on this point or any child returns true.
-		int num2 = *(int*)((byte*)a + 672);
-		if (num2 > 0)
+		int childCount = *(int*)((byte*)a + 672);
+		if (childCount > 0)
 		{
-			int num3 = 0;
-			int num4 = num2;
-			if (0 < num4)
+			int index = 0;
+			byte* intersectionPoint = (byte*)a + 272;
+			do
 			{
-				byte* intersectionPoint = (byte*)a + 272;
-				do
+				if (IntersectionPoint_HasSameCorners((IntersectionPoint*)*(int*)intersectionPoint, first, second, third))
 				{
-					if (IntersectionPoint_HasSameCorners((IntersectionPoint*)*(int*)intersectionPoint, first, second, third))
-					{
-						return true;
-					}
-					num3++;
-					intersectionPoint += 4;
+					return true;
 				}
-				while (num3 < num4);
+				index++;
+				intersectionPoint += 4;
 			}
+			while (index < childCount);
 		}
 		return false;
 	}
@@ -192,88 +187,79 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IntersectionPoint_ContainsWithChildren(IntersectionPoint* a, Vector3d HIP, float scale)
 	{
-		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
-		bool flag = false;
+		float secondEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		float thirdEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		bool inside = false;
 		// A point is inside when it lies on the negative side of all three edge planes stored at
 		// 236, 248 and 260.
-		if (IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
+		if (IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && secondEdge < 0f && thirdEdge < 0f)
 		{
-			flag = true;
+			inside = true;
 		}
 		// Unlike Matches, the loop does not stop at the first hit; it rereads the count each pass
-		// and only sets the flag.
-		int num3 = *(int*)((byte*)a + 672);
-		if (num3 > 0)
+		// and only sets inside.
+		if (*(int*)((byte*)a + 672) > 0)
 		{
-			int num4 = 0;
-			if (0 < num3)
+			int index = 0;
+			byte* intersectionPoint = (byte*)a + 272;
+			do
 			{
-				byte* intersectionPoint = (byte*)a + 272;
-				do
+				if (IntersectionPoint_Contains((IntersectionPoint*)*(int*)intersectionPoint, HIP, scale))
 				{
-					if (IntersectionPoint_Contains((IntersectionPoint*)*(int*)intersectionPoint, HIP, scale))
-					{
-						flag = true;
-					}
-					num4++;
-					intersectionPoint += 4;
+					inside = true;
 				}
-				while (num4 < *(int*)((byte*)a + 672));
+				index++;
+				intersectionPoint += 4;
 			}
+			while (index < *(int*)((byte*)a + 672));
 		}
-		return flag;
+		return inside;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IntersectionPoint_Contains(IntersectionPoint* a, Vector3d HIP, float scale)
 	{
-		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
-		bool result = false;
-		if (IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && num < 0.0 && num2 < 0.0)
-		{
-			result = true;
-		}
-		return result;
+		float secondEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		float thirdEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		return IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale) < 0f && secondEdge < 0f && thirdEdge < 0f;
 	}
 
 	internal static unsafe float IntersectionPoint_GetNearestEdge(IntersectionPoint* a, Vector3d HIP, int* secondID, float scale, int* newID)
 	{
-		double num = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale);
-		double num2 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
-		double num3 = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
+		float firstEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 236), HIP, scale);
+		float secondEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 248), HIP, scale);
+		float thirdEdge = IntersectionPoint_EdgeDistance(a, *(Vector3d*)((byte*)a + 260), HIP, scale);
 		*newID = -2;
 		*secondID = -1;
-		// Starts at about int.MinValue so a caller can tell when no branch below chose an edge,
-		// which happens on ties between the largest values.
-		float result = -2.1474836E+09f;
+		// Starts at int.MinValue so a caller can tell when no branch below chose an edge, which
+		// happens on ties between the largest values.
+		float result = int.MinValue;
 		// All three edge tests negative means the point is inside the triangle, reported as
 		// distance 0 with newID -2.
-		if (num < 0.0 && num2 < 0.0 && num3 < 0.0)
+		if (firstEdge < 0f && secondEdge < 0f && thirdEdge < 0f)
 		{
 			*newID = -2;
 			return 0f;
 		}
 		// The largest edge value picks the nearest edge; secondID and newID receive the two corner
 		// indices bounding that edge.
-		if (num > num2 && num > num3)
+		if (firstEdge > secondEdge && firstEdge > thirdEdge)
 		{
 			*secondID = *(int*)((byte*)a + 104);
 			*newID = *(int*)((byte*)a + 108);
-			result = (float)num;
+			result = firstEdge;
 		}
-		else if (num2 > num && num2 > num3)
+		else if (secondEdge > firstEdge && secondEdge > thirdEdge)
 		{
 			*secondID = *(int*)((byte*)a + 112);
 			*newID = *(int*)((byte*)a + 108);
-			result = (float)num2;
+			result = secondEdge;
 		}
-		else if (num3 > num2)
+		else if (thirdEdge > secondEdge)
 		{
 			*secondID = *(int*)((byte*)a + 104);
 			*newID = *(int*)((byte*)a + 112);
-			result = (float)num3;
+			result = thirdEdge;
 		}
 		return result;
 	}
@@ -315,8 +301,8 @@ internal partial class Module1
 			glTranslatef(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
 			// Sphere size is the product of the floats at 52 and 44, applied equally on all three
 			// axes.
-			float num = (float)((double)(*(float*)((byte*)a + 52)) * (double)(*(float*)((byte*)a + 44)));
-			glScalef(num, num, num);
+			float size = *(float*)((byte*)a + 52) * *(float*)((byte*)a + 44);
+			glScalef(size, size, size);
 			glCallList(atomSphereList);
 			glPopMatrix();
 			// Draws three line segments from the point, each running from black at the point to
@@ -325,24 +311,15 @@ internal partial class Module1
 			glColor3f(0f, 0f, 0f);
 			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
 			glColor3f(1f, 0f, 0f);
-			glVertex3f((float)((double)(*(float*)((byte*)a + 236)) + (double)(*(float*)a)), 
-				(float)((double)(*(float*)((byte*)a + 240)) + (double)(*(float*)((byte*)a + 4))), 
-				(float)((double)(*(float*)((byte*)a + 244)) + 
-				(double)(*(float*)((byte*)a + 8))));
+			glVertex3f(*(float*)((byte*)a + 236) + *(float*)a, *(float*)((byte*)a + 240) + *(float*)((byte*)a + 4), *(float*)((byte*)a + 244) + *(float*)((byte*)a + 8));
 			glColor3f(0f, 0f, 0f);
 			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
 			glColor3f(1f, 0f, 0f);
-			glVertex3f((float)((double)(*(float*)((byte*)a + 248)) + (double)(*(float*)a)), 
-				(float)((double)(*(float*)((byte*)a + 252)) + (double)(*(float*)((byte*)a + 4))), 
-				(float)((double)(*(float*)((byte*)a + 256)) + 
-				(double)(*(float*)((byte*)a + 8))));
+			glVertex3f(*(float*)((byte*)a + 248) + *(float*)a, *(float*)((byte*)a + 252) + *(float*)((byte*)a + 4), *(float*)((byte*)a + 256) + *(float*)((byte*)a + 8));
 			glColor3f(0f, 0f, 0f);
 			glVertex3f(*(float*)a, *(float*)((byte*)a + 4), *(float*)((byte*)a + 8));
 			glColor3f(1f, 0f, 0f);
-			glVertex3f((float)((double)(*(float*)((byte*)a + 260)) + (double)(*(float*)a)), 
-				(float)((double)(*(float*)((byte*)a + 264)) + (double)(*(float*)((byte*)a + 4))), 
-				(float)((double)(*(float*)((byte*)a + 268)) + 
-				(double)(*(float*)((byte*)a + 8))));
+			glVertex3f(*(float*)((byte*)a + 260) + *(float*)a, *(float*)((byte*)a + 264) + *(float*)((byte*)a + 4), *(float*)((byte*)a + 268) + *(float*)((byte*)a + 8));
 			glEnd();
 		}
 	}
@@ -381,11 +358,10 @@ internal partial class Module1
 
 	internal static unsafe std.map.iterator* Tree_Find(std.map* a, std.map.iterator* _Pnode, int* _Keyval)
 	{
-		std.tree_val._Node* ptr = Tree_LowerBound(a, _Keyval);
+		std.tree_val._Node* node = Tree_LowerBound(a, _Keyval);
 		*(int*)_Pnode = 0;
-		*(int*)((byte*)_Pnode + 4) = (int)ptr;
-		bool flag = a == null;
-		if (flag)
+		*(int*)((byte*)_Pnode + 4) = (int)node;
+		if (a == null)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -412,19 +388,10 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool TreeConstIterator_Equals(std.map.const_iterator* a, std.map.const_iterator* _Right)
 	{
-		uint num = (uint)(*(int*)a);
-		bool flag;
-		if (num != 0u)
-		{
-			flag = true;
-		}
-		else
-		{
-			flag = false;
-		}
+		int container = *(int*)a;
 		// Iterators must carry the same non-null container pointer to be compared; otherwise the
 		// invalid-parameter handler runs.
-		if (!flag || num != (uint)(*(int*)_Right))
+		if (container == 0 || container != *(int*)_Right)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -496,8 +463,7 @@ internal partial class Module1
 	{
 		*(int*)a = 0;
 		*(int*)((byte*)a + 4) = (int)_Pnode;
-		bool flag = _Plist == null;
-		if (flag)
+		if (_Plist == null)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -566,8 +532,7 @@ internal partial class Module1
 	{
 		*(int*)a = 0;
 		*(int*)((byte*)a + 4) = (int)_Pnode;
-		bool flag = _Plist == null;
-		if (flag)
+		if (_Plist == null)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -578,17 +543,8 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool TreeConstIterator_NotEquals(std.map.const_iterator* a, std.map.const_iterator* _Right)
 	{
-		uint num = (uint)(*(int*)a);
-		bool flag;
-		if (num != 0u)
-		{
-			flag = true;
-		}
-		else
-		{
-			flag = false;
-		}
-		if (!flag || num != (uint)(*(int*)_Right))
+		int container = *(int*)a;
+		if (container == 0 || container != *(int*)_Right)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -597,20 +553,19 @@ internal partial class Module1
 
 	internal static unsafe void Tree_Erase(std.map* a, std.tree_val._Node* _Rootnode)
 	{
-		std.tree_val._Node* ptr = _Rootnode;
+		std.tree_val._Node* node = _Rootnode;
 		// Walks the left spine iteratively and recurses only into right subtrees, freeing each
 		// node; the nil sentinel flag at offset 29 ends the walk.
-		bool flag = *(sbyte*)((byte*)_Rootnode + 29) == 0;
-		if (flag)
+		if (*(sbyte*)((byte*)_Rootnode + 29) == 0)
 		{
 			do
 			{
-				Tree_Erase(a, (std.tree_val._Node*)*(int*)((byte*)ptr + 8));
-				ptr = (std.tree_val._Node*)*(int*)ptr;
+				Tree_Erase(a, (std.tree_val._Node*)*(int*)((byte*)node + 8));
+				node = (std.tree_val._Node*)*(int*)node;
 				delete((void*)_Rootnode);
-				_Rootnode = ptr;
+				_Rootnode = node;
 			}
-			while (*(sbyte*)((byte*)ptr + 29) == 0);
+			while (*(sbyte*)((byte*)node + 29) == 0);
 		}
 	}
 
@@ -619,30 +574,29 @@ internal partial class Module1
 		// Allocates a 4-byte proxy that points back at the container; if the store fails, the
 		// finally block frees it so nothing leaks.
 		void* @object = @new(4u);
-		std._Aux_cont* result = (std._Aux_cont*)@object;
-		std._Aux_cont* _Aux_cont;
-		bool flag = false;
+		std._Aux_cont* proxy;
+		bool constructed = false;
 		try
 		{
 			if (@object != null)
 			{
 				*(int*)@object = (int)a;
-				_Aux_cont = (std._Aux_cont*)@object;
+				proxy = (std._Aux_cont*)@object;
 			}
 			else
 			{
-				_Aux_cont = null;
+				proxy = null;
 			}
-			flag = true;
+			constructed = true;
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				delete((void*)result, @object);
+				delete(@object, @object);
 			}
 		}
-		*(int*)a = (int)_Aux_cont;
+		*(int*)a = (int)proxy;
 		return a;
 	}
 
@@ -657,8 +611,7 @@ internal partial class Module1
 
 	internal static unsafe void NodePtrAllocator_Construct(std.node_pointer_allocator* a, std.tree_val._Node** _Ptr, std.tree_val._Node** _Val)
 	{
-		bool flag = _Ptr != null;
-		if (flag)
+		if (_Ptr != null)
 		{
 			*(int*)_Ptr = *(int*)_Val;
 		}
@@ -667,60 +620,58 @@ internal partial class Module1
 	internal static unsafe std.tree_comp* TreeComp_Construct(std.tree_comp* a, std.less _Parg, std.allocator* _Al)
 	{
 		void* @object = @new(4u);
-		std._Aux_cont* result = (std._Aux_cont*)@object;
-		std._Aux_cont* _Aux_cont;
-		bool flag = false;
+		std._Aux_cont* proxy;
+		bool constructed = false;
 		try
 		{
 			if (@object != null)
 			{
 				*(int*)@object = (int)a;
-				_Aux_cont = (std._Aux_cont*)@object;
+				proxy = (std._Aux_cont*)@object;
 			}
 			else
 			{
-				_Aux_cont = null;
+				proxy = null;
 			}
-			flag = true;
+			constructed = true;
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				delete((void*)result, @object);
+				delete(@object, @object);
 			}
 		}
-		*(int*)a = (int)_Aux_cont;
+		*(int*)a = (int)proxy;
 		return a;
 	}
 
 	internal static unsafe std.tree_alloc* TreeAlloc_Construct(std.tree_alloc* a, std.allocator* _Al)
 	{
 		void* @object = @new(4u);
-		std._Aux_cont* result = (std._Aux_cont*)@object;
-		std._Aux_cont* _Aux_cont;
-		bool flag = false;
+		std._Aux_cont* proxy;
+		bool constructed = false;
 		try
 		{
 			if (@object != null)
 			{
 				*(int*)@object = (int)a;
-				_Aux_cont = (std._Aux_cont*)@object;
+				proxy = (std._Aux_cont*)@object;
 			}
 			else
 			{
-				_Aux_cont = null;
+				proxy = null;
 			}
-			flag = true;
+			constructed = true;
 		}
 		finally
 		{
-			if (!flag)
+			if (!constructed)
 			{
-				delete((void*)result, @object);
+				delete(@object, @object);
 			}
 		}
-		*(int*)a = (int)_Aux_cont;
+		*(int*)a = (int)proxy;
 		return a;
 	}
 
@@ -744,8 +695,7 @@ internal partial class Module1
 
 	internal static unsafe void ConstructNodePtr(std.tree_val._Node** _Ptr, std.tree_val._Node** _Val)
 	{
-		bool flag = _Ptr != null;
-		if (flag)
+		if (_Ptr != null)
 		{
 			*(int*)_Ptr = *(int*)_Val;
 		}
@@ -768,12 +718,9 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool Mass_IsMoving(Mass* a)
 	{
-		float num = *(float*)((byte*)a + 48);
-		float num2;
-		float num3;
 		// Each velocity component below 0.001 in magnitude counts as at rest; when all three are,
 		// they are snapped to exactly zero so small drift does not build up.
-		if ((float)Math.Abs((double)num) < 0.001 && (float)Math.Abs((double)(num2 = *(float*)((byte*)a + 52))) < 0.001 && (float)Math.Abs((double)(num3 = *(float*)((byte*)a + 56))) < 0.001)
+		if (Math.Abs(*(float*)((byte*)a + 48)) < 0.001 && Math.Abs(*(float*)((byte*)a + 52)) < 0.001 && Math.Abs(*(float*)((byte*)a + 56)) < 0.001)
 		{
 			*(float*)((byte*)a + 48) = 0f;
 			*(float*)((byte*)a + 52) = 0f;
@@ -836,18 +783,18 @@ internal partial class Module1
 		*(int*)((byte*)a + 16) = (int)e;
 	}
 
-	internal static unsafe void SuperAtom_SyncArray(SuperAtom* A_0)
+	internal static unsafe void SuperAtom_SyncArray(SuperAtom* a)
 	{
-		byte* ptr = (byte*)A_0 + 328;
-		// The element count is the byte span between the two pointers at ptr + 12 and ptr + 16
+		byte* array = (byte*)a + 328;
+		// The element count is the byte span between the two pointers at array + 12 and array + 16
 		// divided by 4; an empty range triggers the invalid-parameter handler before the count and
 		// start are cached at 320 and 324.
-		if (0u >= (uint)(*(int*)(ptr + 16) - *(int*)(ptr + 12) >> 2))
+		if (0u >= (uint)(*(int*)(array + 16) - *(int*)(array + 12) >> 2))
 		{
 			_invalid_parameter_noinfo();
 		}
-		*(int*)((byte*)A_0 + 320) = *(int*)(ptr + 12);
-		*(int*)((byte*)A_0 + 324) = *(int*)(ptr + 16) - *(int*)(ptr + 12) >> 2;
+		*(int*)((byte*)a + 320) = *(int*)(array + 12);
+		*(int*)((byte*)a + 324) = *(int*)(array + 16) - *(int*)(array + 12) >> 2;
 	}
 
 	internal static unsafe int SuperAtom_GetArrayCount(SuperAtom* a)
@@ -858,16 +805,11 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool SuperAtom_HasFirstVector(SuperAtom* a)
 	{
-		bool result;
 		if (*(float*)((byte*)a + 136) == 0f && *(float*)((byte*)a + 136 + 4) == 0f && *(float*)((byte*)a + 136 + 8) == 0f)
 		{
-			result = false;
+			return false;
 		}
-		else
-		{
-			result = true;
-		}
-		return result;
+		return true;
 	}
 
 	internal static unsafe void SuperAtom_SetValue(SuperAtom* a, double value)
@@ -885,8 +827,7 @@ internal partial class Module1
 		*(bool*)((byte*)a + 176) = newState;
 		// Setting the state true clears the secondary flag at 177; setting it false leaves that
 		// flag unchanged.
-		bool flag = newState;
-		if (flag)
+		if (newState)
 		{
 			*(sbyte*)((byte*)a + 177) = 0;
 		}
@@ -920,7 +861,7 @@ internal partial class Module1
 		double y = *(float*)((byte*)a + 164 + 4);
 		double x = *(float*)((byte*)a + 164);
 		double z = *(float*)((byte*)a + 164 + 8);
-		return (float)Math.Sqrt((double)(float)(x * x + y * y + z * z));
+		return (float)Math.Sqrt((float)(x * x + y * y + z * z));
 	}
 
 	internal static unsafe float SuperAtom_GetRadius(SuperAtom* a)
@@ -936,21 +877,16 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool SuperAtom_HasBothVectors(SuperAtom* a)
 	{
-		bool result;
 		// Both the vector at 136 and the one at 124 must be nonzero for a true result.
 		if (*(float*)((byte*)a + 136) == 0f && *(float*)((byte*)a + 136 + 4) == 0f && *(float*)((byte*)a + 136 + 8) == 0f)
 		{
-			result = false;
+			return false;
 		}
-		else if (*(float*)((byte*)a + 124) == 0f && *(float*)((byte*)a + 124 + 4) == 0f && *(float*)((byte*)a + 124 + 8) == 0f)
+		if (*(float*)((byte*)a + 124) == 0f && *(float*)((byte*)a + 124 + 4) == 0f && *(float*)((byte*)a + 124 + 8) == 0f)
 		{
-			result = false;
+			return false;
 		}
-		else
-		{
-			result = true;
-		}
-		return result;
+		return true;
 	}
 
 	internal static unsafe void SuperAtom_SetVector(SuperAtom* a, double xV, double yV, double zV)
@@ -962,8 +898,8 @@ internal partial class Module1
 
 	internal static unsafe void ElasticNetworkModel_InitDisplayLists(ElasticNetworkModel* a)
 	{
-		*(int*)a = (int)gluNewQuadric();
-		*(int*)((byte*)a + 4) = (int)gluNewQuadric();
+		*(int*)a = gluNewQuadric();
+		*(int*)((byte*)a + 4) = gluNewQuadric();
 		// Seven cylinder lists share radius 2 and height 1, with slices and stacks dropping from
 		// 20/18 to 10/6 for coarser detail.
 		cylinderList7 = glGenLists(1);
@@ -1001,9 +937,9 @@ internal partial class Module1
 		gluQuadricDrawStyle(*(int*)a, 100012u);
 		gluCylinder(*(int*)a, 2.0, 2.0, 1.0, 10, 6);
 		glEndList();
-		uint num = glGenLists(1);
-		*(int*)((byte*)a + 12) = (int)num;
-		glNewList(num, 4864u);
+		uint sphereList = glGenLists(1);
+		*(int*)((byte*)a + 12) = (int)sphereList;
+		glNewList(sphereList, 4864u);
 		gluQuadricDrawStyle(*(int*)((byte*)a + 4), 100012u);
 		// Sphere of radius 17 uses the second quadric, and its list id is kept on the model at
 		// offset 12.
@@ -1013,33 +949,23 @@ internal partial class Module1
 
 	internal static unsafe int ElasticNetworkModel_AllocateBuffers(ElasticNetworkModel* a)
 	{
-		uint num = (uint)(*(int*)((byte*)a + 120));
+		uint beads = (uint)(*(int*)((byte*)a + 120));
 		// Element count is (3n - 6) * 3n doubles for n at offset 120; for n = 10 that is 24 * 30 =
 		// 720 elements, or 5760 bytes after the shift by 3.
-		uint num2 = (num * 3u - 6u) * num * 3u;
+		uint matrixCount = (beads * 3u - 6u) * beads * 3u;
 		// Counts above 536870911 would overflow when shifted by 3, so the byte size is clamped to
 		// uint.MaxValue instead of wrapping to a small allocation.
-		uint num3 = (num2 <= 536870911u) ? (num2 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1048) = (int)newArray(num3);
-		uint num4 = (uint)(*(int*)((byte*)a + 120));
-		uint num5 = (num4 * 3u - 6u) * num4 * 3u;
-		uint num6 = (num5 <= 536870911u) ? (num5 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1160) = (int)newArray(num6);
+		uint matrixBytes = (matrixCount <= 536870911u) ? (matrixCount << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1048) = (int)newArray(matrixBytes);
+		*(int*)((byte*)a + 1160) = (int)newArray(matrixBytes);
 		// These buffers hold only 3n - 6 doubles each; n below 2 makes the signed product negative
 		// and the cast to uint yields a huge count, which the clamp then caps.
-		uint num7 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
-		uint num8 = (num7 <= 536870911u) ? (num7 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1068) = (int)newArray(num8);
-		uint num9 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
-		uint num10 = (num9 <= 536870911u) ? (num9 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1108) = (int)newArray(num10);
-		uint num11 = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
-		uint num12 = (num11 <= 536870911u) ? (num11 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1080) = (int)newArray(num12);
-		uint num13 = (uint)(*(int*)((byte*)a + 120));
-		uint num14 = (num13 * 3u - 6u) * num13 * 3u;
-		uint num15 = (num14 <= 536870911u) ? (num14 << 3) : uint.MaxValue;
-		*(int*)((byte*)a + 1116) = (int)newArray(num15);
+		uint vectorCount = (uint)(*(int*)((byte*)a + 120) * 3 - 6);
+		uint vectorBytes = (vectorCount <= 536870911u) ? (vectorCount << 3) : uint.MaxValue;
+		*(int*)((byte*)a + 1068) = (int)newArray(vectorBytes);
+		*(int*)((byte*)a + 1108) = (int)newArray(vectorBytes);
+		*(int*)((byte*)a + 1080) = (int)newArray(vectorBytes);
+		*(int*)((byte*)a + 1116) = (int)newArray(matrixBytes);
 		// Always returns -1 whatever the allocations produced.
 		return -1;
 	}
