@@ -9,17 +9,8 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool IteratorEquals(std.range_vector_iterator* left, std.range_vector_iterator* _Right)
 	{
-		uint container = (uint)(*(int*)left);
-		int hasContainer;
-		if (container == 0u)
-		{
-			hasContainer = 0;
-		}
-		else
-		{
-			hasContainer = 1;
-		}
-		if (hasContainer == 0 || (int)container != *(int*)_Right)
+		int container = *(int*)left;
+		if (container == 0 || container != *(int*)_Right)
 		{
 			_invalid_parameter_noinfo();
 		}
@@ -289,7 +280,7 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe float* UninitializedCopy(float* _First, float* _Last, float* _Dest, std.float_allocator* allocator, std._Scalar_ptr_iterator_tag pointerTag, std._Range_checked_iterator_tag rangeTag)
 	{
-		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
+		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
 		float* result = (float*)((byte*)_Dest + byteCount);
 		if (count > 0u)
@@ -385,7 +376,7 @@ internal partial class Module1
 
 	internal static unsafe float* UninitializedMove(float* _First, float* _Last, float* _Dest, std.float_allocator* _Al, std._Undefined_move_tag moveTag, std._Range_checked_iterator_tag rangeTag)
 	{
-		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
+		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
 		float* result = (float*)((byte*)_Dest + byteCount);
 		if (count > 0u)
@@ -475,7 +466,7 @@ internal partial class Module1
 
 	internal static unsafe int* UninitializedCopy(std.int_vector* vector, int* _First, int* _Last, int* _Ptr)
 	{
-		uint count = (uint)(int)(((byte*)_Last - (byte*)_First) >> 2);
+		uint count = (uint)(((byte*)_Last - (byte*)_First) >> 2);
 		int byteCount = (int)count * 4;
 		int* result = (int*)((byte*)_Ptr + byteCount);
 		if (count > 0u)
@@ -491,9 +482,6 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Construct(std.basic_string* _Ptr, std.basic_string* _Val)
 	{
-		std.basic_string* pointer;
-		void* memory = (void*)_Ptr;
-		pointer = _Ptr;
 		bool constructed = false;
 		try
 		{
@@ -507,7 +495,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)pointer, memory);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}
@@ -517,9 +505,6 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Construct(ELNBackboneData* _Ptr, ELNBackboneData* _Val)
 	{
-		ELNBackboneData* pointer;
-		void* memory = (void*)_Ptr;
-		pointer = _Ptr;
 		bool constructed = false;
 		try
 		{
@@ -533,7 +518,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)pointer, memory);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}
@@ -543,9 +528,6 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Construct(std.kz* _Ptr, std.kz* _Val)
 	{
-		std.kz* pointer;
-		void* memory = (void*)_Ptr;
-		pointer = _Ptr;
 		bool constructed = false;
 		try
 		{
@@ -559,7 +541,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)pointer, memory);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}
@@ -577,9 +559,9 @@ internal partial class Module1
 	{
 		if (_Left != _Right)
 		{
-			std.basic_string* temp = (std.basic_string*)(*(int*)_Left);
+			int temp = *(int*)_Left;
 			*(int*)_Left = *(int*)_Right;
-			*(int*)_Right = (int)temp;
+			*(int*)_Right = temp;
 		}
 	}
 
@@ -589,9 +571,6 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Construct(FileHandle.CoordData* _Ptr, FileHandle.CoordData* _Val)
 	{
-		FileHandle.CoordData* pointer;
-		void* memory = (void*)_Ptr;
-		pointer = _Ptr;
 		bool constructed = false;
 		try
 		{
@@ -608,7 +587,7 @@ internal partial class Module1
 		{
 			if (!constructed)
 			{
-				delete((void*)pointer, memory);
+				delete(_Ptr, _Ptr);
 			}
 		}
 	}
@@ -623,9 +602,9 @@ internal partial class Module1
 	{
 		if (_Left != _Right)
 		{
-			boost.iterator_range* temp = (boost.iterator_range*)(*(int*)_Left);
+			int temp = *(int*)_Left;
 			*(int*)_Left = *(int*)_Right;
-			*(int*)_Right = (int)temp;
+			*(int*)_Right = temp;
 		}
 	}
 
@@ -1144,9 +1123,9 @@ internal partial class Module1
 	{
 		if (_Left != _Right)
 		{
-			ELNBackboneData* temp = (ELNBackboneData*)(*(int*)_Left);
+			int temp = *(int*)_Left;
 			*(int*)_Left = *(int*)_Right;
-			*(int*)_Right = (int)temp;
+			*(int*)_Right = temp;
 		}
 	}
 
