@@ -300,7 +300,7 @@ internal partial class Module1
 		*(int*)locale = *(int*)right;
 	}
 
-	internal static unsafe void Locale_Construct(std.locale* locale)
+	internal static unsafe void Locale_Destruct(std.locale* locale)
 	{
 		*(int*)locale = 0;
 	}

@@ -192,7 +192,7 @@ namespace DORNEMEX
         internal static unsafe void* DestroyFirstFinder(boost.algorithm.detail.first_finderF* finder, uint flags)
         {
             boost.algorithm.is_iequal* comparer = (boost.algorithm.is_iequal*)((byte*)finder + 8);
-            Locale_Construct((std.locale*)comparer);
+            Locale_Destruct((std.locale*)comparer);
             if ((flags & 1u) != 0u)
             {
                 delete(finder);
