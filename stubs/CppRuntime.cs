@@ -1,6 +1,6 @@
 // Stand-in for the MSVC C++ runtime pieces that the native-style code calls: operator new and
-// delete (and the newArray/deleteArray array forms), memmove_s and _invalid_parameter_noinfo. The code keeps
-// pointers in 32-bit ints, so every block comes from one arena mapped below 2 GB.
+// delete (and the newArray/deleteArray array forms), memmove_s and _invalid_parameter_noinfo.
+// The code keeps pointers in 32-bit ints, so every block comes from one arena mapped below 2 GB.
 using System;
 using System.Runtime.InteropServices;
 
