@@ -501,7 +501,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same construct-or-release pattern as the string Construct, copying through ELNBackboneData_CopyConstruct.
+	/// Same construct-or-release pattern as the string Construct, copying through
+	/// ELNBackboneData_CopyConstruct.
 	/// </summary>
 	internal static unsafe void Construct(ELNBackboneData* _Ptr, ELNBackboneData* _Val)
 	{
@@ -524,7 +525,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same construct-or-release pattern as the string Construct, copying through Record_CopyConstruct.
+	/// Same construct-or-release pattern as the string Construct, copying through
+	/// Record_CopyConstruct.
 	/// </summary>
 	internal static unsafe void Construct(std.kz* _Ptr, std.kz* _Val)
 	{
@@ -566,8 +568,8 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// Same pattern as the string Construct. The three leading doubles are copied directly and the member at offset
-	/// 24 goes through IntVector_CopyConstruct.
+	/// Same pattern as the string Construct. The three leading doubles are copied directly and the
+	/// member at offset 24 goes through IntVector_CopyConstruct.
 	/// </summary>
 	internal static unsafe void Construct(FileHandle.CoordData* _Ptr, FileHandle.CoordData* _Val)
 	{

@@ -786,8 +786,8 @@ internal partial class Module1
 	internal static unsafe void SuperAtom_SyncArray(SuperAtom* a)
 	{
 		byte* array = (byte*)a + 328;
-		// The element count is the byte span between the two pointers at array + 12 and array + 16
-		// divided by 4; an empty range triggers the invalid-parameter handler before the count and
+		// The element count is the byte span between the two pointers at array + 12 and
+		// array + 16 divided by 4; an empty range triggers the invalid-parameter handler before the count and
 		// start are cached at 320 and 324.
 		if (0u >= (uint)(*(int*)(array + 16) - *(int*)(array + 12) >> 2))
 		{

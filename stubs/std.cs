@@ -360,7 +360,7 @@ internal partial class Module1
 		*(int*)((byte*)iterator + 4) = (int)next;
 	}
 
-	/// <summary>Tree iterator --: from the end to the rightmost node, else the mirror of TreeConstIterator_Inc.</summary>
+	/// <summary>Tree iterator --: from the end to the rightmost node, else the mirror of _Inc.</summary>
 	internal static unsafe void TreeConstIterator_Dec(std.map.const_iterator* iterator)
 	{
 		byte* node = (byte*)*(int*)((byte*)iterator + 4);
@@ -393,8 +393,9 @@ internal partial class Module1
 	}
 
 	/// <summary>
-	/// The std::sort loop: partition with UnguardedPartition and recurse into the smaller side while the range
-	/// is over 32 bytes and the depth budget lasts, then heap sort (MakeHeap, SortHeap) or insertion sort (InsertionSort).
+	/// The std::sort loop: partition with UnguardedPartition and recurse into the smaller side
+	/// while the range is over 32 bytes and the depth budget lasts, then heap sort (MakeHeap,
+	/// SortHeap) or insertion sort (InsertionSort).
 	/// </summary>
 	internal static unsafe void IntroSort(sbyte* _First, sbyte* _Last, int _Ideal)
 	{

@@ -924,8 +924,8 @@ namespace DORNEMEX
         }
 
         /// <summary>
-        /// Returns the first atom, from newest to oldest, for which Atom_Contains reports a match with the
-        /// point, or null if none match or the cell is empty.
+        /// Returns the first atom, from newest to oldest, for which Atom_Contains reports a match with
+        /// the point, or null if none match or the cell is empty.
         /// </summary>
         internal static unsafe Atom* CellFind(Cell* cell, Vector3d toBeTested)
         {
