@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
 internal partial class Module1
@@ -444,7 +443,6 @@ internal partial class Module1
 		return (int*)_Val;
 	}
 
-	[SpecialName]
 	internal static unsafe std.allocator* Allocator_Construct(std.allocator* a, std.allocator* b)
 	{
 		return a;
