@@ -237,24 +237,12 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static unsafe bool MatchEquals(boost.uf* other, boost.uf* value)
 	{
-		bool result;
 		byte hasValue = *((byte*)value + 84);
 		if (hasValue != 0 && *((byte*)other + 84) != 0)
 		{
-			if (StringIterator_Equals((std._String_const_iterator*)((byte*)value + 68), (std._String_const_iterator*)((byte*)other + 68)) && StringIterator_Equals((std._String_const_iterator*)((byte*)value + 76), (std._String_const_iterator*)((byte*)other + 76)))
-			{
-				result = true;
-			}
-			else
-			{
-				result = false;
-			}
+			return StringIterator_Equals((std._String_const_iterator*)((byte*)value + 68), (std._String_const_iterator*)((byte*)other + 68)) && StringIterator_Equals((std._String_const_iterator*)((byte*)value + 76), (std._String_const_iterator*)((byte*)other + 76));
 		}
-		else
-		{
-			result = hasValue == *((byte*)other + 84);
-		}
-		return result;
+		return hasValue == *((byte*)other + 84);
 	}
 
 	internal static unsafe boost.char_range* LiteralRange(boost.char_range* range, j.ak* arr)
@@ -359,18 +347,15 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void FillN(float* _First, uint _Count, float* _Val)
 	{
-		float* current;
-		uint remaining = _Count;
-		current = _First;
 		if (0u < _Count)
 		{
 			do
 			{
-				*current = *_Val;
-				remaining = remaining - 1u;
-				current = current + 1;
+				*_First = *_Val;
+				_Count = _Count - 1u;
+				_First = _First + 1;
 			}
-			while (remaining > 0u);
+			while (_Count > 0u);
 		}
 	}
 
@@ -769,18 +754,15 @@ internal partial class Module1
 
 	internal static unsafe void FillN(float* _First, uint _Count, float* _Val, std.random_access_iterator_tag iteratorTag, std._Range_checked_iterator_tag rangeTag)
 	{
-		float* current;
-		uint remaining = _Count;
-		current = _First;
 		if (0u < _Count)
 		{
 			do
 			{
-				*current = *_Val;
-				remaining = remaining - 1u;
-				current = current + 1;
+				*_First = *_Val;
+				_Count = _Count - 1u;
+				_First = _First + 1;
 			}
-			while (remaining > 0u);
+			while (_Count > 0u);
 		}
 	}
 
@@ -1049,21 +1031,16 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void MakeHeap(sbyte* _First, sbyte* _Last)
 	{
-		int hole, size;
 		int count = (int)(_Last - _First);
-		if (!(1 >= count))
+		if (count > 1)
 		{
-			size = count;
-			hole = size / 2;
-			if (0 < hole)
+			int hole = count / 2;
+			do
 			{
-				do
-				{
-					hole = hole - 1;
-					DORNEMEX.Module1.AdjustHeap(_First, hole, size, *(_First + hole));
-				}
-				while (hole > 0);
+				hole = hole - 1;
+				DORNEMEX.Module1.AdjustHeap(_First, hole, count, *(_First + hole));
 			}
+			while (hole > 0);
 		}
 	}
 
@@ -1144,17 +1121,15 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void Median(sbyte* _First, sbyte* _Mid, sbyte* _Last)
 	{
-		uint step;
-		sbyte* lastStep;
 		int count = (int)(_Last - _First);
-		if (!(40 >= count))
+		if (count > 40)
 		{
 			// The step is roughly one eighth of the span. With count 80, step is 10, and the
 			// triples start at offsets 0, mid-10 and 60.
-			step = (uint)((count + 1) / 8);
+			uint step = (uint)((count + 1) / 8);
 			DORNEMEX.Module1.MedianOfThree(_First, _First + (int)step, _First + (int)(step * 2u));
 			DORNEMEX.Module1.MedianOfThree(_Mid - (int)step, _Mid, _Mid + (int)step);
-			lastStep = _Last - (int)step;
+			sbyte* lastStep = _Last - (int)step;
 			DORNEMEX.Module1.MedianOfThree(_Last - (int)(step * 2u), lastStep, _Last);
 			DORNEMEX.Module1.MedianOfThree(_First + (int)step, _Mid, lastStep);
 		}
@@ -1190,9 +1165,8 @@ internal partial class Module1
 	/// </summary>
 	internal static unsafe void MakeHeapUnchecked(sbyte* _First, sbyte* _Last, int* distanceType, sbyte* valueType)
 	{
-		int hole;
 		int size = (int)(_Last - _First);
-		hole = size / 2;
+		int hole = size / 2;
 		if (0 < hole)
 		{
 			do
