@@ -846,7 +846,7 @@ internal partial class Module1
 	/// <summary>
 	/// Adds the element distance to *_Off instead of overwriting it.
 	/// </summary>
-	internal static unsafe void ewr(sbyte* _First, sbyte* _Last, int* _Off, std.random_access_iterator_tag iteratorTag)
+	internal static unsafe void AddDistance(sbyte* _First, sbyte* _Last, int* _Off, std.random_access_iterator_tag iteratorTag)
 	{
 		*_Off = (int)(*_Off + (_Last - _First));
 	}
